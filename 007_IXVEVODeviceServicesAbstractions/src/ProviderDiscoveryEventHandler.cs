@@ -1,0 +1,7 @@
+namespace IXVEVO.DeviceServices.Abstractions
+{
+    /// <summary>
+    /// Handler for provider discovery events.
+    /// </summary>
+    public delegate void ProviderDiscoveryEventHandler(object sender, ProviderDiscoveryEventArgs e);
+}

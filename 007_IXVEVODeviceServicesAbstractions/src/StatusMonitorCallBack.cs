@@ -1,0 +1,7 @@
+namespace IXVEVO.DeviceServices.Abstractions
+{
+    /// <summary>
+    /// Signature of the status monitor event.
+    /// </summary>
+    public delegate void StatusMonitorCallBack(object sender, StatusMonitorEventArgs e);
+}

@@ -1,0 +1,10 @@
+namespace Plugin.QuaviRo
+{
+	/// <summary>
+	/// Implementation for Feature
+	/// </summary>
+	public class QuaviRoImplementation : Plugin.QuaviRo.Abstractions.IQuaviRo
+    {
+
+	}
+}
