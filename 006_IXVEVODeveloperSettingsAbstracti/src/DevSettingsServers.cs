@@ -35,5 +35,9 @@ namespace IXVEVO.DeveloperSettings.Abstractions
         Stage,
         
         Prod,
+
+        main,
+
+        mock,
     }
 }

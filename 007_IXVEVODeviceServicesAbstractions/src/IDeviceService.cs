@@ -1,4 +1,3 @@
-using IXVEVO.HpcLogin.Abstractions;
 using IXVEVO.IppProvider.Abstractions;
 using IXVEVO.LedmProvider.Abstractions;
 using System.Threading.Tasks;

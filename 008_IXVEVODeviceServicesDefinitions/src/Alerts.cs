@@ -28,6 +28,7 @@ namespace IXVEVO.DeviceServices.Definitions
     public enum AlertDetailsConsumableTypeEnum
     {
         Undefined,
+        unknown = Undefined,
 
         AdfPickupRoller,
 
@@ -103,6 +104,7 @@ namespace IXVEVO.DeviceServices.Definitions
     public enum AlertDetailsDoorCoverLocationEnum
     {
         Undefined,
+        unknown = Undefined,
 
         ADFCoverEnum,
 
@@ -244,6 +246,7 @@ namespace IXVEVO.DeviceServices.Definitions
         /// Undefined jam location
         /// </summary>
         Undefined,
+        unknown = Undefined,
 
         /// <summary>
         /// ADF jam location

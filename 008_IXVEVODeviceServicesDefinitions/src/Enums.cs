@@ -308,7 +308,8 @@ namespace IXVEVO.DeviceServices.Definitions
         /// Undefined stays last, so it always holds the highest value in the enum. New members
         /// added after it would change that.
         /// </summary>
-        eStatusCategory_Undefined
+        eStatusCategory_Undefined,
+        StatusNotFound = eStatusCategory_Undefined
     };
 
     /// <summary>
@@ -359,6 +360,7 @@ namespace IXVEVO.DeviceServices.Definitions
         /// </summary>
         [EnumMember]
         Undefined,
+        Unknown = Undefined,
 
         [EnumMember]
         Supported,
@@ -368,15 +370,15 @@ namespace IXVEVO.DeviceServices.Definitions
     }
 
     /// <summary>
-    /// CloudChat is 0, so default(SupportedFeatureEnum) is CloudChat rather than "no feature". A
-    /// field left unset will look like CloudChat.
+    /// CloudChatFeature is 0, so default(SupportedFeatureEnum) is CloudChatFeature rather than "no feature". A
+    /// field left unset will look like CloudChatFeature.
     /// </summary>
     public enum SupportedFeatureEnum
     {
-        CloudChat,          // Support Cloud Chat that are used For ex: Diagnostics Chat and Unified AFE Cloud Chat.
-        IppPrint,           // Support IPP Print Feature.
+        CloudChatFeature,        // Support Cloud Chat that are used For ex: Diagnostics Chat and Unified AFE Cloud Chat.
+        IppPrintFeature,         // Support IPP Print Feature.
         IppHexPrintFeature, // Support Hex Print Feature(for IPP print) that checks if an IPP print job contains HEX commands.
-        SecurePrinterAuth,  // Support for Secure Printer Authentication.
+        SecurePrintAuthFeature,// Support for Secure Printer Authentication.
         /// <summary>
         /// From this member on there are no per-member comments. Values continue in declaration
         /// order, with UiConfigurationServiceFeature = 4.
@@ -390,7 +392,7 @@ namespace IXVEVO.DeviceServices.Definitions
         DeviceInfoServiceFeature,
         StatisticsServiceFeature,
         QuotaServiceFeature,
-        WakeUp
+        WakeUpFeature
     }
 
     /// <summary>

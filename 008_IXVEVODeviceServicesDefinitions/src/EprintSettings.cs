@@ -81,6 +81,7 @@ namespace IXVEVO.DeviceServices.Definitions
         /// </summary>
         [EnumMember]
         Undefined,
+        Unknown = Undefined,
 
         [EnumMember]
         Registered,

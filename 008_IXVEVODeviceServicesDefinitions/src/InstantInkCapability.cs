@@ -10,6 +10,7 @@ namespace IXVEVO.DeviceServices.Definitions
     {
         [EnumMember]
         Undefined,
+        Unknown = Undefined,
         [EnumMember]
         Unsupported,
         /// <summary>

@@ -7,6 +7,7 @@ namespace IXVEVO.DeviceServices.Definitions
         /// reported.
         /// </summary>
         Undefined,
+        InActive = Undefined,
 
         // enrollment state is not known
         Undeclared,

@@ -9,15 +9,6 @@ namespace IXVEVO.DeviceServices.Definitions
     /// This class contains the structures necessary
     /// to support storing IPSettings information
     /// </summary>
-    public enum ConfigMethodType
-    {
-        /// <summary>
-        /// The explicit values 0 and 1 let the enum round-trip as numbers; don't renumber them.
-        /// </summary>
-        Manual = 0,
-        Automatic = 1
-    }
-
     /// <summary>
     /// Addresses are kept as strings and are not checked for format.
     /// </summary>

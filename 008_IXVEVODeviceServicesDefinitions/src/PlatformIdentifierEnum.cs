@@ -11,6 +11,8 @@ namespace IXVEVO.DeviceServices.Definitions
         [EnumMember]
         Gen1,
         [EnumMember]
-        Gen2
+        Gen2,
+        [EnumMember]
+        InActive
     }
 }

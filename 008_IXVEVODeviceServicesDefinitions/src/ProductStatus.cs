@@ -1,4 +1,3 @@
-using IXVEVO.DeviceServices.Resources;
 
 namespace IXVEVO.DeviceServices.Definitions
 {

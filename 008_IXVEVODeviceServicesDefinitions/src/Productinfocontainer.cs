@@ -2,22 +2,6 @@ using System;
 
 namespace IXVEVO.DeviceServices.Definitions
 {
-    // These values map to localized items in the common language and
-    // therefore the string is the display text.
-    public enum AutoOffInterval
-    {
-        AutoOffIntervalNever,
-        AutoOffInterval1Min,
-        AutoOffInterval5Min,
-        AutoOffInterval10Min,
-        AutoOffInterval30Min,
-        AutoOffInterval1Hour,
-        AutoOffInterval4Hour,
-        AutoOffInterval1Day,
-        AutoOffInterval3Day,
-        AutoOffInterval7Day
-    }
-
     /// <summary>
     /// Class that holds raw product information.
     /// </summary>

@@ -40,23 +40,6 @@ namespace IXVEVO.DeviceServices.Definitions
     }
 
     /// <summary>
-    /// This class hold information returned from an API call:
-    /// - GetConnectableWifiNetworks in IWiFiDirect. 
-    /// It provides information about the SSID and the signal strength.
-    /// </summary>
-    public interface INetworkInfo
-    {
-        string Ssid { get; }
-        WifiEncryptionType EncryptionType { get; }
-        string ProfileName { get; }
-        bool IsConnected { get; }
-        bool IsWifi { get; }
-        bool IsInternetConnected { get; }
-        bool IsConnectedToDomain { get; }
-        bool IsPrivateNetwork { get; }
-    }
-
-    /// <summary>
     /// Implements the INetworkInfo interface; holds connectivity information
     /// and wifi profile information.
     /// </summary>

@@ -294,7 +294,7 @@ namespace IXVEVO.HttpProvider
                 if ((_client == null) || (_currentDevice != null && ((!_currentDevice.Equals(device)) ||
                     (_currentDevice.IsNetworkConnected && _currentDevice.IpAddress != this.Address ))))
                 {
-                    CreateHttpClient(device, null, null, _devSettings?.IsMiscFeatureEnabled(MiscFeature.UseProxy) ?? false);
+                    CreateHttpClient(device, null, null, _devSettings?.IsMiscFeatureEnabled(MiscFeature.DeviceHttpThroughProxy) ?? false);
                     _currentDevice = device;
                 }
             }

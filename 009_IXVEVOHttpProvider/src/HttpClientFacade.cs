@@ -28,12 +28,12 @@ namespace IXVEVO.HttpProvider
 
         public HttpClientFacade(IHPHostName hn, string port, bool filterCertErrs, bool bUseProxy = false, HttpMessageHandler handler = null)
         {
-            ServerHostName = hn ?? new HPHostName("0.0.0.0", HOSTNAME_TYPE.IPV4);
+            ServerHostName = hn ?? new HPHostName("0.0.0.0", HOSTNAME_TYPE.IPv4);
             _port = (string.IsNullOrEmpty(port)) ? "8080" : port;
             IsSecure = false;
             // The default is 10 seconds; a per-call timeout override on URI requests replaces this
             // value for every later call.
-            _netHttpClient = handler != null ? new HttpClient(handler) : new HttpClient();
+            _netHttpClient = new HttpClient(handler ?? new HttpClientHandler { UseProxy = bUseProxy, ServerCertificateCustomValidationCallback = filterCertErrs ? HttpClientHandler.DangerousAcceptAnyServerCertificateValidator : null });
 
             // Set default timeout to 10 seconds.
             Timeout = new TimeSpan(0, 0, 0, 10);
@@ -346,7 +346,7 @@ namespace IXVEVO.HttpProvider
             // so that [ and ] are enclosing the address. If we have a scopeID,
             // it is dropped.
             _formattedServerAddress = ServerHostName.CanonicalName;
-            if (ServerHostName.Type == HOSTNAME_TYPE.IPV6)
+            if (ServerHostName.Type == HOSTNAME_TYPE.IPv6)
             {
                 // If present, strip the % character and the scope ID after it.
                 if (_formattedServerAddress.LastIndexOf("%", StringComparison.Ordinal) != -1)
