@@ -17,7 +17,6 @@ using Android.Graphics.Drawables;
 using AlroTec.Android.Adapters;
 using Android.Preferences;
 using AlroTec.Android.Activities;
-using Android.Service.QuickSettings;
 using AlroTec.Android.Fragments;
 using AlroTec.Android.Utils;
 using Chimera.ViewModels;
@@ -26,7 +25,6 @@ using Chimera.Scan.DataModel;
 using AlroTec.Android.interfaces;
 using AlroTec.Android.Recievers;
 using Android.Support.V4.Content;
-using HPScanPCL;
 using Chimera.Common.DataModel;
 using AlroTec.Android.CustomViews;
 using IXVEVO.LogHelper;
@@ -153,16 +151,18 @@ namespace AlroTec.Android
 
 			leftDataSet = new List<int>();
 			leftDataSetAfterResource = new List<int>();
-			leftDataSet.Add(Resource.String.scannersTitle);
-			leftDataSet.Add(Resource.String.plugins);
-			leftDataSet.Add(Resource.String.menu_language);
-			leftDataSet.Add(Resource.String.menu_help);
-			leftDataSet.Add(Resource.String.settings);
+			// The entries are the ones NavigationListAdapter's click handler opens.
+			leftDataSet.Add(Resource.String.hp_navigation_remote_services);
+			leftDataSet.Add(Resource.String.hp_navigation_delivery_status);
+			leftDataSet.Add(Resource.String.hp_navigation_help_and_support);
+			leftDataSet.Add(Resource.String.hp_navigation_preference);
 			if (vmMaster.AppSettingsVM.DeveloperSettingsEnabled)
 			{
-				leftDataSet.Add(Resource.String.developerSettings_title);
+				leftDataSet.Add(Resource.String.hp_navigation_developer_settings);
 			}
-			leftDataSetAfterResource.Add(Resource.String.menu_about);
+			leftDataSetAfterResource.Add(Resource.String.hp_navigation_jetadvantage_store);
+			leftDataSetAfterResource.Add(Resource.String.hp_navigation_cloud_print11);
+			leftDataSetAfterResource.Add(Resource.String.hp_navigation_about);
 
 			list_item.Adapter = new NavigationListAdapter(this, leftDataSet);
 			list_after_resource.Adapter = new NavigationListAdapter(this, leftDataSetAfterResource);

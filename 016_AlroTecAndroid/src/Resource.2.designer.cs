@@ -4,7 +4,7 @@ namespace AlroTec.Android
 {
 	public partial class Resource
 	{
-		public class String
+		public partial class String
 		{
 			public const int About = 2131230945;
 

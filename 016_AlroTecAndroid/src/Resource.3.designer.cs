@@ -3,7 +3,6 @@
 namespace AlroTec.Android {
 	
 	
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		public partial class Style {
 			static Style() {
@@ -13,7 +12,7 @@ namespace AlroTec.Android {
 			private Style() {
 			}
 		}
-		public class Xml {
+		public partial class Xml {
 			// aapt resource value: 0x7f070000
 			public const int file_paths = 2131165184;
 			

@@ -19,7 +19,7 @@ namespace AlroTec.Android
 			}
 		}
 
-		public class Integer
+		public partial class Integer
 		{
 
 			// aapt resource value: 0x7f090005
@@ -101,7 +101,7 @@ namespace AlroTec.Android
 			}
 		}
 
-		public class Interpolator
+		public partial class Interpolator
 		{
 
 			// aapt resource value: 0x7f060000
@@ -132,7 +132,7 @@ namespace AlroTec.Android
 			}
 		}
 
-		public class Layout
+		public partial class Layout
 		{
 
 			// aapt resource value: 0x7f030000
@@ -646,7 +646,7 @@ namespace AlroTec.Android
 			}
 		}
 
-		public class Menu
+		public partial class Menu
 		{
 
 			// aapt resource value: 0x7f0f0000

@@ -13,7 +13,6 @@ using Android.Util;
 using Android.Support.V4.Content;
 using Android.Net.Wifi;
 using Android.Text.Format;
-using Android.Media;
 using Android.Locations;
 using Android.Views.InputMethods;
 using Android.Support.V7.App;
@@ -22,26 +21,13 @@ using Android.Support.V7.Widget;
 using Chimera.Destinations;
 using Chimera.Destinations.Tenzing;
 using Chimera.Destinations.DataModel;
-using Chimera.Destinations.Attributes.RenderingHints;
-using Chimera.Destinations.Attributes.SmartLinking;
-using Chimera.Destinations.Attributes.TransportProtocols;
-using Chimera.Destinations.Services;
-using Chimera.Scan.Services;
 using Chimera.Common;
 using Chimera.Common.DataModel;
-using Chimera.Common.SystemIntegration;
 using Chimera.ViewModels;
 using Chimera.Scan.DataModel;
-using Chimera.Jobs.DataModel;
-using Chimera.ServicesManager;
 
-using AlroTec.Android.Adapter;
 using AlroTec.Android.Activities;
 using AlroTec.Android.Fragments;
-using AlroTec.Android.SystemServices;
-using AlroTec.Android.Helpers;
-using AlroTec.Files;
-using AlroTec.Utilities;
 using static AndroidHUD.AndHUD;
 using static Android.Content.Context;
 using Android.Runtime;
@@ -51,14 +37,10 @@ using Android.Graphics.Drawables;
 using Android.Support.V4.Graphics;
 using AlroTec.Android.CustomViews;
 using HP.SwaggerServices;
-using AlroTec.Android.Broadcasts;
 using IXVEVO.LogHelper;
 
 using EmbeddedResources;
-using HPScanPCL.Diagnostics;
 using Java.IO;
-using Android.Hardware;
-using Android.Media.Effects;
 using Java.Nio;
 
 namespace AlroTec.Android
@@ -318,7 +300,7 @@ namespace AlroTec.Android
             }
         }
 
-        public void SetToolbar(string toolbarTitle, int toolbarIcon, int toolbarResId, int photoCount, int photoSelected, bool isRefresh)
+        public void SetToolbar(string toolbarTitle, int toolbarIcon, int toolbarResId, int photoCount = -1, int photoSelected = -1, bool isRefresh = false)
         {
             System.Console.WriteLine("Toolbar is null" + toolbarResId);
             global::Android.Support.V7.Widget.Toolbar toolbar = appCompatActivity.FindViewById<global::Android.Support.V7.Widget.Toolbar>(toolbarResId);

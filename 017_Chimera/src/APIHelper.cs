@@ -2,10 +2,7 @@ using System.Threading.Tasks;
 
 using Newtonsoft.Json;
 
-using IXVEVO.LPM.Utility;
-using IXVEVO.LPM.Logger;
 using Plugin.Connectivity.Abstractions;
-using IXVEVO.HPLP;
 
 using IXVEVO.MdnsDiscovery;
 using System.Net.Sockets;
@@ -19,7 +16,6 @@ using Plugin.HPAppSettings;
 using Plugin.HPAppSettings.Abstractions;
 using System;
 using System.Net.Http.Headers;
-using IXVEVO.LPM.Products;
 using System.IO;
 using System.Net.Http;
 using Chimera.Destinations.HillaryApi;
@@ -29,6 +25,7 @@ using Xamarin.Auth;
 using System.Linq;
 using Android.App;
 using Android.Net;
+using Uri = System.Uri;
 using Chimera.APIHelper;
 
 namespace Chimera

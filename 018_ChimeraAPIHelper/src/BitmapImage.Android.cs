@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using Chimera.APIHelper.iOSExtension;
 using Java.Interop;
 using IXVEVO.LogHelper; 
 

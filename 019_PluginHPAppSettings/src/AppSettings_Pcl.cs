@@ -324,7 +324,7 @@ namespace Plugin.HPAppSettings
 
             try
             {
-                visitedPageList = await _appStorage.Restore<VisitedPage>("VisitedPages.xml", AppStorageType.local).ConfigureAwait(false);
+                visitedPageList = await _appStorage.Restore<VisitedPage>("VisitedPages.xml", AppStorageType.Local).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
@@ -343,7 +343,7 @@ namespace Plugin.HPAppSettings
             {
                 // A failed save is logged under the SaveAppSettingsList name, not this method's
                 // own name.
-                result = await _appStorage.SaveList<VisitedPage>("VisitedPages.xml", AppStorageType.local, VisitedPage).ConfigureAwait(false);
+                result = await _appStorage.SaveList<VisitedPage>("VisitedPages.xml", AppStorageType.Local, VisitedPage).ConfigureAwait(false);
             }
             catch (Exception ex)
             {

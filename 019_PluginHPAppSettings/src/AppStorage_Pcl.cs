@@ -157,16 +157,19 @@ namespace Plugin.HPAppSettings
             IHPFolder folderResult = null;
             var fileSystem = new HPFileSystem();
 
-            // Any other storageType gives null, and the callers treat that as "no file" or a
-            // failed write.
+            // Roaming has its own folder; every other kind is kept in local storage.
             switch (storageType)
             {
-                case AppStorageType.local:
+                case AppStorageType.Local:
+                case AppStorageType.Document:
+                case AppStorageType.UserSettings:
+                case AppStorageType.Persisted:
+                case AppStorageType.LocalSettings:
                     // This call has no ConfigureAwait(false), so it can resume on the caller's
                     // context.
                     folderResult = await fileSystem.GetLocalStorageFolderAsync();
                     break;
-                case AppStorageType.roaming:
+                case AppStorageType.Roaming:
                     folderResult = fileSystem.RoamingStorage;
                     break;
             }

@@ -801,7 +801,7 @@ namespace Com.HP.Mobile.Capture.Sdk.Capture
 				if (id_onError_Lcom_hp_mobile_capture_sdk_capture_CaptureException_ == IntPtr.Zero)
 					id_onError_Lcom_hp_mobile_capture_sdk_capture_CaptureException_ = JNIEnv.GetMethodID (class_ref, "onError", "(Lcom/hp/mobile/capture/sdk/capture/CaptureException;)V");
 				JValue* __jargs = stackalloc JValue [1];
-				__jargs [0] = new JValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
+				__jargs [0] = new JValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Throwable) p0).Handle);
 				// The invoker always makes a virtual call. It has no managed subclass path because
 				// it only wraps Java objects.
 				JNIEnv.CallVoidMethod  (Handle, id_onError_Lcom_hp_mobile_capture_sdk_capture_CaptureException_, __jargs);
@@ -957,7 +957,7 @@ namespace Com.HP.Mobile.Capture.Sdk.Capture
 				// callback, in the order of the Java signature.
 				JValue* __jargs = stackalloc JValue [3];
 				__jargs [0] = new JValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
-				__jargs [1] = new JValue ((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
+				__jargs [1] = new JValue ((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Throwable) p1).Handle);
 				__jargs [2] = new JValue ((p2 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p2).Handle);
 				JNIEnv.CallVoidMethod  (Handle, id_onImageCapture_Lcom_hp_mobile_capture_sdk_model_SceneInfo_Lcom_hp_mobile_capture_sdk_capture_CaptureException_Lcom_hp_mobile_capture_sdk_capture_CaptureSession_SceneProcessingCompletion_, __jargs);
 			}

@@ -28,7 +28,6 @@ using Android.Provider;
 using static Android.Resource;
 using Android.Graphics;
 
-using Android.App.Job;
 using Android.Support.V4.App;
 using Android.Support.V7.App;
 using Android.Net;

@@ -9,7 +9,6 @@ using Chimera.Common;
 using AlroTec.Android.Fragments;
 using Chimera.Common.DataModel;
 using IXVEVO.LogHelper;
-using HPScanPCL;
 using AlroTec.Android.CustomViews;
 using AlroTec.Android.Utils;
 using Chimera.Discovery.DataModel;
@@ -27,6 +26,22 @@ namespace AlroTec.Android.Activities
         public interface BackPressCallBack
         {
             void onBackPressedCallback();
+        }
+        /// <summary>
+        /// Sent as the TransitionIntentTag extra when a template's copy opens this screen.
+        /// </summary>
+        public enum ActivityState
+        {
+            TemplateShortcut = TransitionIntent.CreateShortcut
+        }
+        /// <summary>
+        /// Sent as the TransitionIntentTag extra to the scanner selection: changing a job's source
+        /// asks for the current or all jobs (SSA_SS_F), a shortcut's source is only selected (SSA_SS).
+        /// </summary>
+        public enum TRANSITION
+        {
+            REDIRECT_TO_JOBMODIFY_SOURCE_SETTING = TransitionIntent.SSA_SS_F,
+            REDIRECT_TO_CREATE_SOURCE_SETTING = TransitionIntent.SSA_SS
         }
         public static bool isCopy;
         private ViewModelMaster vmMaster;

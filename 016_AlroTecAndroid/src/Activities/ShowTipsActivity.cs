@@ -12,7 +12,6 @@ using AlroTec.Android.Utils;
 using Android.Text;
 using Android.Text.Style;
 using Android.Text.Method;
-using AlroTec.Android.Utility;
 using Chimera.Common;
 
 namespace AlroTec.Android.Activities

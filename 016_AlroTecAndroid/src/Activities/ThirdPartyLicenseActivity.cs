@@ -8,7 +8,6 @@ using Android.Widget;
 using Android.OS;
 
 using AlroTec.Android.Utils;
-using AlroTec.Android.Utility;
 using AlroTec.Android.CustomViews;
 
 namespace AlroTec.Android.Activities

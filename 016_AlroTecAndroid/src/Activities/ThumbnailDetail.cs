@@ -9,13 +9,11 @@ using Android.Views;
 using Android.Widget;
 using Chimera.Common;
 using Chimera.ImageProcessing;
-using Chimera.Utils;
 using Chimera.ViewModels;
 using CrashlyticsKit;
 using AlroTec.Android.Adapters;
 using AlroTec.Android.DragHelper;
 using AlroTec.Android.Fragments;
-using AlroTec.Localization;
 using System;
 
 namespace AlroTec.Android.Activities

@@ -10,7 +10,6 @@ using Android.Runtime;
 using AlroTec.Android.Fragments;
 using AlroTec.Android.Recievers;
 using AlroTec.Android.Utils;
-using BradaNor.Android;
 using System;
 using System.Threading.Tasks;
 using static Android.Resource;
@@ -21,6 +20,7 @@ using AlroTec.Android.interfaces;
 using AlroTec.Android.CustomViews;
 using Android.Views;
 using System.Diagnostics;
+using Activity = Android.App.Activity;
 using Chimera.Common;
 
 namespace AlroTec.Android.Activities
@@ -139,7 +139,7 @@ namespace AlroTec.Android.Activities
             {
                 if (FragmentManager.FindFragmentById<DeviceListFragment>(Resource.Id.frag_list) is DeviceListFragment fragment)
                 {
-                    fragment.ScanFullfilmentSelection(isRestart: false, fromDisableP2P: true);
+                    fragment.ScanFullfilmentSelection(fromWFD: false, backButton: true);
                 }
             }
             else

@@ -12,7 +12,6 @@ namespace AlroTec.Android.Adapters
     using global::Android.Views;
     using global::Android.Widget;
     using global::Android.Support.V4.Content;
-    using global::Android.Support.V4.Content.Res;
 
     using Java.Lang;
     using Java.Lang.Reflect;

@@ -9,17 +9,14 @@ using Chimera.ViewModels.DataModel;
 using Android.OS;
 using Android.Graphics;
 using Chimera.Destinations.DataModel;
-using AlroTec.Android.Views;
 using Android.Support.V4.Content;
 using AlroTec.Android.Utils;
 using Android.Support.V4.App;
 using Android.Support.V7.App;
 using DryIoc;
 using Chimera.ViewModels;
-using AlroTec.Common.Common;
 using AlroTec.Android.Activities;
 using AlroTec.Android.CustomViews;
-using Chimera.Common.Logging;
 
 namespace AlroTec.Android.Adapters
 {

@@ -8,7 +8,6 @@ namespace AlroTec.Android.Adapters
     using global::Android.Graphics;
     using global::Android.Content;
     using global::Android.Support.V4.Content;
-    using global::Android.Support.V4.Content.Res;
     using Chimera.ViewModels;
     using Chimera.Common;
     using AlroTec.Android.CustomViews;

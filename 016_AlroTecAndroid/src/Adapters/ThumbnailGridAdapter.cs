@@ -17,7 +17,7 @@ using static AlroTec.Android.Fragments.ThumbnailFragment;
 using Chimera.ImageProcessing;
 using System.ComponentModel;
 using AlroTec.Android.Activities;
-using Chimera.Common.Logging;
+using AlroTec.Android.Utils;
 using static AlroTec.Android.DragHelper.SimpleItemTouchHelperCallback;
 
 namespace AlroTec.Android.Adapters

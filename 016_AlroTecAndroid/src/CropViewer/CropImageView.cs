@@ -7,7 +7,6 @@ using Android.Widget;
 using Chimera.Common;
 using Chimera.ViewModels;
 using AlroTec.Android.Fragments;
-using Java.Math;
 using System;
 
 namespace AlroTec.Android.CropViewer

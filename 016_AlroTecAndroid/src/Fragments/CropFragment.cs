@@ -247,7 +247,7 @@ namespace AlroTec.Android.Fragments
         /// </summary>
         private void ResetCropRectangles()
         {
-            if (reinitializeRectValues && Build.VERSION.SdkInt >= BuildVersionCodes.Pie && IsCropRectsSame())
+            if (reinitializeRectValues && Build.VERSION.SdkInt >= BuildVersionCodes.P && IsCropRectsSame())
             {
                 reinitializeRectValues = false;
                 _viewerVM.CropRect = _initialCropRect;

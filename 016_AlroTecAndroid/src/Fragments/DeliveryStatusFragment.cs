@@ -16,7 +16,6 @@ using AlroTec.Android.CustomViews;
 using AlroTec.Android.Adapters;
 using Android.Support.V7.App;
 using Chimera.Destinations.Tenzing;
-using CrashlyticsKit.Droid.Core;
 
 namespace AlroTec.Android.Fragments
 {
@@ -70,7 +69,7 @@ namespace AlroTec.Android.Fragments
                 global::Android.App.Application.SynchronizationContext.Post((o) => RefreshJob(), null);
             };
 
-            _vmMaster.JobVM.StartAutoRefresh();
+            _vmMaster.JobVM.StartAutoRefresh(refreshAllJobs: true);
             _vmMaster.DispatchVM.DispatchEventSend += DispatchEventHandler;
 
             // Only the job selected when the screen starts is watched; a job selected later gets
@@ -198,7 +197,7 @@ namespace AlroTec.Android.Fragments
         {
             _isLoading = true;
 
-            _spinnerDialog = _utility.ShowActivitySpinner(_activity);
+            _spinnerDialog = _utility.ShowActivitySpinner(_activity, "");
             _spinnerDialog.Show();
 
             // The adapter is rebuilt both before and after the request, so the list shows the

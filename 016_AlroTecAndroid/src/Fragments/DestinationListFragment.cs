@@ -5,7 +5,6 @@ namespace AlroTec.Android.Fragments
     using System.Threading;
 
     using global::Android.App;
-    using global::Android.App.Job;
     using global::Android.Content;
     using global::Android.OS;
     using global::Android.Widget;
@@ -265,9 +264,9 @@ namespace AlroTec.Android.Fragments
 
         public void onBackPressedCallback()
         {
-            // When auto-send is on and not Off, but no destination is chosen yet, the user is
+            // When auto-send is on and not idle, but no destination is chosen yet, the user is
             // asked to confirm before leaving instead of leaving at once.
-            if (vmMaster.ShortcutVM.AutoSend && AutoSendManager.Instance.status != AutoSendStatus.Off && vmMaster.ShortcutVM.DestinationList.Count == 0)
+            if (vmMaster.ShortcutVM.AutoSend && AutoSendManager.Instance.status != AutoSendManager.AutoSendStatus.None && vmMaster.ShortcutVM.DestinationList.Count == 0)
             {
                 _utility?.ShowBackDialog(_activity);
             }

@@ -361,7 +361,7 @@ namespace AlroTec.Android.Fragments
         {
             
             // While an automatic send is in progress, Back asks first instead of closing.
-            if (_vmMaster.ShortcutVM.AutoSend && AutoSendManager.Instance.status != AutoSendStatus.Standby)
+            if (_vmMaster.ShortcutVM.AutoSend && AutoSendManager.Instance.status != AutoSendManager.AutoSendStatus.None)
             {
                 _utility?.ShowBackDialog(_activity);
                 return;

@@ -16,13 +16,13 @@ using System.Threading;
 using Java.Lang;
 using IXVEVO.LogHelper;
 using Android.Content;
-using HP.HPSDK.Common.Storage;
 
 using AlroTec.Android.Adapters;
 using AlroTec.Android.Activities;
 using AlroTec.Android.CustomViews;
 using AlroTec.Android.Utils;
 using System.Diagnostics;
+using Activity = Android.App.Activity;
 using AlertDialog = Android.Support.V7.App.AlertDialog;
 
 namespace AlroTec.Android.Fragments

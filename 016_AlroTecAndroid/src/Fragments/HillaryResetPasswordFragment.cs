@@ -15,7 +15,6 @@ using Chimera.ViewModels;
 using AlroTec.Android.Activities;
 using AlroTec.Android.CustomViews;
 using AlroTec.Android.Recievers;
-using AlroTec.Android.Interface;
 using System.Threading;
 
 namespace AlroTec.Android.Fragments

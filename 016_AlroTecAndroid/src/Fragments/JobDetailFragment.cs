@@ -95,7 +95,7 @@ namespace AlroTec.Android.Fragments
 					RefreshJob();
 				}, null);
 			};
-			_vmMaster.JobVM.StartAutoRefresh();
+			_vmMaster.JobVM.StartAutoRefresh(refreshAllJobs: false);
 
 			// Subscriptions are made in OnStart and removed in OnStop on SelectedJob. If
 			// SelectedJob is replaced in between, the old job keeps its handlers.

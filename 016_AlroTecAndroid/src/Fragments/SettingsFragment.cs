@@ -8,7 +8,6 @@ using Chimera.Common;
 using IXVEVO.LogHelper;
 using AlroTec.Android.Activities;
 using AlroTec.Android.CustomViews;
-using AlroTec.Android.Helpers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using Activity = Android.App.Activity;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -14,14 +15,12 @@ using Android.Widget;
 using AlroTec.Android;
 using AlroTec.Android.Activities;
 using Chimera;
-using Chimera.Capture;
 using Chimera.Common;
 using Chimera.ViewModels.DataModel;
 using Chimera.ViewModels;
 using Java.IO;
 using Java.Lang;
 using AlroTec.Android.DragHelper;
-using BradaNor.Android.Utilities;
 using Fragment = Android.App.Fragment;
 
 namespace AlroTec.Android.Fragments

@@ -13,10 +13,9 @@ namespace AlroTec.Android.Fragments
     using Chimera.Common;
     using Chimera.Destinations.Tenzing;
     using Recievers;
-    using DeviceServices.SwaggerResponse;
     using IServiceConnection = global::Android.Content.IServiceConnection;
     using Fragment = global::Android.App.Fragment;
-    using static Chimera.Common.Utilities;
+    using static AlroTec.Android.Utilities;
 
     /// <summary>
     /// Lists shortcut templates and lets the user sign in to load cloud destinations; the sign-in

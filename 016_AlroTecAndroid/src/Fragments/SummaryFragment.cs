@@ -26,7 +26,6 @@ using Android.Preferences;
 using Fragment = Android.App.Fragment;
 using IDialogInterfaceOnClickListener = Android.Content.IDialogInterfaceOnClickListener;
 using Chimera.Destinations.Tenzing;
-using Chimera.Configuration;
 using System.Collections.Generic;
 using Android.Support.V4.Content;
 using Android.Graphics.Drawables;

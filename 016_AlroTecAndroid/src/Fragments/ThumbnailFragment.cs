@@ -22,10 +22,9 @@ using Chimera.Common;
 using Chimera.Scan.DataModel;
 using Chimera.Destinations.DataModel;
 using Chimera.ViewModels;
-using ThumbnailViewer = AlroTec.Android.Activities.ThumbnailViewer;
-using ScannerSelectionActivity = AlroTec.Android.Activities.ScannerSelectionActivity;
+using ThumbnailViewer = AlroTec.Android.ThumbnailViewer;
+using ScannerSelectionActivity = AlroTec.Android.ScannerSelectionActivity;
 using AlertDialog = Android.Support.V7.App.AlertDialog;
-using Android.App.Job;
 using Java.IO;
 using Android.Support.V4.Content;
 
@@ -1622,7 +1621,7 @@ namespace AlroTec.Android.Fragments
                         alert.Dismiss();
                     }
                     DetachEventHandlers();
-                    global::Android.Content.Intent intent = new global::Android.Content.Intent(_activity, typeof(global::AlroTec.Android.Activities.HomeScreen));
+                    global::Android.Content.Intent intent = new global::Android.Content.Intent(_activity, typeof(global::AlroTec.Android.HomeScreen));
                     global::Android.Support.V4.App.NavUtils.NavigateUpTo(_activity, intent);
                     _activity.Finish();
                 }

@@ -221,7 +221,7 @@ namespace AlroTec.Android.Fragments
 				if (url != null)
 				{
 					utility.isWELVAVELLogin = true;
-					utility.NavigateToWebview(Activity, url + "&locale=" + utility.GetLocale());
+					utility.NavigateToWebview(Activity, url + "&locale=" + utility.GetLocale(), false, false, false, -1);
 				}
 			}
 		}
@@ -322,7 +322,7 @@ namespace AlroTec.Android.Fragments
 							// Started as well as bound, so the authorization work can outlive this
 							// binding after UnBindService.
 							Activity.StartService(destAuth);
-							mBound = Activity.BindService(destAuth, iServiceConnection, Bind.Auto);
+							mBound = Activity.BindService(destAuth, iServiceConnection, Bind.AutoCreate);
 #pragma warning restore CS0618 // Type or member is obsolete
 						}
 						else
@@ -352,7 +352,7 @@ namespace AlroTec.Android.Fragments
 					var destAuth = new Intent(ScanServicesAction.DestinationAuthorization.ToString(), null, Activity, typeof(ScanJAServices));
 #pragma warning disable CS0618 // Type or member is obsolete
 					Activity.StartService(destAuth);
-					mBound = Activity.BindService(destAuth, iServiceConnection, Bind.Auto);
+					mBound = Activity.BindService(destAuth, iServiceConnection, Bind.AutoCreate);
 #pragma warning restore CS0618 // Type or member is obsolete
 				}
 				else

@@ -25,7 +25,7 @@ namespace AlroTec.Android.Recievers
 
         /// <summary>
         /// Maps the action string, which must equal a DispatchEvent name, to that event. Actions
-        /// that match nothing are dropped. A null action throws.
+        /// that are no DispatchEvent name are dropped. A null action throws.
         /// </summary>
         public override void OnReceive(Context context, Intent intent)
         {
@@ -61,6 +61,11 @@ namespace AlroTec.Android.Recievers
             else if (action.Equals(Chimera.ViewModels.DispatchEvent.AddShortcutTaskStacked.ToString()))
             {
                 this.callback.OnBroadcastReceived(Chimera.ViewModels.DispatchEvent.AddShortcutTaskStacked);
+            }
+            else if (Enum.TryParse(action, out Chimera.ViewModels.DispatchEvent dispatchEvent))
+            {
+                // The dispatch results the home screen registers for (Success, JobError...).
+                this.callback.OnBroadcastReceived(dispatchEvent);
             }
         }
     }

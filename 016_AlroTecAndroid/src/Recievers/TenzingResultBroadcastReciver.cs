@@ -18,8 +18,8 @@ namespace AlroTec.Android.Recievers
         private Fragment _outerClass;
 
         /// <summary>
-        /// This field is kept across broadcasts, so an action that matches nothing reuses the
-        /// previous result, or the default value on the first broadcast.
+        /// This field is kept across broadcasts, so an action that is no TenzingResult name reuses
+        /// the previous result, or the default value on the first broadcast.
         /// </summary>
         private TenzingResult _TenzingResult;
 
@@ -69,6 +69,14 @@ namespace AlroTec.Android.Recievers
             else if (action.Equals(TenzingResult.Unauthorized.ToString()))
             {
                 _TenzingResult = TenzingResult.Unauthorized;
+            }
+            else
+            {
+                // The other results the screens register for (NoInternet, Account_Active,
+                // Page_Load_Error...) are sent under their own names too.
+                TenzingResult namedResult;
+                if (Enum.TryParse(action, out namedResult))
+                    _TenzingResult = namedResult;
             }
 
 

@@ -1,13 +1,12 @@
 using Chimera.Common;
 
-using HP.Capture.SmartTasks;
+using IXVEVO.Capture.SmartTasks;
 using IXVEVO.HttpProvider;
 using IXVEVO.HttpProvider.Abstractions;
 
 using System;
 
 using DryIoc;
-using DryIoc.MefAttributedModel;
 
 using Android.App;
 using Android.OS;

@@ -3,7 +3,6 @@ using Android.OS;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
-using Android.Media;
 using IXVEVO.LogHelper;
 using Java.IO;
 using Xamarin.Auth;
@@ -24,7 +23,7 @@ namespace Chimera.APIHelper
 			return new HttpContentFacade(content);
 		}
 	
-		public override IDiscoveryServerFactory DiscoveryServerFactory()
+		public override Chimera.Discovery.IDiscoveryServerFactory DiscoveryServerFactory()
 		{
 			return new Chimera.Discovery.DiscoveryServerFactory();
 		}

@@ -1,8 +1,6 @@
 using System;
 using Android.Content;
 using Android.Graphics;
-using Android.Hardware;
-using Android.Media;
 using Android.OS;
 using Android.Runtime;
 using Android.Util;

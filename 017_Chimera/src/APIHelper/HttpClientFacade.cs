@@ -328,7 +328,7 @@ namespace Chimera.APIHelper
 
                         if (netResponse != null)
                         {
-                            return new HttpResponseMessageFacade(netResponse as HttpResponseMessage);
+                            return netResponse;
                         }
                         else
                         {

@@ -5,11 +5,11 @@ using IXVEVO.LogHelper;
 
 namespace Chimera.APIHelper
 {
-	public class TrustingHttpClientHandler
+	public partial class TrustingHttpClientHandler
 	{
 		public static HttpClient BuildHttpClient(bool bFilterOutCertErrors, bool bUseProxy, TimeSpan timeout)
 		{
-			var handler = new Chimera.ApiHelper.TrustingHttpClientHandler.AllTrustingAndroidClientHandler() { UseProxy = bUseProxy };
+			var handler = new Chimera.APIHelper.TrustingHttpClientHandler.AllTrustingAndroidClientHandler() { UseProxy = bUseProxy };
 
 			handler.IgnoreAllCertErrors = bFilterOutCertErrors;
 			handler.AutomaticDecompression = DecompressionMethods.GZip;

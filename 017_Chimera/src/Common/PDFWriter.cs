@@ -65,7 +65,7 @@ namespace Common
            "endobj\r";
         private const string PDF_ENDFILE_4 =
             "xref\r" +
-            "1 {0}\r" +
+            "0 {0}\r" +
             "0000000000 65535 f \r" +
             "{1}" +
             "trailer\r" +

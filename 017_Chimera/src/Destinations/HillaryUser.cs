@@ -1,6 +1,5 @@
 using Chimera.Destinations.HillaryApi;
 using Chimera.ViewModels.DataModel;
-using Chimera.Globals;
 using Chimera.Destinations.DataModel;
 
 

@@ -17,7 +17,6 @@ using Chimera.Destinations.Tenzing;
 using System.Globalization;
 using Chimera.APIHelper;
 using System.IO;
-using Chimera.DataModel.Destination;
 
 namespace Chimera.Destinations
 {
@@ -520,7 +519,7 @@ namespace Chimera.Destinations
             };
 
             bool UseDev = (DeveloperSettings.Instance.TenzingService == TenzingServices.AWSdev);
-            IHttpClient restClient = APIHelperInstance.Instance.CreateHttpClient(UseDev, UseRetryBackOffStrategy: true, timeout: TimeSpan.FromSeconds(60));
+            IHttpClient restClient = APIHelperInstance.Instance.CreateHttpClient(UseDev, bUseProxy: true, timeout: TimeSpan.FromSeconds(60));
             restClient.DefaultRequestHeaders = Headers;
             restClient.ExpectContinueHeader = false;
             return restClient;

@@ -116,7 +116,7 @@ namespace Chimera.ImageProcessing
             }
 
         }
-        public async Task<bool> RenderThumbnail(Chimera.Scan.DataModel.CapturedImage image, bool isInitialThumbnail)
+        public async Task<bool> RenderThumbnail(Chimera.Scan.DataModel.CapturedImage image, bool isInitialThumbnail = false)
         {
             using (var log = new Logging(this, "RenderThumbnail"))
             {
@@ -196,7 +196,7 @@ namespace Chimera.ImageProcessing
                                 {
                                     WorkingImage sclImg = new WorkingImage();
                                     Rect r = new Rect(0, 0, baseImg.Width * scale, baseImg.Height * scale);
-                                    _xform.Resample(baseImg, sclImg, r, false, outScale: ref outScale);
+                                    _xform.Resample(baseImg, sclImg, r, false, false, outScale: ref outScale);
                                     baseImg = sclImg;
                                     cRect.Scale(scale);
                                 }
@@ -210,7 +210,7 @@ namespace Chimera.ImageProcessing
                                 baseImg = await LoadWorkingImage(image.OriginalFilename, false, desiredWidth, desiredHeight);
                                 WorkingImage dstImg = new WorkingImage();
                                 Rect r = new Rect(0, 0, desiredWidth, desiredHeight);
-                                _xform.Resample(baseImg, dstImg, r, false, outScale: ref outScale);
+                                _xform.Resample(baseImg, dstImg, r, false, false, outScale: ref outScale);
                                 baseImg = dstImg;
                             }
 
@@ -291,7 +291,7 @@ namespace Chimera.ImageProcessing
 
                     double xxx = 1.0;
                     WorkingImage dstImg = new WorkingImage();
-                    _xform.Resample(srcImg, dstImg, ThumbnailSize, false, outScale: ref xxx);
+                    _xform.Resample(srcImg, dstImg, ThumbnailSize, false, false, outScale: ref xxx);
                     srcImg = dstImg;
 
                     await SaveWorkingImage(srcImg, image._ThumbBaseFilename);
@@ -461,7 +461,7 @@ namespace Chimera.ImageProcessing
                             {
                                 WorkingImage sclImg = new WorkingImage();
                                 Rect r = new Rect(0, 0, baseImg.Width * scale, baseImg.Height * scale);
-                                _xform.Resample(baseImg, sclImg, r, true, outScale: ref outScale);
+                                _xform.Resample(baseImg, sclImg, r, true, false, outScale: ref outScale);
                                 baseImg = sclImg;
                                 cRect.Scale(scale);
                             }
@@ -477,7 +477,7 @@ namespace Chimera.ImageProcessing
                             // We can just use the Resampling provided by the IXVEVO Api to save time. (This was already tested)
                             WorkingImage dstImg = new WorkingImage();
                             Rect r = new Rect(0, 0, DisplaySize.Width, DisplaySize.Height);
-                            _xform.Resample(baseImg, dstImg, r, true, outScale: ref outScale);
+                            _xform.Resample(baseImg, dstImg, r, true, false, outScale: ref outScale);
                             baseImg = dstImg;
                         }
 

@@ -171,7 +171,7 @@ namespace Chimera.ImageProcessing
         /// <param name="dstHeight"></param>
         /// <param name="BiDirection"></param>
         /// <returns></returns>
-        public double CalcScaleFactor(int srcWidth, int srcHeight, int dstWidth, int dstHeight, bool BiDirection)
+        public double CalcScaleFactor(int srcWidth, int srcHeight, int dstWidth, int dstHeight, bool BiDirection = false)
         {
             double dstRatio = (double)dstHeight / (double)dstWidth;
             double srcRatio = (double)srcHeight / (double)srcWidth;

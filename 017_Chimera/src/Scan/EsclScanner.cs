@@ -331,7 +331,7 @@ namespace Chimera.Scan
                                     // For a feeder job, a 404 on NextDocument is how the device
                                     // signals that no further page exists. For a platen job it is
                                     // a plain failure.
-                                    if (_settings.Source == InputSource.ADF) //If ADF, success, else failure
+                                    if (_settings.Source == InputSource.Adf) //If ADF, success, else failure
                                     {
                                         //Device claims to have lied about the status.  Check again and get the real status
                                         ScanStatus realStat = await GetScanStatus();
@@ -654,9 +654,9 @@ namespace Chimera.Scan
                 }
 
                 InputSourceCapsType sourceSettings = new InputSourceCapsType();
-                if (settings.Source == InputSource.ADF)
+                if (settings.Source == InputSource.Adf)
                 {
-                    if (settings.AdfMode != AdfDuplexType.duplexNone)
+                    if (settings.AdfMode != AdfDuplexType.simplex)
                     {
                         targeteSclSetting.Duplex = true;
                         targeteSclSetting.DuplexSpecified = true;
@@ -957,7 +957,7 @@ namespace Chimera.Scan
                     }
                     else if (_eSclScanCaps.MakeAndModel.ToLower().Contains("scanjet"))
                     {
-                        if (source == InputSource.ADF)
+                        if (source == InputSource.Adf)
                         {
                             _bestGuessQFactor = 94;      //Use the old Chimera low QFactor for SOD ADF
                         }

@@ -265,7 +265,7 @@ namespace Chimera.Scan
                 st.DocumentParameters.ImagesToTransfer = 1;
                 // ImagesToTransfer stays 1 for the platen. The feeder uses 0, and the device is
                 // then left to deliver however many pages are loaded.
-                if ((settings.Source == InputSource.Feeder) && (se.ADF != null) && (se.ADF.ADFSupported))
+                if ((settings.Source == InputSource.Adf) && (se.ADF != null) && (se.ADF.ADFSupported))
                 {
                     st.DocumentParameters.ImagesToTransfer = 0;
                     // Duplex is only requested when the caller asks for it and the feeder reports
@@ -360,7 +360,7 @@ namespace Chimera.Scan
                     MediaFront = new MediaSideOverrideType()
                 };
 
-                if (settings.ColorGray == ColorType.Color)
+                if (settings.ColorGray == DataType.Color)
                 {
                     // Colour modes are always read from the platen capabilities, even for feeder
                     // jobs. RGB24 is preferred over RGB48.
@@ -668,7 +668,7 @@ namespace Chimera.Scan
 
                                 // An empty feeder reply while the device is idle is taken as the
                                 // end of the stack, not an error.
-                                if (!hasImageData && (scansettings_.Source == InputSource.Feeder) && (ret == ScanStatus.OK)) ret = ScanStatus.AdfEmpty;
+                                if (!hasImageData && (scansettings_.Source == InputSource.Adf) && (ret == ScanStatus.OK)) ret = ScanStatus.AdfEmpty;
 
                                 if (ret == ScanStatus.ScanInUse) ret = ScanStatus.OK;
                             }
@@ -685,7 +685,7 @@ namespace Chimera.Scan
                             ret = ScanStatus.Canceled;
                             break;
                         case SoapBase.SoapError.ClientErrorNoImagesAvailable:
-                            if (scansettings_.Source == InputSource.Feeder)
+                            if (scansettings_.Source == InputSource.Adf)
                             {
                                 ret = ScanStatus.AdfEmpty;
                             }

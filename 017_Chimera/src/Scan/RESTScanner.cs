@@ -563,7 +563,7 @@ namespace Chimera.Scan
                 s.ContentTypeSpecified = true;
                 s.ContentType = (settings.Content == ContentType.Document) ? Settings.ContentType.Document : Settings.ContentType.Photo;
                 s.Format = (settings.Format == DataFormat.JPG) ? Settings.Format.Jpeg : Settings.Format.Raw;
-                s.ColorSpace = (settings.ColorGray == ColorGray.Gray) ? ColorSpace1.Gray : ColorSpace1.Color;
+                s.ColorSpace = (settings.ColorGray == DataType.Gray) ? ColorSpace1.Gray : ColorSpace1.Color;
                 s.InputSource = (settings.Source == InputSource.Flatbed) ? Settings.InputSource.Platen : Settings.InputSource.Adf;
                 // CalcQFactor always returns 1 in this class, so the compression choice does not
                 // change what is sent.
@@ -636,7 +636,7 @@ namespace Chimera.Scan
                     // The duplex area uses the sensor minimums together with the duplexer's own
                     // maximums.
                     _scanCaps.duplexSupport = ((_ledmScanCaps.Adf.AdfOptions.Contains(Settings.AdfOption.Duplex)) ? 
-                        AdfDuplexType.duplexMechanical : AdfDuplexType.duplexNone);
+                        AdfDuplexType.duplexMechanical : AdfDuplexType.simplex);
 
                     if (_scanCaps.duplexSupport == AdfDuplexType.duplexMechanical)
                     {

@@ -4,7 +4,6 @@ using PCLStorage;
 using HP.SwaggerServices;
 using IXVEVO.LogHelper;
 using System.Threading.Tasks;
-using ImagingPCL;
 using Chimera.Common;
 using System.Threading;
 
@@ -48,8 +47,8 @@ namespace Chimera.Scan
 
                     // on the 81XX for a duplex ADF scan.
                     // we must do odd pages, then even pages.
-                    bool isDuplexADF = (scansettings_.Source == ScanSource.ADF) &&
-                        scansettings_.AdfMode != ScanAdfMode.Simplex;
+                    bool isDuplexADF = (scansettings_.Source == InputSource.Adf) &&
+                        scansettings_.AdfMode != AdfDuplexType.simplex;
                     bool requiredOddsOnly = isDuplexADF && pageCount % 2 == 1;
                     bool requiredEvensOnly = isDuplexADF && pageCount % 2 == 0;
                     bool oddsCollected = isDuplexADF && pageCount > 1;
@@ -86,7 +85,7 @@ namespace Chimera.Scan
                             using (var file = await outFile.OpenAsync(FileAccess.ReadAndWrite))
                                 file.Write(img, 0, img.Length);
                             ret = ScanStatus.OK;
-                            if (scansettings_.Source == ScanSource.ADF)
+                            if (scansettings_.Source == InputSource.Adf)
                             {
                                 // When the ADF is empty, RetrieveImage is called once more and its
                                 // result is ignored; ret stays OK.

@@ -5,9 +5,8 @@ using System.Threading.Tasks;
 using System.Xml;
 using Chimera.Common;
 using Chimera.Common.Serialization.WsDiscovery;
-using Chimera.Common.Serialization.WdpDeviceDescription;
 using Chimera.Common.Serialization.WdpScan;
-using Chimera.Common.Serialization.SoapScan;
+using SoapBase = Chimera.Common.Serialization.SoapScan.SoapBase;
 using IXVEVO.LogHelper;
 using System.IO;
 using System.Text;
@@ -284,7 +283,7 @@ namespace Chimera.Scan
                 {
                     using (var resp = await SoapPost(envelope, Timeouts.StandardTimeout))
                     {
-                        if (resp != null && resp.StatusCode == 200)
+                        if (resp != null && (int)resp.StatusCode == 200)
                         {
                             Envelope respEnv = await DeserializeResponseEnvelope(resp);
                             if (respEnv.body.WSValidateScanTicketResponseType != null)
@@ -355,7 +354,7 @@ namespace Chimera.Scan
                     lastError = SoapBase.SoapError.Ok;
                     using (var resp = await SoapPost(envelope, Timeouts.LongTimeout))
                     {
-                        if (resp?.StatusCode == 200)
+                        if ((int?)resp?.StatusCode == 200)
                         {
                             Envelope respEnv = await DeserializeResponseEnvelope(resp);
                             if (respEnv.body.WSCreateScanJobResponseType != null)
@@ -512,7 +511,7 @@ namespace Chimera.Scan
                     using (var resp = await SoapPost(envelope, 2 * Timeouts.LongTimeout))
                     {
                         bool success = false;
-                        if (resp?.StatusCode == 200)
+                        if ((int?)resp?.StatusCode == 200)
                         {
                             // The Content-Type is looked up first in the response headers and then
                             // in the content headers. Without it, there is no boundary and the
@@ -676,7 +675,7 @@ namespace Chimera.Scan
                 {
                     using (var resp = await SoapPost(envelope, Timeouts.StandardTimeout))
                     {
-                        if (resp?.StatusCode == 200)
+                        if ((int?)resp?.StatusCode == 200)
                         {
                             return (await DeserializeResponseEnvelope(resp))
                                 .body.WSGetScannerElementsResponseType.ScannerElements[SOAP_OK];
@@ -762,7 +761,7 @@ namespace Chimera.Scan
                     {
                         case ScanStatus.AdfCoverOpen:
                         case ScanStatus.AdfEmpty:
-                        case ScanStatus.AdfHasPage:
+                        case ScanStatus.MorePagesAvailable:
                         case ScanStatus.AdfJammed:
                             return status;
                         default:
@@ -977,7 +976,7 @@ namespace Chimera.Scan
                 };
                 // The deepest fallback takes the first supported type and reports
                 // InvalidParameter, but the ticket still carries that type.
-                if (settings.ColorGray == Color.Color)
+                if (settings.ColorGray == DataType.Color)
                 {
                     if (colorTypesSupported.Contains(ColorWKVType.RGB24))
                     {
@@ -1096,7 +1095,7 @@ namespace Chimera.Scan
                     {
                         using (var resp = await SoapPost(envelope, Timeouts.StandardTimeout))
                         {
-                            if (resp != null && resp.StatusCode == 200)
+                            if (resp != null && (int)resp.StatusCode == 200)
                             {
                                 return ScanStatus.OK;
                             }

@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Chimera.Common;
+using Shortcut = Chimera.ViewModels.DataModel.Shortcut;
 
 namespace Chimera.ViewModels
 {
@@ -130,7 +131,7 @@ namespace Chimera.ViewModels
             try
             {
                 // Throws when SelectedJob is null; the catch turns that into "no refresh needed".
-                bool hasRunningDestinations = SelectedJob.Shortcut.DestinationList.Any(d => d.Status == DestinationState.Delivering || d.Status == DestinationState.Idle || d.Status == DestinationState.DestAuth);
+                bool hasRunningDestinations = SelectedJob.Shortcut.DestinationList.Any(d => d.Status == Destinations.DataModel.DestinationState.Delivering || d.Status == Destinations.DataModel.DestinationState.Idle || d.Status == Destinations.DataModel.DestinationState.DestAuth);
                 bool isJobRefreshNeeded = (SelectedJob.State == JobState.DispatchComplete && hasRunningDestinations) || (SelectedJob.State == JobState.JobComplete && hasRunningDestinations);
                 Logging.Write("Selected job refresh needed is {0}", isJobRefreshNeeded);
                 return isJobRefreshNeeded;
@@ -323,7 +324,7 @@ namespace Chimera.ViewModels
 								// Null or unknown server states fall back to Idle, which
 								// IsSelectedJobRefreshNeeded still counts as running, so polling
 								// continues.
-								DestinationState currentState = DestinationState.Idle;
+								Destinations.DataModel.DestinationState currentState = Destinations.DataModel.DestinationState.Idle;
 								if (sendJobDestinationState != null && TenzingHelper.MapTenzingDestinationStateToDestinationState.ContainsKey(sendJobDestinationState))
 								{
 									currentState = TenzingHelper.MapTenzingDestinationStateToDestinationState[sendJobDestinationState];
@@ -337,7 +338,7 @@ namespace Chimera.ViewModels
 								if (j.Shortcut.DestinationList[i].Status != currentState)
 								{
 									j.Shortcut.DestinationList[i].Status = currentState;
-									if (currentState == DestinationState.Failure)
+									if (currentState == Destinations.DataModel.DestinationState.Failure)
 									{
 										// track this instance support needs it
 										DataAcquisitionService.Instance.TrackEventInformation("Tenzing Send", "Failures", $"Failures {j.Shortcut.DestinationList[i].Type}", 0);
@@ -350,10 +351,10 @@ namespace Chimera.ViewModels
 							// user nothing to act on, so it is resolved here. For example, one
 							// destination in Failure and one in Complete gives
 							// CompleteWithFailures, and only failures gives Failure.
-							if( !j.Shortcut.DestinationList.Any( d=>d.Status == DestinationState.DestAuth || d.Status == DestinationState.Retry) && js == JobDispatchState.AttentionNeeded)
+							if( !j.Shortcut.DestinationList.Any( d=>d.Status == Destinations.DataModel.DestinationState.DestAuth || d.Status == Destinations.DataModel.DestinationState.Retry) && js == JobDispatchState.AttentionNeeded)
 							{
 								Logging.Write("Job state is attention needed, but there are no user serviceable jobs.");
-								if( j.Shortcut.DestinationList.Any( d=>d.Status == DestinationState.Complete))
+								if( j.Shortcut.DestinationList.Any( d=>d.Status == Destinations.DataModel.DestinationState.Complete))
 								{
 									Logging.Write("A destination failed but at least one completed, set to completewithfailures.");
 									js = JobDispatchState.CompleteWithFailures;
@@ -361,7 +362,7 @@ namespace Chimera.ViewModels
 									Logging.Write("A destination failed and none completed, mark as failure.");
 									js = JobDispatchState.Failure;
 								}
-							}else if( j.Shortcut.DestinationList.All(d=>d.Status == DestinationState.Complete))
+							}else if( j.Shortcut.DestinationList.All(d=>d.Status == Destinations.DataModel.DestinationState.Complete))
 							{
 								js = JobDispatchState.Complete;
 							}

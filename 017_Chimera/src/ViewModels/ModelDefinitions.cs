@@ -1,15 +1,11 @@
-using Chimera.Plugins;
 using System.Net.Http.Headers;
 using Chimera.Common;
 using Chimera.Discovery.DataModel;
 using PCLStorage;
-using Chimera.Util;
 using Newtonsoft.Json.Linq;
-using Chimera.Util.FileManager;
 using Plugin.Connectivity;
 using Chimera.Scan.DataModel;
 using Chimera.Destinations.DataModel;
-using Chimera.ViewModels.Localization;
 
 namespace Chimera.ViewModels
 {
@@ -25,19 +21,24 @@ namespace Chimera.ViewModels
         On,
         Off,
         Toggle,
+        SelectAll,
+        Unselect,
     }
 
     public enum RDirection
     {
         Left,
         Right,
-        UpsideDown
+        UpsideDown,
+        Clockwise,
+        CounterclockWise,
     }
 
     public enum TemplateType
     {
         Scanner,
-        Camera
+        Camera,
+        Generic,
     }
 
     public enum DestinationState
@@ -45,6 +46,11 @@ namespace Chimera.ViewModels
         Undefined,
         Selected,
         Configured,
+        Created,
+        Waiting,
+        TimedOut,
+        MissingCredentials,
+        LimitOfCreditsReached,
     }
 
     public enum CaptureState
@@ -53,7 +59,13 @@ namespace Chimera.ViewModels
         Processing,
         Canceled,
         ScanUnreachable,
-        ScanError
+        ScanError,
+        Cancelled,
+        Capturing,
+        Error,
+        Neutral,
+        Scanning,
+        Unreachable,
     }
 
     /// <summary>
@@ -72,6 +84,29 @@ namespace Chimera.ViewModels
         OutOfMemoryFailure,
         UnrecoverableFailure,
         DispatchError,
+        AddShortcutFrdHomePageLoginResult,
+        AddShortcutTaskAbout2Return,
+        AddShortcutTaskStacked,
+        AuthorizationRequired,
+        Copy,
+        CopyTooBig,
+        DestinationNotReachable,
+        DestinationRejectedFiles,
+        DetailViewDestinationLaunchedEvent,
+        DetailViewDestinationSelectedEvent,
+        EmailAndCopy,
+        EmailAndThumbnailTooBig,
+        EmailTooBig,
+        JobCancelled,
+        JobError,
+        LaunchedShortcutSetup,
+        LaunchedShortcutSetupFromHomePageEvent,
+        NoDestinationReached,
+        OutOfMemory,
+        Share,
+        ShareTooBig,
+        Success,
+        ThumbnailDestinationTooBig,
     }
     /// <summary>
     /// jobId identifies the job the event applies to.
@@ -99,6 +134,26 @@ namespace Chimera.ViewModels
             Complete,
             Error,
             TenzingAuth,
+            NotRequired,
+            SendingImages,
+            Default,
+            CancelledUserFull,
+            CountingDispatched,
+            Dispatched,
+            Dispatching,
+            Failed,
+            InternalClientError,
+            LargeFiles,
+            None,
+            OneDestinationError,
+            PendingFailure,
+            PendingFull,
+            Printed,
+            Registered,
+            SignInToSend,
+            Submitted,
+            UploadError,
+            UploadSuccess,
         }
         /// <summary>
         /// NoCurrentJob is the zero value, so a default JobState means no job.
@@ -114,7 +169,5 @@ namespace Chimera.ViewModels
             JobComplete,
             Error,
         }
-
-        public delegate void JobStateDelegate(Job CurrJob);
     }
 }

@@ -150,7 +150,7 @@ namespace Chimera.ViewModels
             
                 _selectedDestinationIndex = -1;
 
-                _stringProvider = StringProvider.Instance;
+                _stringProvider = Common.StringProvider.Instance;
                 _storedCredentials = _apiHelper.CreateStoredCredentials();
 				
                 CreateEnumLists();
@@ -624,6 +624,17 @@ namespace Chimera.ViewModels
                     await SaveToStorage().ConfigureAwait(false);
                 }
             }
+        }
+
+        /// <summary>
+        /// Shortcut and file names become names of files and folders (on the phone and at the
+        /// destinations), so they must not hold a character a file name cannot; errorText gives the
+        /// ones found, each once.
+        /// </summary>
+        public bool IsValidStringForName(string name, out string errorText)
+        {
+            errorText = string.Join(" ", (name ?? "").Where(c => "\\/:*?\"<>|".IndexOf(c) >= 0).Distinct());
+            return errorText.Length == 0;
         }
 
         /// <summary>
@@ -2333,7 +2344,7 @@ namespace Chimera.ViewModels
                     {
                         if (FromFlatbed && t.Item1 == InputPaperSource.Flatbed)
                             _paperSourceList.Add(t);
-                        if (FromADF && t.Item1 == InputPaperSource.Adf)
+                        if (FromADF && t.Item1 == InputPaperSource.AdfIfLoaded)
                             _paperSourceList.Add(t);
 
                     }

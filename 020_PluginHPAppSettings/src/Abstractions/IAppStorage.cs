@@ -11,7 +11,15 @@ namespace Plugin.HPAppSettings.Abstractions
         /// These numbers may be stored, so keep Local at 0 and Roaming at 1.
         /// </summary>
         Local = 0,
-        Roaming = 1
+        Roaming = 1,
+        Document = 2,
+        UserSettings = 3,
+        Persisted = 4,
+        /// <summary>
+        /// The same kind as Persisted, so what is saved under one name is read back under the other.
+        /// </summary>
+        InternalStorage = Persisted,
+        LocalSettings = 5
     }
 
     /// <summary>

@@ -11,7 +11,27 @@ namespace Chimera.Destinations.DataModel
         Dropbox,
         Box,
         OneDrive,
-        GoogleDrive
+        GoogleDrive,
+        Blank,
+        Cloud,
+        DefaultFolder,
+        Fax,
+        File,
+        FolderBox,
+        FolderDropBox,
+        FolderEvernote,
+        FolderGoogle,
+        FolderOneDrive,
+        JPEG,
+        Mixed,
+        NotApplicable,
+        Note,
+        Others,
+        PDF,
+        Print,
+        RSideload,
+        RSideloadOneTouch,
+        Slingbox,
     }
 
     /// <summary>
@@ -27,5 +47,13 @@ namespace Chimera.Destinations.DataModel
         Failure,
         DestAuth,
         Cancelled,
+        Dispatched,
+        Dispatching,
+        ErrorAccountNotConnected,
+        ErrorDestinationNotAuthorized,
+        Incomplete,
+        Pending,
+        PendingCountExceeded,
+        Success,
     }
 }

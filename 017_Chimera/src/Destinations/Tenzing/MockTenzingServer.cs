@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using Chimera.Common;
-using Chimera.DataModel;
-using Chimera.DataModel.Destination;
-using Chimera.DataModel.Utility;
 using Chimera.APIHelper;
 using Chimera.Destinations.DataModel;
 using Chimera.Destinations.TenzingApi;
-using Chimera.PLS;
 using Chimera.ViewModels;
 using IXVEVO.LogHelper;
 

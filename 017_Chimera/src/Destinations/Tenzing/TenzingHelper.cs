@@ -5,25 +5,16 @@ using Destinations.Tenzing;
 using Chimera.Destinations.TenzingApi;
 using System.Runtime.Serialization.Json;
 using Chimera.Destinations.DataModel;
-using Chimera.Extensions;
 using Plugin.Connectivity;
-using ImagingPCL.Abstractions;
-using ImagingPCL;
-using Chimera.Interfaces;
-using Chimera.Services;
-using IXVEVO.SimpleSetupLibrary.Authorization;
-using Chimera.Views;
-using ImagingCommon.Authorization;
 using Chimera.ViewModels;
-using IXVEVO.SimpleSetupLibrary;
 using Chimera.ViewModels.DataModel;
-using Chimera.API;
 using IXVEVO.Capture.SmartTasks;
 using IXVEVO.LogHelper;
 using System.Net.Http;
 using System.Globalization;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
+using DestinationState = Chimera.Destinations.DataModel.DestinationState;
 
 namespace Chimera.Destinations.Tenzing
 {

@@ -6,11 +6,9 @@ using Chimera.Destinations.TenzingApi;
 using Plugin.HPAppSettings;
 using Plugin.HPAppSettings.Abstractions;
 using Chimera.APIHelper;
-using Chimera.Enums;
 using System.Threading;
 using System.IO;
 using IXVEVO.LogHelper;
-using Chimera.Models;
 using Chimera.Common;
 using Newtonsoft.Json;
 

@@ -1,6 +1,5 @@
 using Chimera.APIHelper;
 using IXVEVO.LogHelper;
-using IXVEVO.SimpleSetupLibrary;
 using Plugin.Connectivity.Abstractions;
 using System;
 using System.Collections.Generic;

@@ -3,11 +3,9 @@ using Chimera.Destinations.DataModel;
 using Chimera.Destinations.TenzingApi;
 using Chimera.ViewModels;
 using Chimera.ViewModels.DataModel;
-using Chimera.ViewModels.UI;
 using IXVEVO.Capture.SmartTasks;
 using IXVEVO.HttpProvider.Abstractions;
 using IXVEVO.LogHelper;
-using HPScanPCL.Destinations.Tenzing;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,8 +14,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Job = IXVEVO.Capture.SmartTasks.Job;
-using SwaggerResponse = IXVEVO.Capture.SmartTasks.SwaggerResponse;
 using Destination = Chimera.Destinations.TenzingApi.Destination;
+using Shortcut = Chimera.Destinations.TenzingApi.Shortcut;
 using Chimera.ViewModels.Analytics;
 
 

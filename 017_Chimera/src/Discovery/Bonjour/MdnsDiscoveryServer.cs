@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Chimera.APIHelper;
 using Chimera.Discovery.DataModel;
-using Chimera.Discovery.InternalHelper;
 using IXVEVO.LogHelper;
 using IXVEVO.MdnsDiscovery;
 using EventHandler = System.EventHandler;

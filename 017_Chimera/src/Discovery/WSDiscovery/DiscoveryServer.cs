@@ -69,6 +69,15 @@ namespace Chimera.Discovery.WSDiscovery
 
         public event EventHandler Started;
 
+        /// <summary>
+        /// The interfaces to probe on: every up, non-loopback IPv4 interface for the multicast
+        /// group, or one default-interface entry (0) when the address is a plain address.
+        /// </summary>
+        protected List<int> GetInterfaces()
+        {
+            return IsMulticastGroup ? Hostnames.GetHostNames().ToList() : new List<int> { 0 };
+        }
+
         public async Task<bool> Start(TimeSpan discoveryTime)
         {
             using (new Logging(this))
@@ -80,7 +89,7 @@ namespace Chimera.Discovery.WSDiscovery
                 deviceList_.ItemList.Clear();
 
                 // Get a list of network adapter addresses (names) so that we can bind to each one.
-                List<int> localAddressList = Hostnames.GetHostNames().ToList();
+                List<int> localAddressList = GetInterfaces();
                 Task<bool>[] tasks = new Task<bool>[localAddressList.Count];
 
                 // For each network adapter...
@@ -122,7 +131,7 @@ namespace Chimera.Discovery.WSDiscovery
                 deviceList_.ItemList.Clear();
 
                 // Get a list of network adapter addresses (names) so that we can bind to each one.
-                foreach (var subnet in Hostnames.GetHostNames().ToList())
+                foreach (var subnet in GetInterfaces())
                 {
                     Stop(subnet);
                 }
@@ -150,8 +159,12 @@ namespace Chimera.Discovery.WSDiscovery
                     {
                         // The interface address from Hostnames is converted to network byte order
                         // before being passed as the multicast interface.
-                        udpClient.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, IPAddress.HostToNetworkOrder(localNetworkAddress));
-                        udpClient.JoinMulticastGroup(IPAddress.Parse(wsdiscoHostName));
+                        // A plain (unicast) WS-Discovery address is sent to directly.
+                        if (IsMulticastGroup)
+                        {
+                            udpClient.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, IPAddress.HostToNetworkOrder(localNetworkAddress));
+                            udpClient.JoinMulticastGroup(IPAddress.Parse(wsdiscoHostName));
+                        }
                     }
                     catch (Exception)
                     {
@@ -203,7 +216,10 @@ namespace Chimera.Discovery.WSDiscovery
                         {
                             // The group is left before the using block disposes the client; if
                             // Stop has already disposed it, the exception is logged and ignored.
-                            udpClient.DropMulticastGroup(IPAddress.Parse(wsdiscoHostName));
+                            if (IsMulticastGroup)
+                            {
+                                udpClient.DropMulticastGroup(IPAddress.Parse(wsdiscoHostName));
+                            }
                         }
                         catch (ObjectDisposedException)
                         {
@@ -543,7 +559,7 @@ namespace Chimera.Discovery.WSDiscovery
                 deviceList_.ItemList.Clear();
 
                 // Get a list of network adapter addresses (names) so that we can bind to each one.
-                List<int> localAddressList = Hostnames.GetHostNames().ToList();
+                List<int> localAddressList = GetInterfaces();
 
                 foreach (var subnet in localAddressList)
                 {                   

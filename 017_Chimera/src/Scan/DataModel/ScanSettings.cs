@@ -1,6 +1,5 @@
 using System.Net.Http.Headers;
 using Chimera.ImageProcessing.DataModel;
-using Chimera.ViewModels.Localization;
 
 namespace Chimera.Scan.DataModel
 {

@@ -97,7 +97,7 @@ namespace Chimera.Scan.DataModel
             }
         }
 
-        public void OPC(bool image)
+        public void OPC(bool image = false)
         {
             // True announces a new Image, false a new Filename; either way any pending dimension
             // change follows.

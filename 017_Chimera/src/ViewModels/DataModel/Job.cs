@@ -16,6 +16,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
+using Destination = Chimera.Destinations.DataModel.Destination;
 
 namespace Chimera.ViewModels.DataModel
 {
@@ -74,6 +75,22 @@ namespace Chimera.ViewModels.DataModel
         }
         private readonly ObservableCollection<CapturedImage> _ImageCollection;
         public ObservableCollection<CapturedImage> ImageCollection { get { return _ImageCollection; } }
+
+        public Job()
+        {
+            _ImageCollection = new ObservableCollection<CapturedImage>();
+        }
+
+        /// <summary>
+        /// A new job for a capture with the shortcut: its stamp names its image folder and holds its creation time.
+        /// </summary>
+        public Job(Shortcut shortcut) : this()
+        {
+            Shortcut = shortcut;
+            JobStamp = "Job" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+            _JobState = JobState.Created;
+        }
+
         public void AddImage(CapturedImage Img)
         {
             _ImageCollection.Add(Img);

@@ -30,6 +30,7 @@ namespace Android.OS
     public static class Environment
     {
         public static readonly string DirectoryDcim = "DCIM";
+        public static readonly string DirectoryPictures = "Pictures";
 
         /// <summary>External storage is the folder "external" in the app's data folder.</summary>
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)

@@ -1,12 +1,58 @@
-// Stand-in for the Android platform: java.lang as the bindings see it.
+// Stand-in for the Android platform: java.lang.Object as a JNI peer, and java.lang.String.
+// A Java object here is a managed object named by a handle (Android.Runtime.JniHandles). An object made
+// with the parameterless constructor is its own Java object; a binding's (IntPtr, JniHandleOwnership)
+// constructor wraps the Java object a handle names (a stand-in of a Java class, see JavaStandIns).
 using System;
+using Android.Runtime;
+using Java.Interop;
 
 namespace Java.Lang
 {
-    public class Object : IDisposable
+    [Register ("java/lang/Object", DoNotGenerateAcw=true)]
+    public class Object : IJavaObject, IJavaPeerable, IDisposable
     {
+        static readonly JniPeerMembers _members = new XAPeerMembers ("java/lang/Object", typeof (Object));
+
+        IntPtr handle;
+        object javaObject;
+
         public Object()
         {
+            javaObject = this;
+            handle = JniHandles.IdOf (this);
+        }
+
+        public Object(IntPtr handle, JniHandleOwnership transfer)
+        {
+            if (handle != IntPtr.Zero)
+                SetHandle (handle, transfer);
+        }
+
+        public IntPtr Handle => handle;
+
+        public JniObjectReference PeerReference => new JniObjectReference (handle);
+
+        public virtual JniPeerMembers JniPeerMembers => _members;
+
+        protected virtual IntPtr ThresholdClass => JNIEnv.FindClass ("java/lang/Object");
+
+        protected virtual Type ThresholdType => typeof (Object);
+
+        /// <summary>Binds this peer to the Java object the handle names; the handle's reference is released as transfer says.</summary>
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
+        {
+            javaObject = JniHandles.AttachPeer (this, value, transfer);
+            handle = javaObject == null ? IntPtr.Zero : value;
+        }
+
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
+        {
+            return (T) JavaStandIns.GetObject (handle, transfer, typeof (T));
+        }
+
+        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
+        {
+            return GetObject<T> (handle, transfer);
         }
 
         public static implicit operator Object(string value)
@@ -14,11 +60,36 @@ namespace Java.Lang
             return value == null ? null : new String(value);
         }
 
-        public virtual void Dispose()
+        public static implicit operator Object(bool value)
         {
+            return new Boolean (value);
+        }
+
+        public Class Class => Class.FromType (GetType ());
+
+        public void Dispose()
+        {
+            Dispose (true);
+            GC.SuppressFinalize (this);
+        }
+
+        /// <summary>Unbinds the peer: a later GetObject for the same Java object makes a new one.</summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            if (javaObject == null || javaObject == this)
+                return;
+            JniHandles.DetachPeer (this, javaObject);
+            handle = IntPtr.Zero;
+            javaObject = null;
+        }
+
+        public override string ToString()
+        {
+            return javaObject != null && javaObject != this ? javaObject.ToString () : base.ToString ();
         }
     }
 
+    [Register ("java/lang/String", DoNotGenerateAcw=true)]
     public sealed class String : Object
     {
         readonly string _value;

@@ -140,9 +140,9 @@ namespace Chimera.Common.Serialization.LEDM
                 if (this._httpClient == null)
                 {
                     this._httpClient = ApiHelper.CreateHttpClient(
-                        cookieContainerSupport: true,
-                        useCacheIfPresent: false,
-                        timeoutTimeSpan: TimeSpan.FromMinutes(5));
+                        bIgnoreCertErrors: true,
+                        bUseProxy: false,
+                        timeout: TimeSpan.FromMinutes(5));
                 }
                 this._httpClient.ClearAcceptHeader();
                 this._httpClient.AddAcceptHeader("text/xml");

@@ -5,6 +5,7 @@ namespace Chimera.Common.Serialization.SoapScan
     using IXVEVO.LogHelper;
     using System;
     using System.IO;
+    using System.Net;
     using System.Net.Http;
     using System.Text;
     using System.Threading;
@@ -18,7 +19,23 @@ namespace Chimera.Common.Serialization.SoapScan
         /// <summary>
         /// SOAP UDP discovery port.
         /// </summary>
-        private readonly int discoPort_ = 3702;
+        private readonly int discoPort_ = WsdGroupPort;
+
+        /// <summary>
+        /// The WS-Discovery group, 239.255.255.250:3702 unless the environment variable
+        /// ALROTEC_WSD_ADDRESS ("host:port", e.g. 127.0.0.1:3702) points it elsewhere.
+        /// </summary>
+        private static readonly string[] WsdGroup = (Environment.GetEnvironmentVariable("ALROTEC_WSD_ADDRESS") ?? "239.255.255.250:3702").Split(':');
+        private static readonly int WsdGroupPort = int.Parse(WsdGroup[1]);
+
+        /// <summary>
+        /// False when the WS-Discovery address is a plain (unicast) address, which is sent to
+        /// directly without joining a group.
+        /// </summary>
+        protected bool IsMulticastGroup
+        {
+            get { return IPAddress.Parse(this.wsdiscoHostName).GetAddressBytes()[0] >= 224; }
+        }
 
         /// <summary>
         /// SOAP error codes
@@ -86,7 +103,7 @@ namespace Chimera.Common.Serialization.SoapScan
         /// <summary>
         /// SOAP WS-Discovery multicast IP address.
         /// </summary>
-        protected string wsdiscoHostName = "239.255.255.250";
+        protected string wsdiscoHostName = WsdGroup[0];
 
         /// <summary>
         /// SOAP URL.
@@ -229,13 +246,13 @@ namespace Chimera.Common.Serialization.SoapScan
                     }
                 }
 
-                IHttpClient http = ApiHelper.CreateHttpClient(insecure: true, ntlm: false, timeout: TimeSpan.FromMinutes(5));
+                IHttpClient http = ApiHelper.CreateHttpClient(bIgnoreCertErrors: true, bUseProxy: false, timeout: TimeSpan.FromMinutes(5));
 
-                http.DefaultRequestHeaders.Add("Content-Type", "application/soap+xml;charset=\"utf-8\"");
                 http.AddAcceptHeader("text/xml");
 
                 IHttpResponseMessage resp = null;
-                IHttpContent content = ApiHelper.CreateHttpContent(new StringContent(envelope));
+                // The SOAP Content-Type belongs on the content, not on the client's headers.
+                IHttpContent content = ApiHelper.CreateHttpContent(new StringContent(envelope, Encoding.UTF8, "application/soap+xml"));
 
                 CancellationTokenSource linkedTokenSource = null;
 

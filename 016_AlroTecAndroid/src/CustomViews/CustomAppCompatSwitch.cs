@@ -1,0 +1,25 @@
+using Android.Content;
+using Android.Graphics;
+using Android.Util;
+using Android.Support.V7.Widget;
+
+namespace AlroTec.Android.CustomViews
+{
+    /// <summary>
+    /// SwitchCompat that uses the regular bundled font; BaseActivity.OnCreateView puts it in place of a
+    /// SwitchCompat of a layout.
+    /// </summary>
+    class CustomAppCompatSwitch : SwitchCompat
+    {
+        public CustomAppCompatSwitch(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            SetCustomTypeFace();
+        }
+
+        void SetCustomTypeFace()
+        {
+            Typeface tf = Typeface.CreateFromAsset(global::Android.App.Application.Context.Assets, "fonts/LantaNix_Rg.ttf");
+            SetTypeface(tf, TypefaceStyle.Normal);
+        }
+    }
+}

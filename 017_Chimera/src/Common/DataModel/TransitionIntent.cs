@@ -1,0 +1,41 @@
+namespace Chimera.Common.DataModel
+{
+    /// <summary>Why a screen was opened; screens pass it on to the next as the int extra "TransitionIntent".</summary>
+    public enum TransitionIntent
+    {
+        Unknown,
+        NoOp,
+        ADD_DESTINATION_AUTOSEND_AUTH,
+        AddDestination,
+        ConfigSetting,
+        CreateShortcut,
+        DefaultScanWizard,
+        EditJob,
+        FromModify,
+        FromThumbnail,
+        FromThumbnailSettings,
+        FromThumbnailUnreachable,
+        Hillary,
+        HillaryAuth,
+        HomeScreentoWifiDirect,
+        Local,
+        ModifyConnectionSettings,
+        ModifyFromPrinter,
+        NAVIGATE_FROM_MAIN_SETTINGS,
+        NAVIGATIATE_FROM_REVIEW_SCREEN,
+        OpenDestinationSettingsFromAppSettings,
+        OpenWELVAVELAuthentication,
+        PP_SS_U,
+        SSA_SS,
+        SSA_SS_F,
+        SS_A,
+        ScanFullfilmentSelection,
+        ScanUnrichable,
+        SelectNewDevice,
+        SendToTenzingDestinationIncompleteUserHasAccess,
+        ShortcutRefresh,
+        ToRetake,
+        WifiDirectSetup,
+        default_share,
+    }
+}
