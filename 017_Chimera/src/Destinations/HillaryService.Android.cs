@@ -72,9 +72,9 @@ namespace Chimera.Destinations
             {
                 if (_authServicePort == null)
                 {
-                    return _authServer;
+                    return Chimera.Common.Hostnames.CloudAddress(_authServer);
                 }
-                return $"{_authServer}:{_authServicePort}";
+                return Chimera.Common.Hostnames.CloudAddress(new UriBuilder(_authServer) { Port = int.Parse(_authServicePort) }.Uri.AbsoluteUri);
             }
         }
 
@@ -84,9 +84,9 @@ namespace Chimera.Destinations
             {
                 if (_sendServicePort == null)
                 {
-                    return _sendServer;
+                    return Chimera.Common.Hostnames.CloudAddress(_sendServer);
                 }
-                return $"{_sendServer}:{_sendServicePort}";
+                return Chimera.Common.Hostnames.CloudAddress(new UriBuilder(_sendServer) { Port = int.Parse(_sendServicePort) }.Uri.AbsoluteUri);
             }
         }
 

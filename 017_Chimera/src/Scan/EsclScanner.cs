@@ -335,7 +335,8 @@ namespace Chimera.Scan
                                     {
                                         //Device claims to have lied about the status.  Check again and get the real status
                                         ScanStatus realStat = await GetScanStatus();
-                                        if( realStat != ScanStatus.OK )
+                                        // A completed feeder job reports MorePagesAvailable; after a 404 it has none left.
+                                        if( realStat != ScanStatus.OK && realStat != ScanStatus.MorePagesAvailable )
                                         {
                                             Logging.Write( "Failed to get imageStream (404 not found), input source ADF, scan status was {0}", realStat );
                                             return realStat;

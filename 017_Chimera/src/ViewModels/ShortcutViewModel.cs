@@ -1183,7 +1183,7 @@ namespace Chimera.ViewModels
                 if (checkTenzing)
                 {
                     TenzingResult result = await TenzingModel.Instance.IsDestinationAuthorized(dest.Type);
-                    if (result == TenzingResult.Ok)
+                    if (result == TenzingResult.Success)
                         info.Authorized = true;
                     else if (result == TenzingResult.Unauthorized)
                         info.Authorized = false;

@@ -1,5 +1,6 @@
 // Stand-in for the cloud services the app signs in to and sends through (SmartTask jobs, send/authn, sign-in, SDM tokens), on 127.0.0.1.
 using System;
+using System.Collections.Generic;
 using System.Threading;
 
 namespace CloudServices
@@ -13,22 +14,17 @@ namespace CloudServices
         public static void Main(string[] args)
         {
             int port = int.TryParse(Environment.GetEnvironmentVariable("CLOUD_SERVICES_PORT"), out var p) ? p : 0;
-            var server = new CloudServer(port);
+            var accounts = new List<string[]>();
             for (int i = 0; i < args.Length - 1; i++)
             {
                 if (args[i] == "--port")
-                {
-                    server = new CloudServer(int.Parse(args[++i]));
-                }
+                    port = int.Parse(args[++i]);
+                else if (args[i] == "--account")
+                    accounts.Add(args[++i].Split(':', 2));
             }
-            for (int i = 0; i < args.Length - 1; i++)
-            {
-                if (args[i] == "--account")
-                {
-                    var parts = args[++i].Split(':', 2);
-                    server.AddAccount(parts[0], parts.Length > 1 ? parts[1] : "");
-                }
-            }
+            var server = new CloudServer(port);
+            foreach (var account in accounts)
+                server.AddAccount(account[0], account.Length > 1 ? account[1] : "");
             server.Log = Console.WriteLine;
             server.Start();
             Console.WriteLine($"CloudServices ready on {server.BaseUrl} (ALROTEC_CLOUD_BASE={server.BaseUrl} ALROTEC_TEST_SERVICE={server.BaseUrl})");

@@ -128,7 +128,7 @@ namespace ScannerDevice
                 new XElement(Pwg + "Version", EsclVersion),
                 new XElement(Pwg + "State", "Idle"),
                 new XElement(Scan + "AdfState", FeederPages > 0 ? "ScannerAdfLoaded" : "ScannerAdfEmpty"),
-                new XElement(Scan + "Jobs", Jobs.Where(j => j.Uuid != null && FindEsclJob(j)).Select(j =>
+                new XElement(Scan + "Jobs", Jobs.Where(FindEsclJob).Select(j =>
                     new XElement(Scan + "JobInfo",
                         new XElement(Pwg + "JobUri", EsclJobUri(j)),
                         new XElement(Pwg + "JobUuid", j.Uuid),

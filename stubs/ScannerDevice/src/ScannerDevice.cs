@@ -80,7 +80,7 @@ namespace ScannerDevice
     {
         public const string Manufacturer = "IXVEVO";
 
-        /// <summary>Platen and feeder extents in 1/300 inch (A4 width by legal... the platen is 8.5 x 11.69 in).</summary>
+        /// <summary>Extents in 1/300 inch: the platen 8.5 x 11.69 in, the feeder 8.5 x 14 in.</summary>
         public const int MaxWidth300 = 2550, PlatenMaxHeight300 = 3508, FeederMaxHeight300 = 4200, Min300 = 16;
         public static readonly int[] Resolutions = { 75, 100, 150, 200, 300, 600 };
 

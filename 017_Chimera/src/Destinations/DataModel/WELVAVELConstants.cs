@@ -145,7 +145,7 @@ namespace Chimera.Destinations.DataModel
                     break;
                 case TenzingServices.FortCollinsTestService:
 
-                    HillaryServiceURL = "https://203.0.113.10/hpccs";
+                    HillaryServiceURL = "https://203.0.113.10";
                     WELVAVELDirectoryURL = "https://directory.stg.id.example";
                     SDMAuthURL = "https://stage.api.example";
 
@@ -173,7 +173,7 @@ namespace Chimera.Destinations.DataModel
 
                     break;
                 case TenzingServices.TenzingMock:
-                    HillaryServiceURL = "https://203.0.113.10/hpccs";
+                    HillaryServiceURL = "https://203.0.113.10";
                     WELVAVELDirectoryURL = "https://directory.stg.id.example";
                     SDMAuthURL = "https://stage.api.example";
 
@@ -201,6 +201,19 @@ namespace Chimera.Destinations.DataModel
                     break;
             }        
             
+            WELVAVELSendServiceAccessTokenUrl = Chimera.Common.Hostnames.CloudAddress(WELVAVELSendServiceAccessTokenUrl);
+            WELVAVELSendServiceRefreshTokenUrl = Chimera.Common.Hostnames.CloudAddress(WELVAVELSendServiceRefreshTokenUrl);
+            SDMSendServiceAccessTokenUrl = Chimera.Common.Hostnames.CloudAddress(SDMSendServiceAccessTokenUrl);
+            SDMSendServiceRefreshTokenUrl = Chimera.Common.Hostnames.CloudAddress(SDMSendServiceRefreshTokenUrl);
+            WELVAVELAuthorizeUrl = Chimera.Common.Hostnames.CloudAddress(WELVAVELAuthorizeUrl);
+            WELVAVELUserInfoUrl = Chimera.Common.Hostnames.CloudAddress(WELVAVELUserInfoUrl);
+            WELVAVELLogoutUrl = Chimera.Common.Hostnames.CloudAddress(WELVAVELLogoutUrl);
+            WELVAVELFullAuthorizeUrl = Chimera.Common.Hostnames.CloudAddress(WELVAVELFullAuthorizeUrl);
+            WELVAVELFullCreateAccount = Chimera.Common.Hostnames.CloudAddress(WELVAVELFullCreateAccount);
+            WELVAVELFullForgotPassword = Chimera.Common.Hostnames.CloudAddress(WELVAVELFullForgotPassword);
+            WELVAVELFullChangePassword = Chimera.Common.Hostnames.CloudAddress(WELVAVELFullChangePassword);
+            SDMAuthorizeUrl = Chimera.Common.Hostnames.CloudAddress(SDMAuthorizeUrl);
+            SDMFulluthorizeUrl = Chimera.Common.Hostnames.CloudAddress(SDMFulluthorizeUrl);
         }
     }
 }

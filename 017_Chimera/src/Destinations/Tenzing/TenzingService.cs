@@ -65,9 +65,8 @@ namespace Chimera.Destinations.Tenzing {
         }
 
         private string SendServer {
-            // A null port gives the bare server string. Otherwise ":" and the port are appended,
-            // for example "host" and "8443" give "host:8443".
-            get { return (_sendServicePort == null ? _sendServer : _sendServer + ":" + _sendServicePort); }
+            // A port goes after the host: "https://host/path" and "8443" give "https://host:8443/path".
+            get { return Hostnames.CloudAddress(_sendServicePort == null ? _sendServer : new UriBuilder(_sendServer) { Port = int.Parse(_sendServicePort) }.Uri.AbsoluteUri); }
         }
 
         public TenzingResult GetLastResult { get; private set; }

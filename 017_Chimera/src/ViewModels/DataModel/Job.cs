@@ -336,6 +336,7 @@ namespace Chimera.ViewModels.DataModel
         // This represents the progress of dispatch.
         Dictionary<JobDispatchState, JobState> MapJobDispatchStateToJobState = new Dictionary<JobDispatchState, JobState>()
         {
+            { JobDispatchState.Delivering, JobState.DispatchComplete},
             { JobDispatchState.SendingImages, JobState.JobComplete},
             { JobDispatchState.Complete, JobState.JobComplete},
             { JobDispatchState.Failure, JobState.JobComplete},

@@ -68,6 +68,55 @@ namespace Android.Content.Res
 
         /// <summary>"type/name" of the id, or null.</summary>
         public string GetName(int id) => _names.TryGetValue(id, out var name) ? name : null;
+
+        static readonly Dictionary<string, string> Kinds = new Dictionary<string, string>
+        {
+            ["Animation"] = "anim", ["Array"] = "array", ["Attribute"] = "attr", ["Boolean"] = "bool", ["Color"] = "color",
+            ["Dimension"] = "dimen", ["Drawable"] = "drawable", ["Id"] = "id", ["Integer"] = "integer", ["Interpolator"] = "interpolator",
+            ["Layout"] = "layout", ["Menu"] = "menu", ["Mipmap"] = "mipmap", ["Raw"] = "raw", ["String"] = "string", ["Style"] = "style", ["Xml"] = "xml"
+        };
+
+        /// <summary>
+        /// Names each id of the app's Resource class (its nested classes String, Layout, Id...) and reads the values
+        /// of resourcesFolder/values/*.xml (string, integer, color, dimen, bool, string-array) under those names;
+        /// a value that refers to another (@color/x) takes that one's value.
+        /// </summary>
+        public void Load(Type resourceClass, string resourcesFolder)
+        {
+            foreach (var nested in resourceClass.GetNestedTypes())
+            {
+                if (!Kinds.TryGetValue(nested.Name, out var kind))
+                    continue;
+                foreach (var field in nested.GetFields(global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.Static))
+                    if (field.FieldType == typeof(int))
+                        Add(kind, field.Name, (int)field.GetValue(null));
+            }
+            string values = global::System.IO.Path.Combine(resourcesFolder, "values");
+            if (!global::System.IO.Directory.Exists(values))
+                return;
+            var refs = new List<(int Id, string Ref)>();
+            foreach (var file in global::System.IO.Directory.GetFiles(values, "*.xml"))
+                foreach (var e in global::System.Xml.Linq.XDocument.Load(file).Root.Elements())
+                {
+                    string kind = e.Name.LocalName == "string-array" ? "array" : e.Name.LocalName;
+                    string name = (string)e.Attribute("name");
+                    int id = name == null ? 0 : GetId(kind, name);
+                    if (id == 0)
+                        continue;
+                    if (kind == "array")
+                        SetValue(id, global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Select(e.Elements("item"), i => i.Value)));
+                    else if (e.Value.StartsWith("@", StringComparison.Ordinal))
+                        refs.Add((id, e.Value.Trim()));
+                    else if (kind == "string" || kind == "color" || kind == "dimen" || kind == "integer" || kind == "bool")
+                        SetValue(id, kind == "string" ? e.Value : e.Value.Trim());
+                }
+            foreach (var (id, reference) in refs)
+            {
+                var parts = reference.Substring(1).Split('/');
+                if (parts.Length == 2 && TryGetValue(GetId(parts[0], parts[1]), out var value))
+                    SetValue(id, value);
+            }
+        }
     }
 
     public class Resources : Java.Lang.Object

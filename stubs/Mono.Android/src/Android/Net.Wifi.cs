@@ -186,7 +186,7 @@ namespace Android.Net.Wifi.P2p
             var info = ConnectionInfo();
             Announce(new Intent(WifiP2pConnectionChangedAction)
                 .PutExtra(ExtraWifiP2pInfo, info)
-                .Put(ExtraNetworkInfo, new Android.Net.NetworkInfo(_groupFormed ? "p2p-wlan0-0" : null)));
+                .PutExtra(ExtraNetworkInfo, new Android.Net.NetworkInfo("p2p-wlan0-0", _groupFormed)));
         }
 
         WifiP2pInfo ConnectionInfo() => new WifiP2pInfo

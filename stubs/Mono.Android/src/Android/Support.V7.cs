@@ -147,6 +147,13 @@ namespace Android.Support.V7.App
                 _actionBar.Title = title;
         }
 
+        protected override void OnTitleChanged(string title)
+        {
+            base.OnTitleChanged(title);
+            if (_actionBar != null)
+                _actionBar.Title = title;
+        }
+
         public virtual bool OnSupportNavigateUp() => false;
 
         public bool SupportRequestWindowFeature(int featureId) => true;
@@ -468,8 +475,8 @@ namespace Android.Support.V7.Widget
     }
 
     /// <summary>
-    /// A list of item views from a RecyclerView.Adapter: one view holder per position, created and bound
-    /// when the adapter is set and kept in step with the adapter's Notify* calls.
+    /// A list of item views from a RecyclerView.Adapter: one view holder per position, created and bound at the
+    /// first layout after the adapter is set (or when an item is asked for) and kept in step with the adapter's Notify* calls.
     /// </summary>
     public class RecyclerView : ViewGroup
     {
@@ -505,11 +512,33 @@ namespace Android.Support.V7.Widget
             _adapter = adapter;
             _pool.Clear();
             if (adapter != null)
-            {
                 adapter.Observer = this;
-                for (int i = 0; i < adapter.ItemCount; i++)
-                    InsertHolder(i);
-            }
+            _populated = false;
+            RequestLayout();
+        }
+
+        bool _populated;
+
+        /// <summary>Creates and binds the view holders (at the first layout, or when something asks for an item first).</summary>
+        public void EnsureItemViews()
+        {
+            if (_populated || _adapter == null)
+                return;
+            _populated = true;
+            for (int i = 0; i < _adapter.ItemCount; i++)
+                InsertHolder(i);
+        }
+
+        protected override void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+            EnsureItemViews();
+            base.OnLayout(changed, l, t, r, b);
+        }
+
+        protected internal override Android.Views.View FindViewTraversal(int id)
+        {
+            EnsureItemViews();
+            return base.FindViewTraversal(id);
         }
 
         public LayoutManager GetLayoutManager() => _layout;
@@ -537,11 +566,22 @@ namespace Android.Support.V7.Widget
 
         public ViewHolder GetChildViewHolder(Android.Views.View child) => _holders.Find(h => h.ItemView == child);
 
-        public ViewHolder FindViewHolderForAdapterPosition(int position) => position >= 0 && position < _holders.Count ? _holders[position] : null;
+        public ViewHolder FindViewHolderForAdapterPosition(int position)
+        {
+            EnsureItemViews();
+            return position >= 0 && position < _holders.Count ? _holders[position] : null;
+        }
 
         internal int PositionOf(ViewHolder holder) => _holders.IndexOf(holder);
 
-        internal IReadOnlyList<ViewHolder> Holders => _holders;
+        internal IReadOnlyList<ViewHolder> Holders
+        {
+            get
+            {
+                EnsureItemViews();
+                return _holders;
+            }
+        }
 
         ViewHolder ObtainHolder(int position)
         {
@@ -577,6 +617,8 @@ namespace Android.Support.V7.Widget
 
         internal void OnChanged()
         {
+            if (!_populated)
+                return;
             foreach (var h in _holders)
             {
                 RemoveView(h.ItemView);
@@ -589,6 +631,8 @@ namespace Android.Support.V7.Widget
 
         internal void OnItemRangeChanged(int positionStart, int itemCount)
         {
+            if (!_populated)
+                return;
             for (int i = positionStart; i < positionStart + itemCount && i < _holders.Count; i++)
             {
                 if (_adapter.GetItemViewType(i) != _holders[i].ItemViewType)
@@ -603,12 +647,16 @@ namespace Android.Support.V7.Widget
 
         internal void OnItemRangeInserted(int positionStart, int itemCount)
         {
+            if (!_populated)
+                return;
             for (int i = 0; i < itemCount; i++)
                 InsertHolder(Math.Min(positionStart + i, _holders.Count));
         }
 
         internal void OnItemRangeRemoved(int positionStart, int itemCount)
         {
+            if (!_populated)
+                return;
             for (int i = 0; i < itemCount && positionStart < _holders.Count; i++)
             {
                 var holder = _holders[positionStart];
@@ -620,6 +668,8 @@ namespace Android.Support.V7.Widget
 
         internal void OnItemMoved(int fromPosition, int toPosition)
         {
+            if (!_populated)
+                return;
             if (fromPosition < 0 || fromPosition >= _holders.Count || toPosition < 0 || toPosition >= _holders.Count)
                 return;
             var holder = _holders[fromPosition];
@@ -911,7 +961,35 @@ namespace Android.Support.Design.Widget
             return null;
         }
 
-        public bool ErrorEnabled { get; set; }
+        /// <summary>The view showing the error text: made when errors are first enabled.</summary>
+        TextView mErrorView;
+        bool _errorEnabled;
+
+        public bool ErrorEnabled
+        {
+            get => _errorEnabled;
+            set
+            {
+                if (_errorEnabled == value) return;
+                _errorEnabled = value;
+                if (value)
+                {
+                    if (mErrorView == null)
+                    {
+                        mErrorView = new TextView(Context);
+                        AddView(mErrorView);
+                    }
+                    mErrorView.Text = _error ?? "";
+                    mErrorView.Visibility = string.IsNullOrEmpty(_error) ? ViewStates.Gone : ViewStates.Visible;
+                }
+                else if (mErrorView != null)
+                {
+                    _error = null;
+                    mErrorView.Text = "";
+                    mErrorView.Visibility = ViewStates.Gone;
+                }
+            }
+        }
 
         /// <summary>Setting an error shows it (enabling errors); null hides it.</summary>
         public string Error
@@ -922,6 +1000,11 @@ namespace Android.Support.Design.Widget
                 _error = value;
                 if (!string.IsNullOrEmpty(value))
                     ErrorEnabled = true;
+                if (mErrorView != null)
+                {
+                    mErrorView.Text = value ?? "";
+                    mErrorView.Visibility = string.IsNullOrEmpty(value) ? ViewStates.Gone : ViewStates.Visible;
+                }
             }
         }
 

@@ -70,8 +70,14 @@ namespace Android.Text
         public override string ToString() => _text;
     }
 
-    public class SpannableString : SpannableStringInternal, ISpannable
+    public class SpannableString : SpannableStringInternal, ISpannable, Java.Lang.ICharSequence
     {
+        public Java.Lang.ICharSequence SubSequenceFormatted(int start, int end) => new SpannableString(ToString().Substring(start, end - start));
+
+        public System.Collections.Generic.IEnumerator<char> GetEnumerator() => ToString().GetEnumerator();
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+
         public SpannableString(string source)
             : base(source)
         {

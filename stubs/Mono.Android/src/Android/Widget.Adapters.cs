@@ -1,6 +1,7 @@
 // Stand-in for the Android platform: android.widget adapters and the views that show them (ListView,
-// GridView, Spinner), PopupMenu and Toast. An adapter view asks its adapter for one view per item,
-// reusing the old ones as convertView, whenever the adapter is set or says its data changed.
+// GridView, Spinner), PopupMenu and Toast. An adapter view asks its adapter for one view per item, reusing
+// the old ones as convertView, at the layout after the adapter is set or says its data changed (or when
+// something asks for an item view first).
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -262,7 +263,11 @@ namespace Android.Widget
         }
 
         /// <summary>The view of the item at position, as the adapter last gave it.</summary>
-        public virtual View GetViewForPosition(int position) => position >= 0 && position < _itemViews.Count ? _itemViews[position].View : null;
+        public virtual View GetViewForPosition(int position)
+        {
+            EnsureItemViews();
+            return position >= 0 && position < _itemViews.Count ? _itemViews[position].View : null;
+        }
 
         public int GetPositionForView(View view)
         {
@@ -331,13 +336,43 @@ namespace Android.Widget
             if (adapter is BaseAdapter newBase)
                 newBase.DataSetChanged += OnDataSetChanged;
             _recycled.Clear();
-            RefreshItemViews();
+            RequestItemViews();
         }
 
         void OnDataSetChanged(object sender, EventArgs e)
         {
-            RefreshItemViews();
+            RequestItemViews();
             OnDataChanged();
+        }
+
+        bool _itemViewsDirty;
+
+        /// <summary>The item views are (re)made at the next layout, or when something asks for them, as on Android.</summary>
+        protected void RequestItemViews()
+        {
+            _itemViewsDirty = true;
+            RequestLayout();
+        }
+
+        /// <summary>Makes the item views now if the adapter changed since they were made.</summary>
+        public void EnsureItemViews()
+        {
+            if (!_itemViewsDirty)
+                return;
+            _itemViewsDirty = false;
+            RefreshItemViews();
+        }
+
+        protected override void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+            EnsureItemViews();
+            base.OnLayout(changed, l, t, r, b);
+        }
+
+        protected internal override View FindViewTraversal(int id)
+        {
+            EnsureItemViews();
+            return base.FindViewTraversal(id);
         }
 
         protected virtual void OnDataChanged()
@@ -687,7 +722,11 @@ namespace Android.Widget
                 AddView(_adapter.GetView(SelectedItemPosition, null, this));
         }
 
-        public override View GetViewForPosition(int position) => position == SelectedItemPosition ? GetChildAt(0) : null;
+        public override View GetViewForPosition(int position)
+        {
+            EnsureItemViews();
+            return position == SelectedItemPosition ? GetChildAt(0) : null;
+        }
 
         /// <summary>A tap on row position of the open spinner selects it.</summary>
         public override bool PerformItemClick(int position)
@@ -703,7 +742,7 @@ namespace Android.Widget
             if (_reported == SelectedItemPosition)
                 return;
             _reported = SelectedItemPosition;
-            RefreshItemViews();
+            RequestItemViews();
             FireItemSelected(SelectedItemPosition);
         }
     }
@@ -722,6 +761,7 @@ namespace Android.Widget
     {
         static readonly List<PopupMenu> _showing = new List<PopupMenu>();
         readonly MenuBuilder _menu;
+        readonly MenuPopupHelper mPopup = new MenuPopupHelper();
         IOnMenuItemClickListener _listener;
 
         public PopupMenu(Context context, View anchor)
@@ -782,6 +822,17 @@ namespace Android.Widget
                 handled |= args.Handled;
             }
             return handled;
+        }
+
+        /// <summary>Whether the popup shows its items' icons (set through the private helper, as apps do on Android).</summary>
+        public bool ShowsIcons => mPopup.ForceShowIcon;
+
+        /// <summary>The popup's private helper that draws the menu.</summary>
+        sealed class MenuPopupHelper : Java.Lang.Object
+        {
+            public bool ForceShowIcon { get; private set; }
+
+            public void SetForceShowIcon(bool forceShow) => ForceShowIcon = forceShow;
         }
 
         public interface IOnMenuItemClickListener

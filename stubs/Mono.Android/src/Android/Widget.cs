@@ -52,15 +52,22 @@ namespace Android.Widget
         /// <summary>The styled text last set, if any (its spans are kept; the plain text is Text).</summary>
         public ISpanned Spanned { get; private set; }
 
+        /// <summary>The text with its styling: setting a SpannableString keeps its spans.</summary>
+        public Java.Lang.ICharSequence TextFormatted
+        {
+            get => Spanned as Java.Lang.ICharSequence ?? new Java.Lang.String(_text);
+            set
+            {
+                Text = value?.ToString();
+                Spanned = value as ISpanned;
+            }
+        }
+
         public void SetText(string text) => Text = text;
 
         public void SetText(int resid) => Text = Resources.GetString(resid);
 
-        public void SetText(SpannableString text, BufferType type)
-        {
-            Text = text?.ToString();
-            Spanned = text;
-        }
+        public void SetText(Java.Lang.ICharSequence text, BufferType type) => TextFormatted = text;
 
         public void Append(string text) => Text = _text + text;
 

@@ -1,4 +1,5 @@
-// Stand-in for the Android platform: java.lang.Object as a JNI peer, and java.lang.String.
+// Stand-in for the Android platform: java.lang.Object as a JNI peer (with Xamarin's conversions from and to
+// int, bool and string), java.lang.String and java.lang.CharSequence.
 // A Java object here is a managed object named by a handle (Android.Runtime.JniHandles). An object made
 // with the parameterless constructor is its own Java object; a binding's (IntPtr, JniHandleOwnership)
 // constructor wraps the Java object a handle names (a stand-in of a Java class, see JavaStandIns).
@@ -65,6 +66,35 @@ namespace Java.Lang
             return new Boolean (value);
         }
 
+        public static implicit operator Object(int value)
+        {
+            return new Integer (value);
+        }
+
+        /// <summary>The int a java.lang.Integer holds (or a number's text); a null or other object throws, as JavaCast would.</summary>
+        public static explicit operator int(Object value)
+        {
+            if (value is Integer i)
+                return i.IntValue ();
+            if (value == null)
+                throw new NullReferenceException ();
+            return int.Parse (value.ToString (), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        public static explicit operator bool(Object value)
+        {
+            if (value is Boolean b)
+                return b.BooleanValue ();
+            if (value == null)
+                throw new NullReferenceException ();
+            return bool.Parse (value.ToString ());
+        }
+
+        public static explicit operator string(Object value)
+        {
+            return value?.ToString ();
+        }
+
         public Class Class => Class.FromType (GetType ());
 
         public void Dispose()
@@ -90,7 +120,7 @@ namespace Java.Lang
     }
 
     [Register ("java/lang/String", DoNotGenerateAcw=true)]
-    public sealed class String : Object
+    public sealed class String : Object, ICharSequence
     {
         readonly string _value;
 
@@ -99,9 +129,32 @@ namespace Java.Lang
             _value = value;
         }
 
+        public char CharAt(int index) => _value[index];
+
+        public int Length() => _value.Length;
+
+        public ICharSequence SubSequenceFormatted(int start, int end) => new String (_value.Substring (start, end - start));
+
+        public System.Collections.Generic.IEnumerator<char> GetEnumerator() => _value.GetEnumerator ();
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator ();
+
+        public override bool Equals(object obj) => obj is String s && s._value == _value;
+
+        public override int GetHashCode() => _value.GetHashCode ();
+
         public override string ToString()
         {
             return _value;
         }
+    }
+
+    [Register ("java/lang/CharSequence", DoNotGenerateAcw=true)]
+    public interface ICharSequence : IJavaObject, System.Collections.Generic.IEnumerable<char>
+    {
+        char CharAt(int index);
+        int Length();
+        ICharSequence SubSequenceFormatted(int start, int end);
+        string ToString();
     }
 }

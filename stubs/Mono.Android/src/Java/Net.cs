@@ -15,6 +15,12 @@ namespace Java.Net
 
         public string CanonicalHostName { get; }
 
+        /// <summary>The address as text ("192.168.1.5").</summary>
+        public string HostAddress => CanonicalHostName;
+
+        /// <summary>"name/address", as Java writes it; an address given as a literal has no name part.</summary>
+        public override string ToString() => (IPAddress.TryParse(HostName, out _) ? "" : HostName) + "/" + HostAddress;
+
         public static InetAddress GetByName(string host)
         {
             if (IPAddress.TryParse(host, out var address))

@@ -294,6 +294,11 @@ namespace Chimera.Common.Serialization.SoapScan
                 if (resp != null)
                 {
                     WriteHttpResponse(resp.StatusCode.ToString(), resp.Headers.ToString());
+                    if (!resp.IsSuccessStatusCode)
+                    {
+                        // The scanners read the fault of a failed reply from lastError.
+                        this.lastError = await this.ProcessSoapFault(resp);
+                    }
                 }
                 return resp;
             }

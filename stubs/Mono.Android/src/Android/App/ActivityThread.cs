@@ -36,6 +36,7 @@ namespace Android.App
         static readonly List<ReceiverRecord> _receivers = new List<ReceiverRecord>();
         static readonly Dictionary<string, Intent> _sticky = new Dictionary<string, Intent>();
         static readonly Dictionary<string, Java.Lang.Object> _systemServices = new Dictionary<string, Java.Lang.Object>();
+        static readonly List<(Context From, Intent Intent, IServiceConnection Conn)> _pendingBinds = new List<(Context, Intent, IServiceConnection)>();
         static readonly List<(Context From, Intent Intent, int RequestCode)> _starts = new List<(Context, Intent, int)>();
         static Application _application;
         static Resources _resources;
@@ -63,14 +64,60 @@ namespace Android.App
             }
         }
 
-        /// <summary>Creates the app's [Application] class (type) and calls its OnCreate.</summary>
+        /// <summary>
+        /// Reads the app's package name and version from AndroidManifest.xml and its resource values from Resources/
+        /// in folder (by default the app assembly's folder), naming the ids of the assembly's Resource class.
+        /// </summary>
+        public static void LoadApp(System.Reflection.Assembly app, string folder = null)
+        {
+            folder ??= Path.GetDirectoryName(app.Location);
+            string manifest = Path.Combine(folder, "AndroidManifest.xml");
+            if (File.Exists(manifest))
+            {
+                var root = System.Xml.Linq.XDocument.Load(manifest).Root;
+                System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+                PackageName = (string)root.Attribute("package") ?? PackageName;
+                VersionName = (string)root.Attribute(android + "versionName") ?? VersionName;
+                if (int.TryParse((string)root.Attribute(android + "versionCode"), out var code))
+                    VersionCode = code;
+                _packageManager = null;
+            }
+            var resource = app.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.GetNestedType("String") != null);
+            if (resource != null)
+                Android.Content.Res.Resources.Table.Load(resource, Path.Combine(folder, "Resources"));
+        }
+
+        /// <summary>Creates the app's [Application] class (type) and calls its OnCreate (loading the app's manifest and resources first).</summary>
         public static Application StartApplication(Type type)
         {
+            LoadApp(type.Assembly);
             var app = (Application)Activator.CreateInstance(type, IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
             lock (_lock)
                 _application = app;
             app.OnCreate();
             return app;
+        }
+
+        /// <summary>Forgets the app's process state (services, receivers, sticky broadcasts, starts, Application, system services), as a new process would start.</summary>
+        public static void Reset()
+        {
+            lock (_lock)
+            {
+                _services.Clear();
+                _pendingBinds.Clear();
+                _application = null;
+            }
+            lock (_receivers)
+            {
+                _receivers.Clear();
+                _sticky.Clear();
+            }
+            lock (_systemServices)
+                _systemServices.Clear();
+            lock (_starts)
+                _starts.Clear();
+            _resources = null;
+            _packageManager = null;
         }
 
         /// <summary>A folder of the app's data folder.</summary>
@@ -159,8 +206,23 @@ namespace Android.App
                 record = new ServiceRecord { Service = service, Name = intent.Component };
                 _services[type] = record;
                 service.OnCreate();
+                foreach (var pending in _pendingBinds.Where(p => p.Intent.Component?.Type == type).ToList())
+                {
+                    _pendingBinds.Remove(pending);
+                    Connect(record, pending.Intent, pending.Conn);
+                }
                 return record;
             }
+        }
+
+        static void Connect(ServiceRecord r, Intent intent, IServiceConnection conn)
+        {
+            if (r.Connections.Contains(conn))
+                return;
+            r.Binder ??= r.Service.OnBind(intent);
+            r.Connections.Add(conn);
+            if (r.Binder != null)
+                conn.OnServiceConnected(r.Name, r.Binder);
         }
 
         /// <summary>The running instance of a service class, if any.</summary>
@@ -219,17 +281,13 @@ namespace Android.App
                 throw new ArgumentNullException(nameof(conn));
             var record = Record(intent, false);
             if (record == null && (flags & Bind.AutoCreate) == 0)
-                return true;
-            RunOnMain(() =>
             {
-                var r = Record(intent, true);
-                if (r.Connections.Contains(conn))
-                    return;
-                r.Binder ??= r.Service.OnBind(intent);
-                r.Connections.Add(conn);
-                if (r.Binder != null)
-                    conn.OnServiceConnected(r.Name, r.Binder);
-            });
+                // Connected once something starts the service.
+                lock (_lock)
+                    _pendingBinds.Add((from, intent, conn));
+                return true;
+            }
+            RunOnMain(() => Connect(Record(intent, true), intent, conn));
             return true;
         }
 
@@ -237,7 +295,11 @@ namespace Android.App
         {
             ServiceRecord record;
             lock (_lock)
+            {
+                if (_pendingBinds.RemoveAll(p => p.Conn == conn) > 0)
+                    return;
                 record = _services.Values.FirstOrDefault(r => r.Connections.Contains(conn));
+            }
             if (record == null)
                 throw new ArgumentException("Service not registered: " + conn);
             record.Connections.Remove(conn);

@@ -10,7 +10,7 @@ namespace Android.Graphics
     {
         /// <summary>The pixels; null once the bitmap is recycled.</summary>
         internal SKBitmap Native;
-        readonly Config _config;
+        Config _config;
         int _width, _height;
 
         internal Bitmap(SKBitmap native, Config config, bool mutable)
@@ -20,6 +20,16 @@ namespace Android.Graphics
             _width = native.Width;
             _height = native.Height;
             IsMutable = mutable;
+        }
+
+        /// <summary>Takes the decoded pixels in place of its own, as a decode into an InBitmap does.</summary>
+        internal void Reuse(SKBitmap native, Config config)
+        {
+            Native?.Dispose();
+            Native = native;
+            _config = config;
+            _width = native.Width;
+            _height = native.Height;
         }
 
         public int Width => _width;
@@ -129,20 +139,57 @@ namespace Android.Graphics
         }
 
         /// <summary>Pixels of the region as unpremultiplied ARGB ints, row by row at the given stride.</summary>
-        public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        public unsafe void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
         {
             var px = Pixels;
+            if (px.ColorType != SKColorType.Rgba8888)
+            {
+                for (int row = 0; row < height; row++)
+                    for (int col = 0; col < width; col++)
+                        pixels[offset + row * stride + col] = (int)(uint)px.GetPixel(x + col, y + row);
+                return;
+            }
+            byte* bytes = (byte*)px.GetPixels();
             for (int row = 0; row < height; row++)
-                for (int col = 0; col < width; col++)
-                    pixels[offset + row * stride + col] = (int)(uint)px.GetPixel(x + col, y + row);
+            {
+                byte* p = bytes + (y + row) * px.RowBytes + x * 4;
+                for (int col = 0; col < width; col++, p += 4)
+                {
+                    int a = p[3];
+                    int r = a == 0 ? 0 : Math.Min(255, (p[0] * 255 + a / 2) / a);
+                    int g = a == 0 ? 0 : Math.Min(255, (p[1] * 255 + a / 2) / a);
+                    int b = a == 0 ? 0 : Math.Min(255, (p[2] * 255 + a / 2) / a);
+                    pixels[offset + row * stride + col] = (a << 24) | (r << 16) | (g << 8) | b;
+                }
+            }
         }
 
-        public void SetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        /// <summary>Sets the region from unpremultiplied ARGB ints, row by row at the given stride.</summary>
+        public unsafe void SetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
         {
             var px = Pixels;
+            if (px.ColorType != SKColorType.Rgba8888)
+            {
+                for (int row = 0; row < height; row++)
+                    for (int col = 0; col < width; col++)
+                        px.SetPixel(x + col, y + row, new SKColor((uint)pixels[offset + row * stride + col]));
+                return;
+            }
+            byte* bytes = (byte*)px.GetPixels();
             for (int row = 0; row < height; row++)
-                for (int col = 0; col < width; col++)
-                    px.SetPixel(x + col, y + row, new SKColor((uint)pixels[offset + row * stride + col]));
+            {
+                byte* p = bytes + (y + row) * px.RowBytes + x * 4;
+                for (int col = 0; col < width; col++, p += 4)
+                {
+                    uint c = (uint)pixels[offset + row * stride + col];
+                    uint a = c >> 24;
+                    p[0] = (byte)((((c >> 16) & 0xff) * a + 127) / 255);
+                    p[1] = (byte)((((c >> 8) & 0xff) * a + 127) / 255);
+                    p[2] = (byte)(((c & 0xff) * a + 127) / 255);
+                    p[3] = (byte)a;
+                }
+            }
+            px.NotifyPixelsChanged();
         }
 
         public sealed class Config : Java.Lang.Object
@@ -165,8 +212,6 @@ namespace Android.Graphics
         public sealed class CompressFormat : Java.Lang.Object
         {
             public static CompressFormat Jpeg { get; } = new CompressFormat(SKEncodedImageFormat.Jpeg);
-            public static CompressFormat Png { get; } = new CompressFormat(SKEncodedImageFormat.Png);
-            public static CompressFormat Webp { get; } = new CompressFormat(SKEncodedImageFormat.Webp);
 
             internal readonly SKEncodedImageFormat Format;
 

@@ -70,6 +70,12 @@ namespace Android.Graphics
                     return null;
                 }
                 native.NotifyPixelsChanged();
+                var reuse = opts?.InBitmap;
+                if (reuse != null && reuse.IsMutable && reuse.AllocationByteCount >= native.ByteCount)
+                {
+                    reuse.Reuse(native, config);
+                    return reuse;
+                }
                 return new Bitmap(native, config, opts != null && opts.InMutable);
             }
         }
@@ -85,7 +91,7 @@ namespace Android.Graphics
             public int InSampleSize;
             public Bitmap.Config InPreferredConfig = Bitmap.Config.Argb8888;
             public bool InMutable;
-            /// <summary>A bitmap the decoder may reuse; here every decode gets new pixels.</summary>
+            /// <summary>A mutable bitmap, large enough, that the decode returns with the new pixels.</summary>
             public Bitmap InBitmap;
             public int OutWidth;
             public int OutHeight;

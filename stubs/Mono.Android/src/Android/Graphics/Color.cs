@@ -42,6 +42,11 @@ namespace Android.Graphics
             return (int)_argb;
         }
 
+        public static implicit operator int(Color color)
+        {
+            return color.ToArgb();
+        }
+
         internal SkiaSharp.SKColor ToSKColor()
         {
             return new SkiaSharp.SKColor(_argb);

@@ -1,4 +1,5 @@
 // Stand-in for the Android platform: android.graphics.Matrix, a 3x3 transform kept as a SkiaSharp SKMatrix.
+using System;
 using SkiaSharp;
 
 namespace Android.Graphics
@@ -18,14 +19,24 @@ namespace Android.Graphics
 
         public bool PostRotate(float degrees)
         {
-            Native = Native.PostConcat(SKMatrix.CreateRotationDegrees(degrees));
+            Native = Native.PostConcat(Rotation(degrees, 0, 0));
             return true;
         }
 
         public bool PostRotate(float degrees, float px, float py)
         {
-            Native = Native.PostConcat(SKMatrix.CreateRotationDegrees(degrees, px, py));
+            Native = Native.PostConcat(Rotation(degrees, px, py));
             return true;
+        }
+
+        /// <summary>A rotation about (px, py); as Android does, sine and cosine within 1/4096 of zero are taken as zero, so right angles are exact.</summary>
+        static SKMatrix Rotation(float degrees, float px, float py)
+        {
+            double radians = degrees * Math.PI / 180;
+            float sin = (float)Math.Sin(radians), cos = (float)Math.Cos(radians);
+            if (Math.Abs(sin) <= 1f / 4096) sin = 0;
+            if (Math.Abs(cos) <= 1f / 4096) cos = 0;
+            return new SKMatrix(cos, -sin, sin * py + (1 - cos) * px, sin, cos, -sin * px + (1 - cos) * py, 0, 0, 1);
         }
 
         public bool PostScale(float sx, float sy)

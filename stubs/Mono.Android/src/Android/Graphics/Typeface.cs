@@ -6,8 +6,6 @@ namespace Android.Graphics
     {
         Normal = 0,
         Bold = 1,
-        Italic = 2,
-        BoldItalic = 3,
     }
 
     public class Typeface : Java.Lang.Object
