@@ -353,8 +353,9 @@ namespace AlroTec.Android
 
                 }
                 
-				// The grid fragment is replaced only when fragment is already non-null.
-				if (fragment != null)
+				// The grid fragment is put in place on the first clean-up; later resumes redraw it
+				// through fragmentRefreshListener.
+				if (fragment == null)
 				{
 					FragmentTransaction transaction = FragmentManager.BeginTransaction();
 					fragment = new ShortcutGridFragment();

@@ -64,7 +64,9 @@ namespace AlroTec.Android
                             DispatchEvent = DispatchEvent.JobError;
                         }
                         IsDispatch = true;
-                        SendBroadcast(new Intent(DispatchEvent.ToString()));
+                        Intent resultIntent = new Intent(DispatchEvent.ToString());
+                        resultIntent.PutExtra("resultfrom", "dispatch");
+                        SendBroadcast(resultIntent);
                         break;
                 }
             }

@@ -131,8 +131,11 @@ namespace AlroTec.Android
                             {
                                 HillaryResult deleted = await appSettingsVM.DeleteHillaryAccount();
                                 // A deleted account is reported as HillaryCreateAccountSuccess, as
-                                // WELVAVELLoggedInFragment.UpdateDeleteAccount expects.
-                                Hillary_Result = deleted == HillaryResult.Success ? HillaryResult.HillaryCreateAccountSuccess : deleted;
+                                // WELVAVELLoggedInFragment.UpdateDeleteAccount expects; its
+                                // CheckHillaryResult tells no network from the other failures.
+                                Hillary_Result = deleted == HillaryResult.Success ? HillaryResult.HillaryCreateAccountSuccess
+                                    : deleted == HillaryResult.NoInternet ? HillaryResult.NotConnectedToInternet
+                                    : HillaryResult.CouldNotUseService;
                                 Result = ToTenzingResult(deleted);
                                 resultAction = Hillary_Result.ToString();
                                 resultFrom = "deleteaccount";

@@ -269,7 +269,7 @@ namespace AlroTec.Android
                     vmMaster.JobVM.CreateNewJob(vmMaster.ShortcutVM.SelectedShortcut);
                     // Camera shortcuts need the camera hardware feature. Without it, error code 5
                     // is passed to the camera error handler instead of opening the camera.
-                    if (vmMaster.JobVM.CurrentJobShortcut.DeviceAssignment == DeviceAssignments.CameraOne)
+                    if (vmMaster.JobVM.CurrentJobShortcut.DeviceAssignment == DeviceAssignments.Camera)
                     {
                         if (activity.PackageManager.HasSystemFeature(PackageManager.FeatureCamera))
                         {
@@ -384,7 +384,7 @@ namespace AlroTec.Android
             gridItemHolder.ShortcutName.Text = shortcutList[position].Name;
             gridItemHolder.Description.Text = shortcutList[position].CaptureDeviceName;
 
-            Drawable shortcutSource = (shortcutList[position].DeviceAssignment == DeviceAssignments.CameraOne) ? ContextCompat.GetDrawable(activity, Resource.Drawable.cameraGray_large) : ContextCompat.GetDrawable(activity, Resource.Drawable.scannerGray_large);
+            Drawable shortcutSource = (shortcutList[position].DeviceAssignment == DeviceAssignments.Camera) ? ContextCompat.GetDrawable(activity, Resource.Drawable.cameraGray_large) : ContextCompat.GetDrawable(activity, Resource.Drawable.scannerGray_large);
             gridItemHolder.ShortcutSource.SetImageDrawable(shortcutSource);
             int shortcutType = (shortcutList[position].Replay) ? Resource.Drawable.home_rectangle_blue_3_up : Resource.Drawable.home_rectangle_blue_4_down;
             gridItemHolder.ScanOrCaptureLayout.SetBackgroundResource(shortcutType);

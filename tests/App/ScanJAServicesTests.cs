@@ -1,7 +1,8 @@
+extern alias app;
 using System;
 using System.Net;
 using System.Threading.Tasks;
-using AlroTec.Android;
+using app::AlroTec.Android;
 using Android.App;
 using Android.Content;
 using Android.OS;

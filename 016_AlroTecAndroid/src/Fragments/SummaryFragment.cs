@@ -93,7 +93,10 @@ namespace AlroTec.Android.Fragments
 
             _calladdShortcutDestAuthIntent = new Intent(ScanServicesAction.DestinationAuthorization.ToString(), null, _activity, typeof(ScanJAServices));
             _addShortcutDestinationAuthReceiver = new TenzingResultBroadcastReciver(this);
-            String[] actions = { TenzingResult.Success.ToString(), TenzingResult.Error.ToString(), TenzingResult.ServerError.ToString(), TenzingResult.NetworkConnectionProblem.ToString() };
+            // ScanJAServices reports destination authorization as Success, Account_Active,
+            // Page_Load_Error or NoInternet.
+            String[] actions = { TenzingResult.Success.ToString(), TenzingResult.Error.ToString(), TenzingResult.ServerError.ToString(), TenzingResult.NetworkConnectionProblem.ToString(),
+                                 TenzingResult.Account_Active.ToString(), TenzingResult.Page_Load_Error.ToString(), TenzingResult.NoInternet.ToString() };
             _intentFilter = utility.setIntentFilter(actions);
             if (savedInstanceState != null)
             {
@@ -628,15 +631,18 @@ namespace AlroTec.Android.Fragments
                      utility.NavigateToWebview(_activity, mService.Response.Data, true, false, false, 10);
                      break;
                  case TenzingResult.Error:
+                 case TenzingResult.Account_Active:
                      Intent intent = new Intent(_activity, typeof(Activities.WELVAVELAuthenticationActivity));
                      // The extra tells the sign-in screen that the previous login failed.
                      intent.PutExtra("HillaryIncorrectLogin", true);
                      StartActivity(intent);
                      break;
                  case TenzingResult.ServerError:
+                 case TenzingResult.Page_Load_Error:
                      dialogMessage.Show(_activity.FragmentManager, "LogInServerError");
                      break;
                  case TenzingResult.NetworkConnectionProblem:
+                 case TenzingResult.NoInternet:
                      dialogMessage.Show(_activity.FragmentManager, "LogInNetworkError");
                      break;
              }

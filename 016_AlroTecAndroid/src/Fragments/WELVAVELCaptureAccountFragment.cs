@@ -147,7 +147,12 @@ namespace AlroTec.Android.Fragments
 							TenzingResult.SuccessAccountConnected.ToString(),
 							TenzingResult.ErrorAccountAlreadyConnected.ToString(),
 							TenzingResult.ErrorServer.ToString(),
-							TenzingResult.ErrorNetworknotAvailable.ToString()
+							TenzingResult.ErrorNetworknotAvailable.ToString(),
+							// ScanJAServices reports destination authorization under these names.
+							TenzingResult.Success.ToString(),
+							TenzingResult.Account_Active.ToString(),
+							TenzingResult.Page_Load_Error.ToString(),
+							TenzingResult.NoInternet.ToString()
 						};
 
 				IntentFilter filter = utility.setIntentFilter(actions);
@@ -411,9 +416,12 @@ namespace AlroTec.Android.Fragments
 			switch (result)
 			{
 				case TenzingResult.ErrorServer:
+				case TenzingResult.Account_Active:
+				case TenzingResult.Page_Load_Error:
 					serverErrorFragment.Show(FragmentManager, "LogInServerError");
 					break;
 				case TenzingResult.SuccessDestinationAuthorized:
+				case TenzingResult.Success:
 					if (mService.Response.Data != null)
 					{
 						// The activity is finished before the web view is opened; only the
@@ -431,6 +439,7 @@ namespace AlroTec.Android.Fragments
 					}
 					break;
 				case TenzingResult.ErrorNetworknotAvailable:
+				case TenzingResult.NoInternet:
 					networkErrorFragment.Show(FragmentManager, "LogInNetworkError");
 					break;
 			}
@@ -450,6 +459,8 @@ namespace AlroTec.Android.Fragments
 			switch (result)
 			{
 				case TenzingResult.ErrorServer:
+				case TenzingResult.Account_Active:
+				case TenzingResult.Page_Load_Error:
 					// After a server error, this makes a later NavigateTo take the add-destination
 					// branch.
 					utility.IsAddDestNav = true;
@@ -457,6 +468,7 @@ namespace AlroTec.Android.Fragments
 					serverErrorFragment.Show(FragmentManager, "LogInServerError");
 					break;
 				case TenzingResult.SuccessDestinationAuthorized:
+				case TenzingResult.Success:
 					DismissDialogs();
 					Activity.Finish();
 					if (mService.Response.Data != null)
@@ -466,6 +478,7 @@ namespace AlroTec.Android.Fragments
 					}
 					break;
 				case TenzingResult.ErrorNetworknotAvailable:
+				case TenzingResult.NoInternet:
 					DismissDialogs();
 					networkErrorFragment.Show(FragmentManager, "DestinationAuthNetworkError");
 					break;

@@ -10,6 +10,7 @@ using Chimera.Destinations.DataModel;
 using Chimera.Destinations.Tenzing;
 using AlroTec.Android.Activities;
 using AlroTec.Android.CustomViews;
+using AlroTec.Android.Recievers;
 using System;
 using System.Threading;
 
@@ -43,6 +44,8 @@ namespace AlroTec.Android.Fragments
         /// </summary>
         public static bool proceedButtonClick = true;
         private CustomTextView _loggedInEmailAddress;
+        private HillaryResultBroadcastReciver _deleteAccountReceiver;
+        private bool isRegistered;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -55,6 +58,7 @@ namespace AlroTec.Android.Fragments
             _vmMaster = ViewModelMaster.Instance;
             _iServiceConnection = this;
             _utility.IServiceConnection = _iServiceConnection;
+            _deleteAccountReceiver = new HillaryResultBroadcastReciver(this);
             if (savedInstanceState != null)
             {
                 this.mBound = savedInstanceState.GetBoolean("isbound");
@@ -96,14 +100,35 @@ namespace AlroTec.Android.Fragments
             {
                 _loggedInEmailAddress.Text = _vmMaster.AppSettingsVM.TenzingEmail;
             }
-            // Takes a result that arrived while paused and clears the flag so it is read once; it
-            // is only stored here, not shown.
+            // The delete-account result comes by broadcast while this screen is in front.
+            if (!isRegistered)
+            {
+                _activity.RegisterReceiver(_deleteAccountReceiver, _utility.setIntentFilter(new[] { HillaryResult.HillaryCreateAccountSuccess.ToString(),
+                    HillaryResult.NotConnectedToInternet.ToString(), HillaryResult.CouldNotUseService.ToString() }));
+                isRegistered = true;
+            }
+            // Takes a result that arrived while paused and clears the flag so it is read once; a
+            // delete-account result is shown.
             if (mService != null && mService._isTenzingResultSend)
             {
                 mService._isTenzingResultSend = false;
                 _result = mService.Result;
+                if (mService.serviceaction == ScanServicesAction.DeleteAccount)
+                {
+                    UpdateDeleteAccount(mService.Hillary_Result);
+                }
             }
             _fragmentIsActive.Set();
+        }
+
+        public override void OnPause()
+        {
+            base.OnPause();
+            if (isRegistered)
+            {
+                _activity.UnregisterReceiver(_deleteAccountReceiver);
+                isRegistered = false;
+            }
         }
 
         public override void OnSaveInstanceState(Bundle outState)

@@ -13,7 +13,8 @@ namespace AlroTec.Android.Recievers
     /// <summary>
     /// Hands an account result, sent under its result name, to the Hillary screen that registered
     /// this receiver: the login screen reads it as a TenzingResult and picks its handler by the
-    /// "resultfrom" extra, the create-account and reset-password screens read a HillaryResult.
+    /// "resultfrom" extra, the create-account, reset-password and signed-in (delete account)
+    /// screens read a HillaryResult.
     /// </summary>
     public class HillaryResultBroadcastReciver : BroadcastReceiver
 
@@ -68,6 +69,10 @@ namespace AlroTec.Android.Recievers
             else if (_outerClass is HillaryResetPasswordFragment resetPasswordFragment)
             {
                 resetPasswordFragment.UpdateResult(hillaryResult);
+            }
+            else if (_outerClass is WELVAVELLoggedInFragment loggedInFragment)
+            {
+                loggedInFragment.UpdateDeleteAccount(hillaryResult);
             }
         }
     }

@@ -21,8 +21,8 @@ namespace Chimera.ViewModels
         On,
         Off,
         Toggle,
-        SelectAll,
-        Unselect,
+        SelectAll = On,
+        Unselect = Off,
     }
 
     public enum RDirection
@@ -30,15 +30,15 @@ namespace Chimera.ViewModels
         Left,
         Right,
         UpsideDown,
-        Clockwise,
-        CounterclockWise,
+        Clockwise = Right,
+        CounterclockWise = Left,
     }
 
     public enum TemplateType
     {
         Scanner,
         Camera,
-        Generic,
+        Generic = Scanner,
     }
 
     public enum DestinationState
@@ -60,12 +60,12 @@ namespace Chimera.ViewModels
         Canceled,
         ScanUnreachable,
         ScanError,
-        Cancelled,
-        Capturing,
-        Error,
-        Neutral,
-        Scanning,
-        Unreachable,
+        Cancelled = Canceled,
+        Capturing = Processing,
+        Error = ScanError,
+        Neutral = Idle,
+        Scanning = Processing,
+        Unreachable = ScanUnreachable,
     }
 
     /// <summary>
@@ -140,8 +140,6 @@ namespace Chimera.ViewModels
             CancelledUserFull,
             CountingDispatched,
             Dispatched,
-            Dispatching,
-            Failed,
             InternalClientError,
             LargeFiles,
             None,
@@ -151,9 +149,11 @@ namespace Chimera.ViewModels
             Printed,
             Registered,
             SignInToSend,
-            Submitted,
             UploadError,
             UploadSuccess,
+            Dispatching = Delivering,
+            Failed = Failure,
+            Submitted = Uploading,
         }
         /// <summary>
         /// NoCurrentJob is the zero value, so a default JobState means no job.

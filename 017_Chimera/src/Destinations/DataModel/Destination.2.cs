@@ -14,14 +14,9 @@ namespace Chimera.Destinations.DataModel
         GoogleDrive,
         Blank,
         Cloud,
-        DefaultFolder,
         Fax,
         File,
-        FolderBox,
-        FolderDropBox,
         FolderEvernote,
-        FolderGoogle,
-        FolderOneDrive,
         JPEG,
         Mixed,
         NotApplicable,
@@ -32,6 +27,11 @@ namespace Chimera.Destinations.DataModel
         RSideload,
         RSideloadOneTouch,
         Slingbox,
+        DefaultFolder = Folder,
+        FolderBox = Box,
+        FolderDropBox = Dropbox,
+        FolderGoogle = GoogleDrive,
+        FolderOneDrive = OneDrive,
     }
 
     /// <summary>

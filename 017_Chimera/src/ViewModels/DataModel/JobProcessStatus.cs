@@ -8,6 +8,6 @@ namespace Chimera.ViewModels.DataModel
         Success = 0,
         OutOfMemoryFailure,
         UnknownFailure,
-        OutOfMemory,
+        OutOfMemory = OutOfMemoryFailure,
     }
 }

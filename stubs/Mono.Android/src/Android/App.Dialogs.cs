@@ -44,6 +44,8 @@ namespace Android.App
         /// <summary>The dialogs now on screen, the last shown last.</summary>
         public static IReadOnlyList<Dialog> Showing => _showing;
 
+        internal static void ForgetShowing() => _showing.Clear();
+
         public Context Context { get; }
         public int ThemeResId { get; }
         public Window Window { get; }

@@ -145,6 +145,19 @@ namespace Android.Support.V7.App
             _actionBar = toolbar == null ? null : new ActionBar(this, toolbar);
             if (_actionBar != null && _actionBar.Title == null)
                 _actionBar.Title = title;
+            // The toolbar's navigation button is the action bar's home item.
+            if (_navigationToolbar != null)
+                _navigationToolbar.NavigationClick -= OnNavigationClick;
+            _navigationToolbar = toolbar;
+            if (toolbar != null)
+                toolbar.NavigationClick += OnNavigationClick;
+        }
+
+        Toolbar _navigationToolbar;
+
+        void OnNavigationClick(object sender, Toolbar.NavigationClickEventArgs e)
+        {
+            PerformOptionsItemSelected(new Android.Views.MenuBuilder(this).Add(0, Android.Resource.Id.Home, 0, ""));
         }
 
         protected override void OnTitleChanged(string title)

@@ -52,6 +52,9 @@ namespace Android.Views
         {
             if (context == null)
                 throw new ArgumentNullException(nameof(context));
+            // An activity has one inflater, with the activity as its factory.
+            if (context is Android.App.Activity activity)
+                return activity.LayoutInflater;
             return new LayoutInflater(context) { Factory = context as IFactory };
         }
 

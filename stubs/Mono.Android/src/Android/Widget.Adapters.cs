@@ -335,6 +335,10 @@ namespace Android.Widget
             _shown = adapter;
             if (adapter is BaseAdapter newBase)
                 newBase.DataSetChanged += OnDataSetChanged;
+            // A new adapter gets no views of the old one to reuse (their listeners are the old adapter's).
+            foreach (var (view, _) in _itemViews)
+                RemoveItemView(view);
+            _itemViews.Clear();
             _recycled.Clear();
             RequestItemViews();
         }
@@ -781,6 +785,8 @@ namespace Android.Widget
         /// <summary>The popup menus now on screen, the last shown last.</summary>
         public static IReadOnlyList<PopupMenu> Showing => _showing;
 
+        internal static void ForgetShowing() => _showing.Clear();
+
         public Context Context { get; }
         public View Anchor { get; }
         public GravityFlags Gravity { get; set; }
@@ -874,6 +880,8 @@ namespace Android.Widget
         }
 
         public static IReadOnlyList<Toast> Shown => _shown;
+
+        internal static void ForgetShown() => _shown.Clear();
 
         public static event EventHandler<Toast> Showing;
 

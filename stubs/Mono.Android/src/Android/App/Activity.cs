@@ -360,7 +360,15 @@ namespace Android.App
 
         public void PerformNewIntent(Intent intent) => OnNewIntent(intent);
 
-        public void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
+        /// <summary>A result: to the fragment that asked for it, else to the activity.</summary>
+        public void PerformActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            if (_fragmentRequests.Remove(requestCode, out var fragment) && FragmentManager.DispatchActivityResult(fragment, requestCode, resultCode, data))
+                return;
+            OnActivityResult(requestCode, resultCode, data);
+        }
+
+        readonly System.Collections.Generic.Dictionary<int, Fragment> _fragmentRequests = new System.Collections.Generic.Dictionary<int, Fragment>();
 
         sealed class HostCallbacks : FragmentHostCallback
         {
@@ -377,7 +385,12 @@ namespace Android.App
 
             public override LayoutInflater OnGetLayoutInflater() => _activity.LayoutInflater;
 
-            public override void OnStartActivityFromFragment(Fragment fragment, Intent intent, int requestCode, Bundle options) => _activity.StartActivityForResult(intent, requestCode);
+            public override void OnStartActivityFromFragment(Fragment fragment, Intent intent, int requestCode, Bundle options)
+            {
+                if (requestCode >= 0)
+                    _activity._fragmentRequests[requestCode] = fragment;
+                _activity.StartActivityForResult(intent, requestCode);
+            }
 
             public override void OnRequestPermissionsFromFragment(Fragment fragment, string[] permissions, int requestCode)
             {

@@ -48,6 +48,9 @@ namespace Android.App
         public static string VersionName { get; set; } = "1.0";
         public static int VersionCode { get; set; } = 1;
 
+        /// <summary>The manifest's application label (a "@string/name" reference or text): the title of activities without their own.</summary>
+        public static string ApplicationLabel { get; set; }
+
         public static AssetManager Assets => _assets ??= new AssetManager();
 
         public static Resources Resources => _resources ??= new Resources(Assets, null, null);
@@ -80,8 +83,12 @@ namespace Android.App
                 VersionName = (string)root.Attribute(android + "versionName") ?? VersionName;
                 if (int.TryParse((string)root.Attribute(android + "versionCode"), out var code))
                     VersionCode = code;
+                ApplicationLabel = (string)root.Element("application")?.Attribute(android + "label") ?? ApplicationLabel;
                 _packageManager = null;
             }
+            Android.Views.LayoutXml.ResourcesFolder = Path.Combine(folder, "Resources");
+            if (Directory.Exists(Path.Combine(folder, "Assets")) && System.Environment.GetEnvironmentVariable("ANDROID_ASSETS_DIR") == null)
+                Android.Runtime.HostData.AssetsFolder = Path.Combine(folder, "Assets");
             var resource = app.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.GetNestedType("String") != null);
             if (resource != null)
                 Android.Content.Res.Resources.Table.Load(resource, Path.Combine(folder, "Resources"));
@@ -98,7 +105,7 @@ namespace Android.App
             return app;
         }
 
-        /// <summary>Forgets the app's process state (services, receivers, sticky broadcasts, starts, Application, system services), as a new process would start.</summary>
+        /// <summary>Forgets the app's process state (services, receivers, sticky broadcasts, starts, Application, system services, dialogs, popups and toasts on screen), as a new process would start.</summary>
         public static void Reset()
         {
             lock (_lock)
@@ -118,6 +125,9 @@ namespace Android.App
                 _starts.Clear();
             _resources = null;
             _packageManager = null;
+            Dialog.ForgetShowing();
+            Android.Widget.PopupMenu.ForgetShowing();
+            Android.Widget.Toast.ForgetShown();
         }
 
         /// <summary>A folder of the app's data folder.</summary>
@@ -182,6 +192,14 @@ namespace Android.App
             {
                 Console.WriteLine("Intent for another app: " + intent);
                 ExternalIntent?.Invoke(from, intent);
+                // No other app is installed: one asked for a result comes back at once, canceled, as when the user backs out of it.
+                if (requestCode >= 0 && from is Activity caller)
+                    RunOnMain(() =>
+                    {
+                        caller.PerformPause();
+                        caller.PerformActivityResult(requestCode, Result.Canceled, null);
+                        caller.PerformResume();
+                    });
                 return;
             }
             if (ActivityLauncher != null && ActivityLauncher(from, intent, requestCode))

@@ -1,0 +1,235 @@
+// Stand-in for the Android platform: the activity manager's one task (the back stack). It creates activities
+// from intents and drives their lifecycle in Android's order: starting B from A pauses A, creates, starts and
+// resumes B, then stops A (a NoHistory A is then destroyed); finishing the top activity pauses it, restarts and
+// resumes the one below (its OnActivityResult first, if it asked for a result), then stops and destroys it.
+// Flags: ClearTask|NewTask (the new activity becomes the only one), ClearTop and LaunchMode.SingleTask/SingleTop
+// (an instance below is brought back with OnNewIntent). Everything runs on the UI looper.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+
+namespace Android.App
+{
+    public static class ActivityStack
+    {
+        static readonly List<Activity> _task = new List<Activity>();
+        static bool _installed;
+
+        /// <summary>The activities of the task, bottom first.</summary>
+        public static IReadOnlyList<Activity> Activities
+        {
+            get { lock (_task) return _task.ToList(); }
+        }
+
+        /// <summary>The activity on screen (the resumed one), or null when the task is empty.</summary>
+        public static Activity Top
+        {
+            get { lock (_task) return _task.LastOrDefault(); }
+        }
+
+        /// <summary>Makes ActivityThread start activities through this task.</summary>
+        public static void Install()
+        {
+            ActivityThread.ActivityLauncher = (from, intent, requestCode) =>
+            {
+                ActivityThread.RunOnMain(() => Start(from, intent, requestCode));
+                return true;
+            };
+            if (!_installed)
+            {
+                _installed = true;
+                Activity.Finishing += (s, e) => ActivityThread.RunOnMain(() => Remove((Activity)s));
+            }
+        }
+
+        /// <summary>What the launcher does: starts the [Activity(MainLauncher = true)] class of app with ACTION_MAIN/CATEGORY_LAUNCHER.</summary>
+        public static void Launch(Assembly app)
+        {
+            var main = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+                ?? throw new InvalidOperationException("No MainLauncher activity in " + app.GetName().Name);
+            var intent = new Intent(ActivityThread.CurrentApplication, main).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
+                .AddFlags(ActivityFlags.NewTask);
+            ActivityThread.RunOnMain(() => Start(null, intent, -1));
+        }
+
+        /// <summary>Destroys every activity and forgets the task, as a new process would start.</summary>
+        public static void Reset()
+        {
+            Activity[] all;
+            lock (_task)
+            {
+                all = _task.ToArray();
+                _task.Clear();
+            }
+            foreach (var a in all.Reverse())
+                if (!a.IsDestroyed)
+                    a.PerformDestroy();
+        }
+
+        /// <summary>A manifest label: "@string/name" is the string resource.</summary>
+        static string Label(string label)
+        {
+            if (label == null || !label.StartsWith("@string/", StringComparison.Ordinal))
+                return label;
+            int id = ActivityThread.Resources.GetIdentifier(label.Substring(1), "string", ActivityThread.PackageName);
+            return id == 0 ? label : ActivityThread.Resources.GetString(id);
+        }
+
+        static void Start(Context from, Intent intent, int requestCode)
+        {
+            var type = intent.Component.Type;
+            var attribute = type.GetCustomAttribute<ActivityAttribute>();
+            var caller = from as Activity;
+            var top = Top;
+            if (requestCode >= 0 && caller == null)
+                throw new ArgumentException("StartActivityForResult needs an activity");
+
+            bool singleTop = (intent.Flags & ActivityFlags.SingleTop) != 0 || attribute?.LaunchMode == LaunchMode.SingleTop;
+            bool bringBack = (intent.Flags & ActivityFlags.ClearTop) != 0 || attribute?.LaunchMode == LaunchMode.SingleTask;
+            if ((intent.Flags & ActivityFlags.ClearTask) != 0 && (intent.Flags & ActivityFlags.NewTask) != 0)
+            {
+                ClearTask(top);
+                top = null;
+            }
+            else if (bringBack || singleTop)
+            {
+                Activity existing;
+                lock (_task)
+                    existing = bringBack ? _task.LastOrDefault(a => a.GetType() == type && !a.IsFinishing) : top?.GetType() == type ? top : null;
+                if (existing != null)
+                {
+                    BringBack(existing, intent);
+                    return;
+                }
+            }
+
+            var activity = (Activity)Activator.CreateInstance(type);
+            activity.Intent = intent;
+            activity.Title = Label(attribute?.Label ?? ActivityThread.ApplicationLabel) ?? type.Name;
+            activity.IsTaskRoot = top == null;
+            if (requestCode >= 0)
+            {
+                activity.CallingActivity = caller;
+                activity.RequestCode = requestCode;
+            }
+            if (top != null && !top.IsFinishing)
+                top.PerformPause();
+            lock (_task)
+                _task.Add(activity);
+            activity.PerformCreate(null);
+            if (activity.IsFinishing)
+            {
+                // Finished in OnCreate: it is never shown.
+                lock (_task)
+                    _task.Remove(activity);
+                activity.PerformDestroy();
+                if (top != null && !top.IsFinishing)
+                    top.PerformResume();
+                return;
+            }
+            activity.PerformStart();
+            activity.PerformResume();
+            if (top != null)
+                Hide(top);
+        }
+
+        /// <summary>A covered activity: its state is saved and it stops; a NoHistory one (or one finishing) goes.</summary>
+        static void Hide(Activity covered)
+        {
+            if (!covered.IsFinishing)
+                covered.PerformSaveInstanceState(new Bundle());
+            covered.PerformStop();
+            if (covered.IsFinishing || covered.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true || (covered.Intent?.Flags & ActivityFlags.NoHistory) != 0)
+            {
+                lock (_task)
+                    _task.Remove(covered);
+                covered.PerformDestroy();
+            }
+        }
+
+        static void ClearTask(Activity top)
+        {
+            if (top != null && !top.IsFinishing)
+                top.PerformPause();
+            Activity[] all;
+            lock (_task)
+            {
+                all = _task.ToArray();
+                _task.Clear();
+            }
+            foreach (var a in all.Reverse())
+            {
+                if (a == top)
+                    a.PerformStop();
+                if (!a.IsDestroyed)
+                    a.PerformDestroy();
+            }
+        }
+
+        /// <summary>ClearTop/SingleTask/SingleTop: the activities above existing finish, and it gets the intent.</summary>
+        static void BringBack(Activity existing, Intent intent)
+        {
+            var top = Top;
+            List<Activity> above;
+            lock (_task)
+                above = _task.Skip(_task.IndexOf(existing) + 1).ToList();
+            if (top != existing)
+                top.PerformPause();
+            foreach (var a in above)
+                lock (_task)
+                    _task.Remove(a);
+            existing.PerformNewIntent(intent);
+            existing.Intent = intent;
+            if (top != existing)
+            {
+                existing.PerformRestart();
+                existing.PerformResume();
+            }
+            foreach (var a in Enumerable.Reverse(above))
+            {
+                if (a == top)
+                    a.PerformStop();
+                if (!a.IsDestroyed)
+                    a.PerformDestroy();
+            }
+        }
+
+        /// <summary>A finishing activity leaves the task; if it was on screen the one below comes back (with its result).</summary>
+        static void Remove(Activity finishing)
+        {
+            int index;
+            Activity below;
+            lock (_task)
+            {
+                index = _task.IndexOf(finishing);
+                if (index < 0)
+                    return;
+                below = index > 0 ? _task[index - 1] : null;
+            }
+            bool wasTop = index == _task.Count - 1;
+            if (!wasTop)
+            {
+                lock (_task)
+                    _task.Remove(finishing);
+                finishing.PerformDestroy();
+                return;
+            }
+            finishing.PerformPause();
+            lock (_task)
+                _task.Remove(finishing);
+            if (finishing.CallingActivity != null && !finishing.CallingActivity.IsDestroyed)
+                finishing.CallingActivity.PerformActivityResult(finishing.RequestCode, finishing.ResultCode, finishing.ResultData);
+            if (below != null && !below.IsFinishing)
+            {
+                below.PerformRestart();
+                below.PerformResume();
+            }
+            finishing.PerformStop();
+            finishing.PerformDestroy();
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Chimera.Common;
+using Chimera.Destinations.DataModel;
+using Chimera.Destinations.Tenzing;
+using Chimera.Scan.DataModel;
+using Chimera.ViewModels;
+using IXVEVO.Capture.SmartTasks;
+using IXVEVO.HttpProvider;
+using Xunit;
+
+namespace AlroTec.Tests.Settings
+{
+    /// <summary>
+    /// The settings jobs through the view models, with the calls the app's screens make; a restart
+    /// is a new ViewModelMaster over the same data folder.
+    /// </summary>
+    public class SettingsTests
+    {
+        class TenzingClient : ITenzingClient
+        {
+            public TenzingSwaggerChimeraClient GetTenzingSwaggerClient() => new TenzingSwaggerChimeraClient(new HPHttpProvider());
+            public string GetUserAgentString() => GetDefaultUserAgentString();
+            public string GetDefaultUserAgentString() => "version/1.0.0 Android tests/1.0";
+        }
+
+        static async Task<ViewModelMaster> NewDevice()
+        {
+            Android.Runtime.HostData.DataFolder = TestData.NewFolder();
+            await IXVEVO.DeveloperSettings.DeveloperSettings.Default.Initialize("AlroTec", null);
+            TenzingService.TenzingClient = new TenzingClient();
+            return await ViewModelMaster.CreateInstanceAsync();
+        }
+
+        static Task<ViewModelMaster> Restart() => ViewModelMaster.CreateInstanceAsync();
+
+        /// <summary>Card menu: delete (after the dialog) and a drag to reorder; both stay so after a restart.</summary>
+        [Fact]
+        public async Task ADeletedShortcutIsGoneAndAReorderKeptAfterARestart()
+        {
+            var vm = (await NewDevice()).ShortcutVM;
+            // Template screen: type, then a template of that type; the summary screen's Done.
+            vm.CurrentTemplateType = vm.TemplateTypeList[0];
+            vm.CopyTemplateShortcut(vm.TemplateCollection.IndexOf(vm.TemplateByTypeCollection[0]), false);
+            vm.BeginEdit();
+            vm.Name = "Receipts";
+            await vm.EndEdit();
+            var names = vm.ShortcutCollection.Select(s => s.Name).ToList();
+            Assert.True(names.Count >= 2);
+
+            vm.ReOrderShortcuts(names.Count - 1, 0);
+            vm.SelectShortcut(names.Count - 1);
+            await vm.DeleteShortcut(-1);
+
+            var restarted = (await Restart()).ShortcutVM.ShortcutCollection.Select(s => s.Name).ToList();
+            Assert.Equal(new[] { "Receipts" }.Concat(names.Take(names.Count - 2)), restarted);
+        }
+
+        /// <summary>
+        /// Scanner selection and the settings screen's colour and resolution dialogs, then a scan
+        /// from the home screen card after a restart: the scanner gets what the shortcut says.
+        /// </summary>
+        [Fact]
+        public async Task AChangedScanSettingReachesTheScanRequest()
+        {
+            var master = await NewDevice();
+            string[] wsd = Environment.GetEnvironmentVariable("ALROTEC_WSD_ADDRESS").Split(':');
+            var scanner = ScannerDevice.ScannerDevice.Start(new[] { "--address", wsd[0], "--protocols", "escl", "--feeder-pages", "0",
+                "--wsd-port", wsd[1], "--mdns-port", Environment.GetEnvironmentVariable("ALROTEC_MDNS_ADDRESS").Split(':')[1] });
+            try
+            {
+                master.DiscoveryVM.Address = wsd[0];
+                master.DiscoveryVM.DiscoverybyIPCommand.Execute(null);
+                for (int i = 0; i < 600 && !master.DiscoveryVM.IsDeviceAdded; i++)
+                    await Task.Delay(50);
+                var vm = master.ShortcutVM;
+                vm.SelectShortcut(0);
+                vm.BeginEdit();
+                vm.ScannerDevice = await Chimera.Discovery.DataModel.DiscoveredDevice.CreateDevice(master.DiscoveryVM.SelectedDevice.ToDeviceDataContract()); // TEMP
+                vm.DeviceAssignment = DeviceAssignments.Injected;
+                vm.ColorModeT = vm.ColorModeList.First(c => c.Item1 == ColorMode.Gray);
+                vm.ResolutionT = vm.ResolutionList.First(r => r.Item1 == ResolutionEnum.Dpi75);
+                await vm.EndEdit();
+
+                master = await Restart();
+                master.ShortcutVM.SelectShortcut(0);
+                master.JobVM.CreateNewJob(master.ShortcutVM.SelectedShortcut);
+                Assert.True(master.CaptureVM.CaptureDeviceDefined, "defined " + master.ShortcutVM.SelectedShortcut.DeviceAssignment + " " + master.ShortcutVM.SelectedShortcut.CaptureDevice);
+                await master.CaptureVM.StartAsyncScan();
+                Assert.True(false, master.CaptureVM.Status + " " + master.CaptureVM.ScanStatusString);
+
+                var job = Assert.Single(scanner.Jobs);
+                Assert.Equal((true, 75), (job.Gray, job.XDpi));
+            }
+            finally
+            {
+                scanner.Stop();
+            }
+        }
+    }
+}
