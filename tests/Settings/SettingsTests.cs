@@ -77,7 +77,7 @@ namespace AlroTec.Tests.Settings
                 var vm = master.ShortcutVM;
                 vm.SelectShortcut(0);
                 vm.BeginEdit();
-                vm.ScannerDevice = await Chimera.Discovery.DataModel.DiscoveredDevice.CreateDevice(master.DiscoveryVM.SelectedDevice.ToDeviceDataContract()); // TEMP
+                vm.ScannerDevice = master.DiscoveryVM.SelectedDevice;
                 vm.DeviceAssignment = DeviceAssignments.Injected;
                 vm.ColorModeT = vm.ColorModeList.First(c => c.Item1 == ColorMode.Gray);
                 vm.ResolutionT = vm.ResolutionList.First(r => r.Item1 == ResolutionEnum.Dpi75);
@@ -86,9 +86,8 @@ namespace AlroTec.Tests.Settings
                 master = await Restart();
                 master.ShortcutVM.SelectShortcut(0);
                 master.JobVM.CreateNewJob(master.ShortcutVM.SelectedShortcut);
-                Assert.True(master.CaptureVM.CaptureDeviceDefined, "defined " + master.ShortcutVM.SelectedShortcut.DeviceAssignment + " " + master.ShortcutVM.SelectedShortcut.CaptureDevice);
+                Assert.True(master.CaptureVM.CaptureDeviceDefined);
                 await master.CaptureVM.StartAsyncScan();
-                Assert.True(false, master.CaptureVM.Status + " " + master.CaptureVM.ScanStatusString);
 
                 var job = Assert.Single(scanner.Jobs);
                 Assert.Equal((true, 75), (job.Gray, job.XDpi));
@@ -97,6 +96,44 @@ namespace AlroTec.Tests.Settings
             {
                 scanner.Stop();
             }
+        }
+
+        /// <summary>
+        /// The destination list's Email row, then the email screen: the save button stays off for
+        /// an invalid address; a valid one is saved with the shortcut.
+        /// </summary>
+        [Fact]
+        public async Task AnInvalidEmailAddressIsRefusedAndAValidOneSaved()
+        {
+            var master = await NewDevice();
+            await master.AppSettingsVM.LoadTenzingDestinations();
+            var vm = master.ShortcutVM;
+            vm.SelectShortcut(0);
+            vm.BeginEdit();
+            vm.AddDestination(vm.AvailableDestinations.First(d => d.Icon == DestinationIcon.Email));
+            vm.SetEditMark();
+            bool building = false, valid = false;
+            master.DestinationEditVM.EmailValidity("ann@example.com, bob@example", ref building, ref valid);
+            Assert.False(valid);
+            master.DestinationEditVM.EmailValidity("ann@example.com, bob@example.org", ref building, ref valid);
+            Assert.True(valid);
+            master.DestinationEditVM.EmailTo = "ann@example.com, bob@example.org";
+            master.DestinationEditVM.EmailSubject = "Receipts";
+            await vm.EndEdit();
+
+            var email = Assert.Single((await Restart()).ShortcutVM.ShortcutCollection[0].DestinationList);
+            Assert.Equal((DestinationIcon.Email, "ann@example.com, bob@example.org", "Receipts"), (email.Icon, email.EmailTo, email.EmailSubject));
+        }
+
+        /// <summary>Preferences screen: the upload-over-mobile-data switch.</summary>
+        [Fact]
+        public async Task UploadOverMobileDataIsKeptAcrossARestart()
+        {
+            var master = await NewDevice();
+            Assert.True(master.AppSettingsVM.UploadUsingCellData);
+            master.AppSettingsVM.UploadUsingCellData = false;
+
+            Assert.False((await Restart()).AppSettingsVM.UploadUsingCellData);
         }
     }
 }

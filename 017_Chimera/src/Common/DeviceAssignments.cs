@@ -1,20 +1,24 @@
 namespace Chimera.Common
 {
-    /// <summary>How a shortcut picks its capture device; Any (ask when scanning) is the default.</summary>
+    /// <summary>
+    /// How a shortcut picks its capture device: Any (ask when scanning) is the default, Camera the phone's
+    /// camera, and every other value a scanner chosen for the shortcut (its CaptureDevice). The screens name
+    /// the same three choices in several ways; those names stand for the value they mean.
+    /// </summary>
     public enum DeviceAssignments
     {
         Any,
         Camera,
-        CameraOne,
         Flatbed,
         HandsOff,
-        Injected,
-        MFP,
-        NavigatedToScanner,
-        ScanAndFax,
-        Select,
         SelectScanner,
-        UserChooses,
-        UserChoosesCamera,
+        UserChooses = Any,
+        CameraOne = Camera,
+        UserChoosesCamera = Camera,
+        Select = Camera,
+        Injected = SelectScanner,
+        MFP = SelectScanner,
+        NavigatedToScanner = SelectScanner,
+        ScanAndFax = SelectScanner,
     }
 }

@@ -342,6 +342,8 @@ namespace AndroidHost
         {
             if (v is RecyclerView r)
                 r.EnsureItemViews();
+            else if (v is AdapterView a)
+                a.EnsureItemViews();
             sb.Append(' ', depth * 2).Append(v.GetType().Name);
             if (Name(v.Id) is string name)
                 sb.Append(" #").Append(name);

@@ -20,6 +20,7 @@ namespace Chimera.Discovery.DataModel
         public DiscoveredDevice Device { get; set; }
     }
 
+    [System.Xml.Serialization.XmlInclude(typeof(WSDiscovery.WSDiscoveredDevice))]
     public class DiscoveredDevice : BindableBase
     {
         public static bool ShowScanProtocols;

@@ -98,6 +98,11 @@ namespace Chimera.Discovery.WSDiscovery
             }
         }
 
+        // For the serializer that stores shortcuts with their scanner.
+        private WSDiscoveredDevice()
+        {
+        }
+
         /// <summary>
         /// ProbeMatches are checked before ResolveMatches. A parse failure is logged and leaves the
         /// device without a parsed ID or types.

@@ -1,0 +1,94 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+namespace AlroTec.Tests.Settings
+{
+    /// <summary>The settings screens as a user reaches them: the device stand-in (stubs/AndroidHost) with typed input.</summary>
+    public class SettingsScreensTests
+    {
+        /// <summary>First run to the home screen: tips skipped, terms accepted, "What's New" closed.</summary>
+        static readonly string[] FirstRun = { "click btnSkip", "click acceptButton", "click button1" };
+
+        /// <summary>The drawer's About entry (third row after the resources).</summary>
+        const string OpenAbout = "item list_after_resource 2";
+
+        [Fact]
+        public void EightTapsOnTheAboutIconUnlockDeveloperSettingsWhoseLogToFileSwitchWritesTheLogTheyView()
+        {
+            string data = NewDataFolder();
+            try
+            {
+                string output = RunHost(data, FirstRun.Concat(new[] { OpenAbout }).Concat(Enumerable.Repeat("click icon", 7))
+                    .Concat(new[] { "screen", "click icon", "screen", "click button1", "back", "item list_item 4", "check LogToFileSw", "screen", "click ViewLogButton" }).ToArray());
+                string[] screens = output.Split("> screen");
+                Assert.DoesNotContain("Developer Tools", screens[1]);
+                Assert.Contains("#DialogTextviewTitle \"Developer Tools\"", screens[2]);
+                Assert.Contains("Activity DeveloperTools", screens[3]);
+                Assert.Contains("#LogToFileSw checked", screens[3]);
+                Assert.Contains("dat=file://" + data + "/external/DCIM/AlroTec/default.log typ=text/plain", output);
+                Assert.True(new FileInfo(Path.Combine(data, "external", "DCIM", "AlroTec", "default.log")).Length > 0);
+
+                // The next start keeps them unlocked, with the switch on.
+                Assert.Contains("#LogToFileSw checked", RunHost(data, "item list_item 4", "screen"));
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
+        }
+
+        [Fact]
+        public void TheLicenceScreenShowsTheLicenceText()
+        {
+            string data = NewDataFolder();
+            try
+            {
+                string output = RunHost(data, FirstRun.Concat(new[] { OpenAbout, "click licence_text", "screen" }).ToArray());
+                string screen = output.Split("> screen")[1];
+                Assert.Contains("Activity ThirdPartyLicenseActivity", screen);
+                Assert.Contains("#licenceTextView \"Third-party software used by this app", screen);
+                Assert.Contains("Newtonsoft.Json 13.0.3", screen);
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
+        }
+
+        static string NewDataFolder() => Path.Combine(Path.GetTempPath(), "alrotec-settings-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>Runs the host built next to this test's build on the commands; its output.</summary>
+        static string RunHost(string data, params string[] commands)
+        {
+            string testBin = AppContext.BaseDirectory;
+            string config = new DirectoryInfo(testBin).Parent.Name;
+            string root = Path.GetFullPath(Path.Combine(testBin, "..", "..", "..", ".."));
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+            start.ArgumentList.Add(Path.Combine(root, "stubs", "AndroidHost", "bin", config, "net10.0", "AndroidHost.dll"));
+            start.ArgumentList.Add("--data");
+            start.ArgumentList.Add(data);
+            // Nothing the app sends may leave this machine: discovery and cloud point at closed loopback ports.
+            start.Environment["ALROTEC_WSD_ADDRESS"] = "127.0.0.1:" + FreePort();
+            start.Environment["ALROTEC_MDNS_ADDRESS"] = "127.0.0.1:" + FreePort();
+            start.Environment["ALROTEC_CLOUD_BASE"] = start.Environment["ALROTEC_TEST_SERVICE"] = "http://127.0.0.1:" + FreePort();
+            using var process = Process.Start(start);
+            process.StandardInput.Write(string.Join("\n", commands) + "\n");
+            process.StandardInput.Close();
+            string output = process.StandardOutput.ReadToEnd();
+            Assert.True(process.WaitForExit(120000), "the host did not end");
+            return output;
+        }
+
+        static int FreePort()
+        {
+            using var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+            return ((IPEndPoint)socket.LocalEndPoint).Port;
+        }
+    }
+}
