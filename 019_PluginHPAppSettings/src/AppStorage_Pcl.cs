@@ -165,9 +165,7 @@ namespace Plugin.HPAppSettings
                 case AppStorageType.UserSettings:
                 case AppStorageType.Persisted:
                 case AppStorageType.LocalSettings:
-                    // This call has no ConfigureAwait(false), so it can resume on the caller's
-                    // context.
-                    folderResult = await fileSystem.GetLocalStorageFolderAsync();
+                    folderResult = await fileSystem.GetLocalStorageFolderAsync().ConfigureAwait(false);
                     break;
                 case AppStorageType.Roaming:
                     folderResult = fileSystem.RoamingStorage;

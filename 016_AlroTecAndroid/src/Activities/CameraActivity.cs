@@ -332,7 +332,7 @@ namespace AlroTec.Android.Activities
                 if (mode == (int)CaptureMode.Auto)
                 {
                     AddCapturedImage(file);
-                    Bitmap preview = BitmapImageLoader.GetScaledDownBitmapForDisplay(file, animationPreview.Height, animationPreview.Width, null, true);
+                    Bitmap preview = BitmapImageLoader.GetScaledDownBitmapForDisplay(file, Resources.DisplayMetrics.HeightPixels, Resources.DisplayMetrics.WidthPixels, null, true);
                     animationPreview.SetImageBitmap(preview);
                     Animator fade = ObjectAnimator.OfFloat(animationPreview, "alpha", 1f, 0f);
                     fade.SetDuration(500);

@@ -101,7 +101,7 @@ namespace AlroTec.Android.Activities
 
                 var trans = FragmentManager.BeginTransaction();
                 summFragment = new SummaryFragment();
-                trans.Replace(Resource.Id.summaryFragment, summFragment);
+                trans.Replace(Resource.Id.settings_container, summFragment);
                 // The summary fragment is put on the back stack, so a back press inside the
                 // fragment manager can remove it.
                 trans.AddToBackStack(null);

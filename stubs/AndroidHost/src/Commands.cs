@@ -47,7 +47,7 @@ namespace AndroidHost
         {
             var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             string verb = parts[0];
-            string Arg(int i) => i < parts.Length ? parts[i] : throw new ArgumentException("usage: " + Usage(verb));
+            string Arg(int i) => i < parts.Length ? parts[i] : throw new HostError("usage: " + Usage(verb));
             int Num(int i) => int.Parse(Arg(i));
             switch (verb)
             {
@@ -91,7 +91,7 @@ namespace AndroidHost
                     _ui.Invoke(() => Move(Find(Arg(1)), Num(2), Num(3)));
                     break;
                 default:
-                    throw new ArgumentException("unknown command '" + verb + "' (screen, click, longclick, type, check, item, menu, seek, drag, move, back, wait, quit)");
+                    throw new HostError("unknown command '" + verb + "' (screen, click, longclick, type, check, item, menu, seek, drag, move, back, wait, quit)");
             }
         }
 
@@ -106,7 +106,7 @@ namespace AndroidHost
             _ => verb + " ID"
         };
 
-        int Id(string name) => _ids.TryGetValue(name, out int id) ? id : throw new ArgumentException("no id named '" + name + "' in Resource.Id");
+        int Id(string name) => _ids.TryGetValue(name, out int id) ? id : throw new HostError("no id named '" + name + "' in Resource.Id");
 
         string Name(int id) => id == View.NoId ? null : _names.TryGetValue(id, out var n) ? n : "0x" + id.ToString("x");
 
@@ -133,7 +133,7 @@ namespace AndroidHost
                 if (TopDialog != null && window == TopDialog.Window.DecorView)
                     break; // a dialog takes the input: the activity under it can't be reached
             }
-            throw new ArgumentException("no view '" + name + "' on screen");
+            throw new HostError("no view '" + name + "' on screen");
         }
 
         void Click(View v)
@@ -149,7 +149,7 @@ namespace AndroidHost
         static void Type(View v, string text)
         {
             if (v is not TextView tv)
-                throw new ArgumentException("not a text field: " + v.GetType().Name);
+                throw new HostError("not a text field: " + v.GetType().Name);
             tv.RequestFocus();
             tv.Text = text;
         }
@@ -159,7 +159,7 @@ namespace AndroidHost
             if (v is CompoundButton || v is CheckedTextView)
                 v.PerformClick();
             else
-                throw new ArgumentException("not a check box or switch: " + v.GetType().Name);
+                throw new HostError("not a check box or switch: " + v.GetType().Name);
         }
 
         static void Item(View v, int n)
@@ -176,8 +176,8 @@ namespace AndroidHost
                 case RecyclerView recycler:
                     {
                         recycler.EnsureItemViews();
-                        var holder = recycler.FindViewHolderForAdapterPosition(n) ?? throw new ArgumentException("no row " + n);
-                        var target = Clickable(holder.ItemView) ?? throw new ArgumentException("row " + n + " takes no click");
+                        var holder = recycler.FindViewHolderForAdapterPosition(n) ?? throw new HostError("no row " + n);
+                        var target = Clickable(holder.ItemView) ?? throw new HostError("row " + n + " takes no click");
                         target.PerformClick();
                         break;
                     }
@@ -185,7 +185,7 @@ namespace AndroidHost
                     pager.CurrentItem = n;
                     break;
                 default:
-                    throw new ArgumentException("not a list: " + v.GetType().Name);
+                    throw new HostError("not a list: " + v.GetType().Name);
             }
         }
 
@@ -207,11 +207,11 @@ namespace AndroidHost
             if (popup != null)
             {
                 if (!popup.Menu.PerformIdentifierAction(id, MenuPerformFlags.None))
-                    throw new ArgumentException("the popup menu has no item " + Name(id));
+                    throw new HostError("the popup menu has no item " + Name(id));
                 popup.Dismiss();
                 return;
             }
-            var top = ActivityStack.Top ?? throw new ArgumentException("no activity on screen");
+            var top = ActivityStack.Top ?? throw new HostError("no activity on screen");
             if (id == Android.Resource.Id.Home)
             {
                 top.PerformOptionsItemSelected(new MenuBuilder(top).Add(0, id, 0, "home"));
@@ -223,7 +223,7 @@ namespace AndroidHost
                     menu.PerformIdentifierAction(id, MenuPerformFlags.None);
                     return;
                 }
-            throw new ArgumentException("no menu item " + Name(id) + " on screen");
+            throw new HostError("no menu item " + Name(id) + " on screen");
         }
 
         /// <summary>The menus of the screen: the options menu, then toolbars' and navigation views' menus.</summary>
@@ -258,16 +258,16 @@ namespace AndroidHost
 
         static void Move(View v, int from, int to)
         {
-            var recycler = v as RecyclerView ?? throw new ArgumentException("not a reorderable list: " + v.GetType().Name);
+            var recycler = v as RecyclerView ?? throw new HostError("not a reorderable list: " + v.GetType().Name);
             recycler.EnsureItemViews();
             for (int i = 0; i < recycler.ItemDecorationCount; i++)
                 if (recycler.GetItemDecorationAt(i) is Android.Support.V7.Widget.Helper.ItemTouchHelper helper)
                 {
                     if (!helper.PerformDrag(from, to))
-                        throw new ArgumentException("row " + from + " can't be moved to " + to);
+                        throw new HostError("row " + from + " can't be moved to " + to);
                     return;
                 }
-            throw new ArgumentException("the list can't be reordered");
+            throw new HostError("the list can't be reordered");
         }
 
         void Back()
@@ -284,7 +284,7 @@ namespace AndroidHost
                 dialog.OnBackPressed();
                 return;
             }
-            var top = ActivityStack.Top ?? throw new ArgumentException("no activity on screen");
+            var top = ActivityStack.Top ?? throw new HostError("no activity on screen");
             top.OnBackPressed();
         }
 
@@ -360,6 +360,8 @@ namespace AndroidHost
                 sb.Append(drawer.IsDrawerOpen(Android.Support.V4.View.GravityCompat.Start) ? " drawer-open" : " drawer-closed");
             if (v is AdapterView list && list.Count > 0)
                 sb.Append(" rows=").Append(list.Count);
+            if (v is Android.Support.V4.View.ViewPager pager && pager.Adapter != null)
+                sb.Append(" page=").Append(pager.CurrentItem).Append('/').Append(pager.Adapter.Count);
             if (v is SeekBar seek)
                 sb.Append(" progress=").Append(seek.Progress).Append('/').Append(seek.Max);
             sb.AppendLine();
@@ -374,7 +376,8 @@ namespace AndroidHost
                 return;
             }
             for (int i = 0; i < g.ChildCount; i++)
-                AppendView(sb, g.GetChildAt(i), depth + 1);
+                if (v is not Android.Support.V4.View.ViewPager p || p.IsCurrentPage(g.GetChildAt(i)))
+                    AppendView(sb, g.GetChildAt(i), depth + 1);
         }
 
         static string Text(View v) => v switch
@@ -382,7 +385,20 @@ namespace AndroidHost
             EditText e when string.IsNullOrEmpty(e.Text) => e.Hint != null ? "(hint) " + e.Hint : null,
             TextView t => t.Text,
             Toolbar t => t.Title,
+            Android.Webkit.WebView w => w.Url,
             _ => null
         };
+    }
+}
+
+namespace AndroidHost
+{
+    /// <summary>A command that can't be performed (no such view, not a list...): reported as an error, not as a crash.</summary>
+    public sealed class HostError : Exception
+    {
+        public HostError(string message)
+            : base(message)
+        {
+        }
     }
 }

@@ -143,6 +143,9 @@ namespace Android.Support.V4.View
             PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
         }
 
+        /// <summary>Whether child is the view of the page on screen (for whoever shows the screen).</summary>
+        public bool IsCurrentPage(Android.Views.View child) => _adapter != null && _current < _items.Count && _adapter.IsViewFromObject(child, _items[_current]);
+
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Add(listener);
         public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Remove(listener);
 

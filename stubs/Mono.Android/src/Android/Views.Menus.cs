@@ -453,8 +453,18 @@ namespace Android.Views
         public Drawable BackgroundDrawable { get; private set; }
         public int StatusBarColorValue { get; private set; }
 
-        /// <summary>The window's top view: the content the activity or dialog sets goes in it.</summary>
-        public View DecorView { get; set; }
+        View _decorView;
+
+        /// <summary>The window's top view: the content the activity or dialog sets goes in it. It is laid out when it asks.</summary>
+        public View DecorView
+        {
+            get => _decorView;
+            set
+            {
+                _decorView = value;
+                ViewRootImpl.Attach(value);
+            }
+        }
 
         public View CurrentFocus { get; set; }
 

@@ -39,6 +39,9 @@ namespace Android.App
 
         public Intent Intent { get; set; }
 
+        /// <summary>The activity's base context (the app's), given when it is created.</summary>
+        internal void Attach(Context @base) => AttachBaseContext(@base);
+
         public string Title
         {
             get => _title;

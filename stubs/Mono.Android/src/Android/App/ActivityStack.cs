@@ -1,6 +1,7 @@
 // Stand-in for the Android platform: the activity manager's one task (the back stack). It creates activities
 // from intents and drives their lifecycle in Android's order: starting B from A pauses A, creates, starts and
-// resumes B, then stops A (a NoHistory A is then destroyed); finishing the top activity pauses it, restarts and
+// resumes B, then, once B is up (a moment later, as Android waits for B's idle), saves and stops A (a NoHistory A is
+// destroyed instead); finishing the top activity pauses it, restarts and
 // resumes the one below (its OnActivityResult first, if it asked for a result), then stops and destroys it.
 // Flags: ClearTask|NewTask (the new activity becomes the only one), ClearTop and LaunchMode.SingleTask/SingleTop
 // (an instance below is brought back with OnNewIntent). Everything runs on the UI looper.
@@ -56,6 +57,13 @@ namespace Android.App
             ActivityThread.RunOnMain(() => Start(null, intent, -1));
         }
 
+        /// <summary>The user leaves the app (the Home key): the activity on screen is paused, saves its state and stops.</summary>
+        public static void MoveToBackground()
+        {
+            if (Top is Activity top)
+                Stop(top, true);
+        }
+
         /// <summary>Destroys every activity and forgets the task, as a new process would start.</summary>
         public static void Reset()
         {
@@ -68,6 +76,7 @@ namespace Android.App
             foreach (var a in all.Reverse())
                 if (!a.IsDestroyed)
                     a.PerformDestroy();
+            _states.Clear();
         }
 
         /// <summary>A manifest label: "@string/name" is the string resource.</summary>
@@ -77,6 +86,54 @@ namespace Android.App
                 return label;
             int id = ActivityThread.Resources.GetIdentifier(label.Substring(1), "string", ActivityThread.PackageName);
             return id == 0 ? label : ActivityThread.Resources.GetString(id);
+        }
+
+        enum State { Resumed, Paused, Stopped }
+
+        static readonly Dictionary<Activity, State> _states = new Dictionary<Activity, State>();
+
+        /// <summary>How long a covered activity stays paused before it stops (Android stops it once the new one is up and idle).</summary>
+        const int StopDelayMillis = 200;
+
+        static State StateOf(Activity a) => _states.TryGetValue(a, out var s) ? s : State.Stopped;
+
+        static void Resume(Activity a)
+        {
+            if (StateOf(a) == State.Stopped)
+                a.PerformRestart();
+            a.PerformResume();
+            _states[a] = State.Resumed;
+        }
+
+        static void Pause(Activity a)
+        {
+            if (StateOf(a) != State.Resumed)
+                return;
+            a.PerformPause();
+            _states[a] = State.Paused;
+        }
+
+        static void Stop(Activity a, bool saveState)
+        {
+            Pause(a);
+            if (StateOf(a) != State.Paused)
+                return;
+            if (saveState)
+                a.PerformSaveInstanceState(new Bundle());
+            a.PerformStop();
+            _states[a] = State.Stopped;
+        }
+
+        static void Destroy(Activity a)
+        {
+            lock (_task)
+                _task.Remove(a);
+            if (!a.IsDestroyed)
+            {
+                Stop(a, false);
+                a.PerformDestroy();
+            }
+            _states.Remove(a);
         }
 
         static void Start(Context from, Intent intent, int requestCode)
@@ -92,7 +149,8 @@ namespace Android.App
             bool bringBack = (intent.Flags & ActivityFlags.ClearTop) != 0 || attribute?.LaunchMode == LaunchMode.SingleTask;
             if ((intent.Flags & ActivityFlags.ClearTask) != 0 && (intent.Flags & ActivityFlags.NewTask) != 0)
             {
-                ClearTask(top);
+                foreach (var a in Activities.Reverse())
+                    Destroy(a);
                 top = null;
             }
             else if (bringBack || singleTop)
@@ -108,6 +166,7 @@ namespace Android.App
             }
 
             var activity = (Activity)Activator.CreateInstance(type);
+            activity.Attach(ActivityThread.CurrentApplication);
             activity.Intent = intent;
             activity.Title = Label(attribute?.Label ?? ActivityThread.ApplicationLabel) ?? type.Name;
             activity.IsTaskRoot = top == null;
@@ -116,10 +175,11 @@ namespace Android.App
                 activity.CallingActivity = caller;
                 activity.RequestCode = requestCode;
             }
-            if (top != null && !top.IsFinishing)
-                top.PerformPause();
+            if (top != null)
+                Pause(top);
             lock (_task)
                 _task.Add(activity);
+            _states[activity] = State.Stopped;
             activity.PerformCreate(null);
             if (activity.IsFinishing)
             {
@@ -127,109 +187,74 @@ namespace Android.App
                 lock (_task)
                     _task.Remove(activity);
                 activity.PerformDestroy();
+                _states.Remove(activity);
                 if (top != null && !top.IsFinishing)
-                    top.PerformResume();
+                    Resume(top);
                 return;
             }
             activity.PerformStart();
             activity.PerformResume();
+            _states[activity] = State.Resumed;
             if (top != null)
-                Hide(top);
+                new Handler(Looper.MainLooper ?? Looper.MyLooper()).PostDelayed(() => Hide(top), StopDelayMillis);
         }
 
         /// <summary>A covered activity: its state is saved and it stops; a NoHistory one (or one finishing) goes.</summary>
         static void Hide(Activity covered)
         {
-            if (!covered.IsFinishing)
-                covered.PerformSaveInstanceState(new Bundle());
-            covered.PerformStop();
-            if (covered.IsFinishing || covered.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true || (covered.Intent?.Flags & ActivityFlags.NoHistory) != 0)
-            {
-                lock (_task)
-                    _task.Remove(covered);
-                covered.PerformDestroy();
-            }
-        }
-
-        static void ClearTask(Activity top)
-        {
-            if (top != null && !top.IsFinishing)
-                top.PerformPause();
-            Activity[] all;
-            lock (_task)
-            {
-                all = _task.ToArray();
-                _task.Clear();
-            }
-            foreach (var a in all.Reverse())
-            {
-                if (a == top)
-                    a.PerformStop();
-                if (!a.IsDestroyed)
-                    a.PerformDestroy();
-            }
+            if (covered == Top || covered.IsDestroyed || StateOf(covered) != State.Paused)
+                return;
+            bool noHistory = covered.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true || (covered.Intent?.Flags & ActivityFlags.NoHistory) != 0;
+            Stop(covered, !covered.IsFinishing && !noHistory);
+            if (covered.IsFinishing || noHistory)
+                Destroy(covered);
         }
 
         /// <summary>ClearTop/SingleTask/SingleTop: the activities above existing finish, and it gets the intent.</summary>
         static void BringBack(Activity existing, Intent intent)
         {
-            var top = Top;
             List<Activity> above;
             lock (_task)
                 above = _task.Skip(_task.IndexOf(existing) + 1).ToList();
-            if (top != existing)
-                top.PerformPause();
             foreach (var a in above)
+                Pause(a);
+            Pause(existing);
+            foreach (var a in Enumerable.Reverse(above))
                 lock (_task)
                     _task.Remove(a);
             existing.PerformNewIntent(intent);
             existing.Intent = intent;
-            if (top != existing)
-            {
-                existing.PerformRestart();
-                existing.PerformResume();
-            }
+            Resume(existing);
             foreach (var a in Enumerable.Reverse(above))
-            {
-                if (a == top)
-                    a.PerformStop();
-                if (!a.IsDestroyed)
-                    a.PerformDestroy();
-            }
+                Destroy(a);
         }
 
         /// <summary>A finishing activity leaves the task; if it was on screen the one below comes back (with its result).</summary>
         static void Remove(Activity finishing)
         {
-            int index;
             Activity below;
+            bool wasTop;
             lock (_task)
             {
-                index = _task.IndexOf(finishing);
+                int index = _task.IndexOf(finishing);
                 if (index < 0)
                     return;
                 below = index > 0 ? _task[index - 1] : null;
+                wasTop = index == _task.Count - 1;
             }
-            bool wasTop = index == _task.Count - 1;
             if (!wasTop)
             {
-                lock (_task)
-                    _task.Remove(finishing);
-                finishing.PerformDestroy();
+                Destroy(finishing);
                 return;
             }
-            finishing.PerformPause();
+            Pause(finishing);
             lock (_task)
                 _task.Remove(finishing);
             if (finishing.CallingActivity != null && !finishing.CallingActivity.IsDestroyed)
                 finishing.CallingActivity.PerformActivityResult(finishing.RequestCode, finishing.ResultCode, finishing.ResultData);
             if (below != null && !below.IsFinishing)
-            {
-                below.PerformRestart();
-                below.PerformResume();
-            }
-            finishing.PerformStop();
-            finishing.PerformDestroy();
+                Resume(below);
+            Destroy(finishing);
         }
     }
 }
