@@ -10,7 +10,7 @@ out=bin/Debug/net10.0
 host=stubs/AndroidHost/$out/AndroidHost.dll
 scanner=stubs/ScannerDevice/$out/ScannerDevice.dll
 cloud=stubs/CloudServices/$out/CloudServices.dll
-if [ ! -f "$host" ] || [ ! -f "$scanner" ] || [ ! -f "$cloud" ] || [ -n "$(find . -name '*.cs' -newer "$host" -not -path '*/obj/*' -not -path './tests/*' -print -quit)" ]; then
+if [ ! -f "$host" ] || [ ! -f "$scanner" ] || [ ! -f "$cloud" ] || [ -n "$(find . \( -name '*.cs' -o -name '*.xml' -o -name '*.csproj' \) -newer "$host" -not -path '*/obj/*' -not -path '*/bin/*' -not -path './tests/*' -print -quit)" ]; then
     echo "building..." >&2
     for p in stubs/AndroidHost/AndroidHost.csproj stubs/ScannerDevice/ScannerDevice.csproj stubs/CloudServices/CloudServices.csproj; do
         dotnet build "$p" -nologo -v q > "${TMPDIR:-/tmp}/alrotec-build.log" 2>&1 || { cat "${TMPDIR:-/tmp}/alrotec-build.log" >&2; exit 1; }
@@ -34,8 +34,8 @@ for i in $(seq 1 100); do
 done
 base=$(sed -n 's/^CloudServices ready on \([^ ]*\).*/\1/p' "$logs/cloud.log")
 [ -n "$base" ] || { echo "CloudServices did not start: see $logs/cloud.log" >&2; exit 1; }
-grep -q 'ready on' "$logs/scanner.log" || { echo "ScannerDevice did not start: see $logs/scanner.log" >&2; exit 1; }
+grep -q 'ready on' "$logs/scanner.log" || echo "ScannerDevice did not start (it binds ports 80 and 8289: run as root): see $logs/scanner.log" >&2
 
-export ALROTEC_WSD_ADDRESS="$addr:13702" ALROTEC_MDNS_ADDRESS="$addr:15353"
+export ALROTEC_WSD_ADDRESS="$addr:13702" ALROTEC_MDNS_ADDRESS="$addr:15353" ANDROID_P2P_PEER_ADDRESS="$addr"
 export ALROTEC_CLOUD_BASE="$base" ALROTEC_TEST_SERVICE="$base"
 dotnet "$host" "$@"

@@ -24,17 +24,43 @@ namespace AlroTec.Tests.Settings
             try
             {
                 string output = RunHost(data, FirstRun.Concat(new[] { OpenAbout }).Concat(Enumerable.Repeat("click icon", 7))
-                    .Concat(new[] { "screen", "click icon", "screen", "click button1", "back", "item list_item 4", "check LogToFileSw", "screen", "click ViewLogButton" }).ToArray());
+                    .Concat(new[] { "screen", "click icon", "screen", "click button1", "back", "item list_item 4", "check LogToFileSw", "screen", "click ViewLogButton", "wait 4000" }).ToArray());
                 string[] screens = output.Split("> screen");
                 Assert.DoesNotContain("Developer Tools", screens[1]);
                 Assert.Contains("#DialogTextviewTitle \"Developer Tools\"", screens[2]);
                 Assert.Contains("Activity DeveloperTools", screens[3]);
                 Assert.Contains("#LogToFileSw checked", screens[3]);
                 Assert.Contains("dat=file://" + data + "/external/DCIM/AlroTec/default.log typ=text/plain", output);
+                // The log is written in the background (at most ~3 s after an entry).
                 Assert.True(new FileInfo(Path.Combine(data, "external", "DCIM", "AlroTec", "default.log")).Length > 0);
 
                 // The next start keeps them unlocked, with the switch on.
                 Assert.Contains("#LogToFileSw checked", RunHost(data, "item list_item 4", "screen"));
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
+        }
+
+        /// <summary>
+        /// Add from a template (type, template, name, back to home), then delete the first card from its
+        /// menu (confirmed); after a restart the new card is there and the deleted one is gone.
+        /// </summary>
+        [Fact]
+        public void AShortcutAddedFromATemplateStaysAndADeletedOneIsGoneAfterARestart()
+        {
+            string data = NewDataFolder();
+            try
+            {
+                string output = RunHost(data, FirstRun.Concat(new[] { "menu menu_add", "item shortcutTemplateTypeListView 0", "item template_list 0",
+                    "type DialogEditTextEditText Invoices", "click button1", "back", "click MenuButton", "menu popup_delete", "screen", "click button1" }).ToArray());
+                Assert.Contains("#DialogTextViewContent \"Do you want to delete this shortcut?\"", output);
+
+                string home = RunHost(data, "screen");
+                Assert.Contains("#ShortcutName \"Invoices\"", home);
+                // Of the two first-run cards and the new one, the deleted first card is gone.
+                Assert.Equal(2, home.Split("#ShortcutName ").Length - 1);
             }
             finally
             {

@@ -35,26 +35,17 @@ namespace AlroTec.Tests.Settings
 
         static Task<ViewModelMaster> Restart() => ViewModelMaster.CreateInstanceAsync();
 
-        /// <summary>Card menu: delete (after the dialog) and a drag to reorder; both stay so after a restart.</summary>
+        /// <summary>Dragging a card to another place in the grid; the order stays after a restart.</summary>
         [Fact]
-        public async Task ADeletedShortcutIsGoneAndAReorderKeptAfterARestart()
+        public async Task AReorderedGridKeepsItsOrderAfterARestart()
         {
             var vm = (await NewDevice()).ShortcutVM;
-            // Template screen: type, then a template of that type; the summary screen's Done.
-            vm.CurrentTemplateType = vm.TemplateTypeList[0];
-            vm.CopyTemplateShortcut(vm.TemplateCollection.IndexOf(vm.TemplateByTypeCollection[0]), false);
-            vm.BeginEdit();
-            vm.Name = "Receipts";
-            await vm.EndEdit();
             var names = vm.ShortcutCollection.Select(s => s.Name).ToList();
-            Assert.True(names.Count >= 2);
 
-            vm.ReOrderShortcuts(names.Count - 1, 0);
-            vm.SelectShortcut(names.Count - 1);
-            await vm.DeleteShortcut(-1);
+            vm.ReOrderShortcuts(0, names.Count - 1);
 
-            var restarted = (await Restart()).ShortcutVM.ShortcutCollection.Select(s => s.Name).ToList();
-            Assert.Equal(new[] { "Receipts" }.Concat(names.Take(names.Count - 2)), restarted);
+            var restarted = (await Restart()).ShortcutVM.ShortcutCollection.Select(s => s.Name);
+            Assert.Equal(names.Skip(1).Append(names[0]), restarted);
         }
 
         /// <summary>

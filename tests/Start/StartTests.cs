@@ -16,13 +16,14 @@ namespace AlroTec.Tests.Start
             string data = Path.Combine(Path.GetTempPath(), "alrotec-start-" + Guid.NewGuid().ToString("N"));
             try
             {
-                string first = RunHost(data, "screen", "click btnSkip", "screen", "click acceptButton", "click button1", "screen");
+                string first = RunHost(data, "screen", "click btnSkip", "screen", "click acceptButton", "click button1", "screen", "click toolbar", "screen");
                 string[] screens = first.Split("> screen");
                 Assert.Contains("Activity ShowTipsActivity", screens[1]);
                 Assert.Contains("Activity TermsOfUse", screens[2]);
                 Assert.Contains("Activity HomeScreen", screens[3]);
                 Assert.Contains("#grid_view", screens[3]);
-                Assert.Contains("#drawer_layout", screens[3]);
+                Assert.Contains("#drawer_layout drawer-closed", screens[3]);
+                Assert.Contains("#left_drawer", screens[4]);
 
                 string second = RunHost(data, "screen");
                 Assert.Contains("Activity HomeScreen", second);

@@ -28,9 +28,8 @@ namespace AlroTec.Android.Activities
         protected override void OnResume()
         {
             base.OnResume();
-            // fragment is never assigned before this check, so the template fragment is added only
-            // if it was set somewhere else.
-            if (fragment != null)
+            // The template fragment is added on the first resume.
+            if (fragment == null)
             {
                 var trans = FragmentManager.BeginTransaction();
                 fragment = new ShortcutTemplateFragment();

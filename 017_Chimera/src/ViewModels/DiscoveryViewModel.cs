@@ -152,6 +152,10 @@ namespace Chimera.ViewModels
                 }
 
                 InDiscovery = true;
+                if (UseSamples)
+                {
+                    AddDevice(new DiscoveredDevice { Name = "Sample Scanner", Address = "sample" });
+                }
                 int run = ++_discoveryRun;
                 var factory = ApiHelper.DiscoveryServerFactory();
                 _wsDiscovery = factory.CreateWSDiscoveryServer(false);
@@ -270,9 +274,9 @@ namespace Chimera.ViewModels
 
                 InDiscovery = true;
                 var device = await SearchByAddress(Address.Trim());
-                InDiscovery = false;
                 if (cts?.IsCancellationRequested == true || IsCancelledDiscovery)
                 {
+                    InDiscovery = false;
                     return;
                 }
 
@@ -289,6 +293,8 @@ namespace Chimera.ViewModels
                     SelectedDevice = AddDevice(device);
                     IsDeviceAdded = true;
                 }
+                // Last, so a screen that reports when the search ends sees its outcome.
+                InDiscovery = false;
             }
         }
 

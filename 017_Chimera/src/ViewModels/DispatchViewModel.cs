@@ -161,6 +161,8 @@ namespace Chimera.ViewModels
                             FireDispatchEvent(DispatchEvent.OutOfMemoryFailure, "");
                             return;
                         }
+                        // The rendered files, for the screens that share them after the dispatch.
+                        _savedFiles = (await (await FileSystem.Current.LocalStorage.GetFolderAsync(_JobManager.CurrentJob.SendFolder)).GetFilesAsync()).Select(f => f.Path).ToList();
                         bool usesTenzing = false;
                         foreach(Destination d in _JobManager.CurrentJob.Shortcut.DestinationList)
                         {
@@ -255,9 +257,8 @@ namespace Chimera.ViewModels
                         }
                         else
                         {
-                            // No tenzing destination means nothing to upload, so the rendered
-                            // files are discarded and the job marked complete at once.
-                            await _JobManager.CurrentJob.DeleteSendImages();
+                            // No tenzing destination means nothing to upload, so the job is marked
+                            // complete at once; the rendered files stay for the screens to share.
                             _JobManager.CurrentJob.DispatchState = JobDispatchState.Complete;
                         }
                     });
@@ -349,8 +350,7 @@ namespace Chimera.ViewModels
         {
             get
             {
-                // Nothing in this class assigns _savedFiles, so this returns null unless set
-                // elsewhere.
+                // Set by DispatchJob once the job's files are rendered; null before any dispatch.
                 return _savedFiles;
             }
         }

@@ -1,14 +1,18 @@
 // Stand-in for the Android device: the user's input. One command a line:
 //   screen | click ID | longclick ID | type ID TEXT | check ID | item ID N | menu ID | seek ID N
-//   drag ID X1 Y1 X2 Y2 | move ID FROM TO | back | wait MS | quit
+//   drag ID X1 Y1 X2 Y2 | move ID FROM TO | back | wait MS | browse [NAME=VALUE ...] | quit
+// browse plays the browser (another app): it opens the page the app last sent to it; with NAME=VALUE pairs it posts
+// that page's form with them; a redirect to a scheme an activity of the app filters for comes back to the app.
 // IDs are the names in the app's Resource.Id (or android's: home, content, list, button1...). A command acts on
 // the top of the screen: a popup menu, else the top dialog, else the resumed activity (its views and drawers).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Environment = System.Environment;
 using Android.App;
@@ -24,11 +28,24 @@ namespace AndroidHost
         readonly TextWriter _output;
         readonly Dictionary<string, int> _ids = new Dictionary<string, int>(StringComparer.Ordinal);
         readonly Dictionary<int, string> _names = new Dictionary<int, string>();
+        readonly Assembly _app;
+        Uri _browserUrl;     // the page the app last asked another app to show
+        string _browserPage; // what the browser shows
+        readonly System.Net.Http.HttpClient _browser = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new System.Net.CookieContainer() });
 
         public Commands(Assembly app, UiThread ui, TextWriter output)
         {
             _ui = ui;
             _output = output;
+            _app = app;
+            ActivityThread.ExternalIntent += (s, intent) =>
+            {
+                if (intent.Action == Android.Content.Intent.ActionView && intent.Data?.ToString().StartsWith("http") == true)
+                {
+                    _browserUrl = new Uri(intent.Data.ToString());
+                    _browserPage = null;
+                }
+            };
             foreach (var idClass in new[] { typeof(Android.Resource.Id), app.GetTypes().FirstOrDefault(t => t.FullName == app.GetName().Name + ".Resource+Id") })
             {
                 if (idClass == null)
@@ -49,6 +66,8 @@ namespace AndroidHost
             string verb = parts[0];
             string Arg(int i) => i < parts.Length ? parts[i] : throw new HostError("usage: " + Usage(verb));
             int Num(int i) => int.Parse(Arg(i));
+            if (verb is "click" or "longclick" or "type" or "check" or "item" or "seek" or "drag" or "move")
+                WaitFor(Arg(1));
             switch (verb)
             {
                 case "screen":
@@ -79,7 +98,7 @@ namespace AndroidHost
                     _ui.Invoke(() => Item(Find(Arg(1)), Num(2)));
                     break;
                 case "menu":
-                    _ui.Invoke(() => Menu(Id(Arg(1))));
+                    _ui.Invoke(() => Menu(Arg(1) == "home" ? Android.Resource.Id.Home : Id(Arg(1))));
                     break;
                 case "seek":
                     _ui.Invoke(() => ((SeekBar)Find(Arg(1))).PerformSeek(Num(2)));
@@ -90,8 +109,11 @@ namespace AndroidHost
                 case "move":
                     _ui.Invoke(() => Move(Find(Arg(1)), Num(2), Num(3)));
                     break;
+                case "browse":
+                    Browse(parts.Skip(1).Select(p => p.Split('=', 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : ""));
+                    break;
                 default:
-                    throw new HostError("unknown command '" + verb + "' (screen, click, longclick, type, check, item, menu, seek, drag, move, back, wait, quit)");
+                    throw new HostError("unknown command '" + verb + "' (screen, click, longclick, type, check, item, menu, seek, drag, move, back, wait, browse, quit)");
             }
         }
 
@@ -127,7 +149,7 @@ namespace AndroidHost
             int id = Id(name);
             foreach (var window in Windows())
             {
-                var v = window?.FindViewById(id);
+                var v = FindShown(window, id) ?? window?.FindViewById(id);
                 if (v != null)
                     return v;
                 if (TopDialog != null && window == TopDialog.Window.DecorView)
@@ -136,12 +158,37 @@ namespace AndroidHost
             throw new HostError("no view '" + name + "' on screen");
         }
 
+        /// <summary>The first view with this id that is shown (visible, on a pager's current page), as a tap finds it.</summary>
+        static View FindShown(View v, int id)
+        {
+            if (v == null || v.Visibility != ViewStates.Visible)
+                return null;
+            if (v.Id == id)
+                return v;
+            if (v is ViewGroup g)
+                for (int i = 0; i < g.ChildCount; i++)
+                    if ((v is not Android.Support.V4.View.ViewPager p || p.IsCurrentPage(g.GetChildAt(i))) && FindShown(g.GetChildAt(i), id) is View found)
+                        return found;
+            return null;
+        }
+
+        /// <summary>Waits, up to 20 s, until a view with this id is on screen: the app may still be on its way there.</summary>
+        void WaitFor(string name)
+        {
+            for (int i = 0; i < 200 && !_ui.Invoke(() => { try { Find(name); return true; } catch (HostError) { return false; } }); i++)
+                Thread.Sleep(100);
+        }
+
         void Click(View v)
         {
             if (v is Toolbar toolbar)
                 toolbar.PerformNavigationClick();
             else if (!v.Enabled)
                 _output.WriteLine("(" + Name(v.Id) + " is disabled)");
+            // A tap on a text whose links the LinkMovementMethod handles reaches its (first) link.
+            else if (v is TextView { MovementMethod: Android.Text.Method.LinkMovementMethod, Spanned: { } text } tv
+                && text.GetSpans(0, text.Length(), typeof(Android.Text.Style.ClickableSpan)).FirstOrDefault() is Android.Text.Style.ClickableSpan link)
+                link.OnClick(tv);
             else
                 v.PerformClick();
         }
@@ -286,6 +333,48 @@ namespace AndroidHost
             }
             var top = ActivityStack.Top ?? throw new HostError("no activity on screen");
             top.OnBackPressed();
+        }
+
+        /// <summary>The browser: shows the page the app opened; with fields, posts its form; a redirect back to the app goes to the app.</summary>
+        void Browse(Dictionary<string, string> fields)
+        {
+            if (_browserUrl == null)
+                throw new HostError("the app opened no page in the browser");
+            System.Net.Http.HttpResponseMessage reply;
+            if (_browserPage == null || fields.Count == 0)
+                reply = _browser.GetAsync(_browserUrl).Result;
+            else
+            {
+                var form = Regex.Matches(_browserPage, "<input type=\"hidden\" name=\"([^\"]+)\" value=\"([^\"]*)\"")
+                    .ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+                foreach (var f in fields)
+                    form[f.Key] = f.Value;
+                string action = WebUtility.HtmlDecode(Regex.Match(_browserPage, "<form method=\"post\" action=\"([^\"]*)\"").Groups[1].Value);
+                reply = _browser.PostAsync(new Uri(_browserUrl, action), new System.Net.Http.FormUrlEncodedContent(form)).Result;
+            }
+            while (reply.Headers.Location is Uri location)
+            {
+                location = location.IsAbsoluteUri ? location : new Uri(_browserUrl, location);
+                if (!location.Scheme.StartsWith("http"))
+                {
+                    // Back to the app: the activity whose intent filter takes the scheme.
+                    var type = _app.GetTypes().FirstOrDefault(t => t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.DataScheme == location.Scheme))
+                        ?? throw new HostError("no activity of the app takes " + location.Scheme + "://");
+                    _output.WriteLine("Browser: back to the app with " + location.OriginalString);
+                    _browserUrl = null;
+                    var intent = new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(location.OriginalString), ActivityThread.CurrentApplication, type);
+                    _ui.Invoke(() => ActivityThread.StartActivity(ActivityThread.CurrentApplication, intent.AddFlags(Android.Content.ActivityFlags.NewTask), -1));
+                    return;
+                }
+                _browserUrl = location;
+                reply = _browser.GetAsync(location).Result;
+            }
+            _browserPage = reply.Content.ReadAsStringAsync().Result;
+            string title = Regex.Match(_browserPage, "<title>([^<]*)</title>").Groups[1].Value;
+            string error = Regex.Match(_browserPage, "<p class=\"error\"[^>]*>([^<]*)</p>").Groups[1].Value;
+            var inputs = Regex.Matches(_browserPage, "<input (?:type=\"(?!hidden)\\w+\" )?name=\"(\\w+)\"").Select(m => m.Groups[1].Value);
+            _output.WriteLine("Browser: " + (int)reply.StatusCode + " " + WebUtility.HtmlDecode(title) + (error.Length > 0 ? ": " + WebUtility.HtmlDecode(error) : "")
+                + (_browserPage.Contains("<form") ? " (form: " + string.Join(", ", inputs) + ")" : ""));
         }
 
         // ---- what is on screen

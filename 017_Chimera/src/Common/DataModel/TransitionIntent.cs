@@ -1,6 +1,9 @@
 namespace Chimera.Common.DataModel
 {
-    /// <summary>Why a screen was opened; screens pass it on to the next as the int extra "TransitionIntent".</summary>
+    /// <summary>
+    /// Why a screen was opened; screens pass it on to the next as the int extra "TransitionIntent". Names
+    /// the senders use for a transition the receiving screen knows by another name stand for that value.
+    /// </summary>
     public enum TransitionIntent
     {
         Unknown,
@@ -14,7 +17,6 @@ namespace Chimera.Common.DataModel
         FromModify,
         FromThumbnail,
         FromThumbnailSettings,
-        FromThumbnailUnreachable,
         Hillary,
         HillaryAuth,
         HomeScreentoWifiDirect,
@@ -29,13 +31,14 @@ namespace Chimera.Common.DataModel
         SSA_SS,
         SSA_SS_F,
         SS_A,
-        ScanFullfilmentSelection,
-        ScanUnrichable,
         SelectNewDevice,
         SendToTenzingDestinationIncompleteUserHasAccess,
         ShortcutRefresh,
         ToRetake,
         WifiDirectSetup,
         default_share,
+        ScanFullfilmentSelection = SSA_SS_F,
+        ScanUnrichable = PP_SS_U,
+        FromThumbnailUnreachable = PP_SS_U,
     }
 }

@@ -307,16 +307,26 @@ namespace Android.App
             {
                 int index = i;
                 _buttons[i] = new Button(_context) { Id = ids[i] };
-                _buttons[i].Click += (s, e) =>
+                // The dialog's own listener: an app's Click handler on the button replaces it, as on Android.
+                _buttons[i].SetOnClickListener(new ButtonClick(() =>
                 {
                     _handlers[index]?.Invoke(_dialog, new DialogClickEventArgs(which[index]));
                     _dialog.Dismiss();
-                };
+                }));
                 ShowButton(i);
                 bar.AddView(_buttons[i]);
             }
             root.AddView(bar);
             _dialog.SetContentView(root);
+        }
+
+        sealed class ButtonClick : Java.Lang.Object, View.IOnClickListener
+        {
+            readonly Action _action;
+
+            public ButtonClick(Action action) => _action = action;
+
+            public void OnClick(View v) => _action();
         }
 
         public static EventHandler<DialogClickEventArgs> Handler(IDialogInterfaceOnClickListener listener) =>

@@ -194,7 +194,8 @@ namespace Android.Content.Res
             return Convert.ToInt32(value, global::System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        public virtual int GetInteger(int id) => Convert.ToInt32(Value(id, "Integer"), global::System.Globalization.CultureInfo.InvariantCulture);
+        /// <summary>An int-typed value: an integer, or a colour (its ARGB), as Android's getInteger reads both.</summary>
+        public virtual int GetInteger(int id) => Value(id, "Integer") is string s && s.StartsWith("#", StringComparison.Ordinal) ? GetColor(id) : Convert.ToInt32(Value(id, "Integer"), global::System.Globalization.CultureInfo.InvariantCulture);
 
         public virtual bool GetBoolean(int id) => Convert.ToBoolean(Value(id, "Boolean"), global::System.Globalization.CultureInfo.InvariantCulture);
 

@@ -153,7 +153,7 @@ namespace Android.Net.Wifi.P2p
         };
 
         /// <summary>The address a group formed with the peer reaches it at.</summary>
-        public static string PeerHostAddress { get; set; } = "127.0.0.1";
+        public static string PeerHostAddress { get; set; } = System.Environment.GetEnvironmentVariable("ANDROID_P2P_PEER_ADDRESS") ?? "127.0.0.1";
 
         readonly Context _context;
         bool _discovering;
@@ -213,11 +213,12 @@ namespace Android.Net.Wifi.P2p
             _discovering = true;
             if (Peer.Status == WifiP2pDeviceState.Unavailable)
                 Peer.Status = WifiP2pDeviceState.Available;
-            Reply(c, () =>
-            {
-                listener?.OnSuccess();
+            Reply(c, () => listener?.OnSuccess());
+            // As on a device, the peers found come a moment into the discovery.
+            if (Looper.MainLooper != null)
+                new Handler(Looper.MainLooper).PostDelayed(() => { if (_discovering) PeersChanged(); }, 1500);
+            else
                 PeersChanged();
-            });
         }
 
         public void StopPeerDiscovery(Channel c, IActionListener listener)
@@ -233,14 +234,22 @@ namespace Android.Net.Wifi.P2p
                 Reply(c, () => listener?.OnFailure(WifiP2pFailureReason.Error));
                 return;
             }
-            Peer.Status = WifiP2pDeviceState.Connected;
-            _groupFormed = true;
-            Reply(c, () =>
+            // OnSuccess only means the request was taken; as on a device, the group forms a moment later.
+            Peer.Status = WifiP2pDeviceState.Invited;
+            Reply(c, () => listener?.OnSuccess());
+            void Formed()
             {
-                listener?.OnSuccess();
+                if (Peer.Status != WifiP2pDeviceState.Invited)
+                    return;
+                Peer.Status = WifiP2pDeviceState.Connected;
+                _groupFormed = true;
                 PeersChanged();
                 ConnectionChanged();
-            });
+            }
+            if (Looper.MainLooper != null)
+                new Handler(Looper.MainLooper).PostDelayed(Formed, 1500);
+            else
+                Reply(c, Formed);
         }
 
         public void CancelConnect(Channel c, IActionListener listener)

@@ -138,6 +138,16 @@ namespace Android.OS
 
         public bool IsCurrentThread => System.Threading.Thread.CurrentThread == Thread;
 
+        /// <summary>When the next queued message is due (in Environment.TickCount64 time), or null with none queued: for whoever waits for the loop to go idle.</summary>
+        public long? NextDue
+        {
+            get
+            {
+                lock (_lock)
+                    return _queue.Count == 0 ? null : _queue[0].When;
+            }
+        }
+
         internal void Enqueue(Message message)
         {
             lock (_lock)

@@ -359,7 +359,29 @@ namespace Android.Views
 
         // ---- events and listeners
 
-        public event EventHandler Click;
+        /// <summary>As on Xamarin, the Click event is the view's one OnClickListener: adding a handler replaces a listener set with SetOnClickListener.</summary>
+        public event EventHandler Click
+        {
+            add
+            {
+                if (_onClick is not ClickListener listener)
+                    SetOnClickListener(listener = new ClickListener());
+                listener.Handler += value;
+            }
+            remove
+            {
+                if (_onClick is ClickListener listener && (listener.Handler -= value) == null)
+                    _onClick = null;
+            }
+        }
+
+        sealed class ClickListener : Java.Lang.Object, IOnClickListener
+        {
+            public EventHandler Handler;
+
+            public void OnClick(View v) => Handler?.Invoke(v, EventArgs.Empty);
+        }
+
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
@@ -383,7 +405,7 @@ namespace Android.Views
 
         public void RemoveOnLayoutChangeListener(IOnLayoutChangeListener listener) => _layoutChangeListeners.Remove(listener);
 
-        public bool HasOnClickListeners => _onClick != null || Click != null;
+        public bool HasOnClickListeners => _onClick != null;
 
         /// <summary>A click on the view: its click handlers run if it is enabled.</summary>
         public virtual bool PerformClick()
@@ -394,11 +416,6 @@ namespace Android.Views
             if (_onClick != null)
             {
                 _onClick.OnClick(this);
-                handled = true;
-            }
-            if (Click != null)
-            {
-                Click(this, EventArgs.Empty);
                 handled = true;
             }
             return handled;

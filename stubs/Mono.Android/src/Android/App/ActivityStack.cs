@@ -1,8 +1,8 @@
 // Stand-in for the Android platform: the activity manager's one task (the back stack). It creates activities
 // from intents and drives their lifecycle in Android's order: starting B from A pauses A, creates, starts and
-// resumes B, then, once B is up (a moment later, as Android waits for B's idle), saves and stops A (a NoHistory A is
-// destroyed instead); finishing the top activity pauses it, restarts and
-// resumes the one below (its OnActivityResult first, if it asked for a result), then stops and destroys it.
+// resumes B, then, once B is up (a moment later, as Android waits for B's idle), saves and stops A (a NoHistory A
+// is destroyed instead); finishing the top activity pauses it, restarts and resumes the one below (its
+// OnActivityResult first, if it asked for a result), then stops and destroys it.
 // Flags: ClearTask|NewTask (the new activity becomes the only one), ClearTop and LaunchMode.SingleTask/SingleTop
 // (an instance below is brought back with OnNewIntent). Everything runs on the UI looper.
 using System;

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace AlroTec.Tests.UiJobs
+{
+    /// <summary>Jobs run as the user runs them: the device stand-in (stubs/AndroidHost) on typed input.</summary>
+    public class UiJobsTests
+    {
+        static readonly string[] FirstRun = { "click btnSkip", "click acceptButton", "click button1" };
+
+        /// <summary>
+        /// Discovery finds nothing (it points at closed ports): the scanner is reached only through the Wi-Fi Direct
+        /// peer, whose group leads to the scanner's address; the shortcut then scans the feeder's pages from it.
+        /// </summary>
+        [Fact]
+        public void WiFiDirectLeadsToAScan()
+        {
+            string address = FreeLoopbackAddress();
+            var scanner = ScannerDevice.ScannerDevice.Start(new[] { "--address", address, "--protocols", "escl", "--feeder-pages", "2",
+                "--wsd-port", FreePort().ToString(), "--mdns-port", FreePort().ToString() });
+            try
+            {
+                string output = RunHost(new Dictionary<string, string> { ["ANDROID_P2P_PEER_ADDRESS"] = address },
+                    FirstRun.Concat(new[] { "item grid_view 0", "menu wifidirect", "screen", "item list 0", "wait 3000", "screen", "click currentJob", "wait 8000", "screen" }).ToArray());
+                string[] screens = output.Split("> screen");
+                Assert.Contains("Activity WifiDirectActivity", screens[1]);
+                Assert.Contains("#device_name \"Stand-in Scanner\"", screens[1]);
+                Assert.Contains("#deviceName", screens[2]); // connected: this job or all jobs?
+                Assert.Contains("Activity ThumbnailViewer", screens[3]);
+                Assert.Equal(2, Regex.Matches(screens[3], "#thumnailCardView").Count);
+            }
+            finally
+            {
+                scanner.Stop();
+            }
+        }
+
+        /// <summary>Runs the host built next to this test's build on the commands, in a new data folder; its output.</summary>
+        static string RunHost(Dictionary<string, string> settings, params string[] commands)
+        {
+            string data = Path.Combine(Path.GetTempPath(), "alrotec-uijobs-" + Guid.NewGuid().ToString("N"));
+            string testBin = AppContext.BaseDirectory;
+            string config = new DirectoryInfo(testBin).Parent.Name;
+            string root = Path.GetFullPath(Path.Combine(testBin, "..", "..", "..", ".."));
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+            start.ArgumentList.Add(Path.Combine(root, "stubs", "AndroidHost", "bin", config, "net10.0", "AndroidHost.dll"));
+            start.ArgumentList.Add("--data");
+            start.ArgumentList.Add(data);
+            // Nothing the app sends may leave this machine: what the test doesn't set points at closed loopback ports.
+            start.Environment["ALROTEC_WSD_ADDRESS"] = "127.0.0.1:" + FreePort();
+            start.Environment["ALROTEC_MDNS_ADDRESS"] = "127.0.0.1:" + FreePort();
+            start.Environment["ALROTEC_CLOUD_BASE"] = start.Environment["ALROTEC_TEST_SERVICE"] = "http://127.0.0.1:" + FreePort();
+            foreach (var setting in settings)
+                start.Environment[setting.Key] = setting.Value;
+            try
+            {
+                using var process = Process.Start(start);
+                process.StandardInput.Write(string.Join("\n", commands) + "\n");
+                process.StandardInput.Close();
+                string output = process.StandardOutput.ReadToEnd();
+                Assert.True(process.WaitForExit(120000), "the host did not end");
+                return output;
+            }
+            finally
+            {
+                if (Directory.Exists(data))
+                    Directory.Delete(data, true);
+            }
+        }
+
+        static int FreePort()
+        {
+            using var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+            return ((IPEndPoint)socket.LocalEndPoint).Port;
+        }
+
+        /// <summary>A loopback address where nothing listens on the scanner's device ports (80, 8289).</summary>
+        static string FreeLoopbackAddress()
+        {
+            var random = new Random();
+            while (true)
+            {
+                string address = "127.0." + random.Next(1, 255) + "." + random.Next(2, 255);
+                try
+                {
+                    var listeners = new[] { 80, 8289 }.Select(port => new TcpListener(IPAddress.Parse(address), port)).ToList();
+                    listeners.ForEach(l => l.Start());
+                    listeners.ForEach(l => l.Stop());
+                    return address;
+                }
+                catch (SocketException)
+                {
+                }
+            }
+        }
+    }
+}
