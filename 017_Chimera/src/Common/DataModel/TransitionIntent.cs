@@ -12,7 +12,6 @@ namespace Chimera.Common.DataModel
         AddDestination,
         ConfigSetting,
         CreateShortcut,
-        DefaultScanWizard,
         EditJob,
         FromModify,
         FromThumbnail,
@@ -40,5 +39,6 @@ namespace Chimera.Common.DataModel
         ScanFullfilmentSelection = SSA_SS_F,
         ScanUnrichable = PP_SS_U,
         FromThumbnailUnreachable = PP_SS_U,
+        DefaultScanWizard = SSA_SS_F,
     }
 }

@@ -252,8 +252,9 @@ namespace Android.App
                 _task.Remove(finishing);
             if (finishing.CallingActivity != null && !finishing.CallingActivity.IsDestroyed)
                 finishing.CallingActivity.PerformActivityResult(finishing.RequestCode, finishing.ResultCode, finishing.ResultData);
+            // As on a device, an activity started in the same step as this finish comes up instead of the one below.
             if (below != null && !below.IsFinishing)
-                Resume(below);
+                ActivityThread.RunOnMain(() => { if (Top == below && !below.IsFinishing) Resume(below); });
             Destroy(finishing);
         }
     }
