@@ -42,6 +42,31 @@ namespace AlroTec.Tests.UiJobs
             }
         }
 
+        /// <summary>
+        /// A shortcut set to send automatically scans from the home screen through ScanJAJobsService (no thumbnails):
+        /// the feeder's pages are taken, then the send asks for a destination, the shortcut having none.
+        /// </summary>
+        [Fact]
+        public void AutoSendShortcutScansFromTheHomeScreen()
+        {
+            string address = FreeLoopbackAddress();
+            int wsd = FreePort(), mdns = FreePort();
+            var scanner = ScannerDevice.ScannerDevice.Start(new[] { "--address", address, "--protocols", "escl", "--feeder-pages", "2",
+                "--wsd-port", wsd.ToString(), "--mdns-port", mdns.ToString() });
+            try
+            {
+                string output = RunHost(new Dictionary<string, string> { ["ALROTEC_WSD_ADDRESS"] = address + ":" + wsd, ["ALROTEC_MDNS_ADDRESS"] = address + ":" + mdns },
+                    FirstRun.Concat(new[] { "click MenuButton", "menu popup_edit", "check autoSendSwitch", "back", "item grid_view 0",
+                        "item ScannerSelectionsList 0", "click allJobs", "wait 8000", "screen" }).ToArray());
+                Assert.Contains("Activity DestinationSettingsActivity", output.Split("> screen")[1]);
+                Assert.Equal(2, scanner.Jobs.Sum(j => j.Delivered));
+            }
+            finally
+            {
+                scanner.Stop();
+            }
+        }
+
         /// <summary>Runs the host built next to this test's build on the commands, in a new data folder; its output.</summary>
         static string RunHost(Dictionary<string, string> settings, params string[] commands)
         {

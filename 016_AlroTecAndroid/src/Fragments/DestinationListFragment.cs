@@ -390,6 +390,9 @@ namespace AlroTec.Android.Fragments
         public override void OnDestroy()
         {
             base.OnDestroy();
+            // A pop does not restart the fragment beneath, so back presses are handed back to it here.
+            if (DestinationSettingsActivity.mCallbacks == this)
+                DestinationSettingsActivity.mCallbacks = FragmentManager?.FindFragmentById(Resource.Id.fragmentContainer) as DestinationSettingsActivity.BackPressCallBack;
             
             if(_spinnerDialog != null && _spinnerDialog.IsShowing)
             {

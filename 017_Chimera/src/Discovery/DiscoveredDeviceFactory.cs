@@ -9,7 +9,7 @@ namespace Chimera.Discovery
 {
     public class DiscoveredDeviceFactory
     {
-        public static bool ShowScanProtocols = false;
+        public static bool ShowScanProtocols => DiscoveredDevice.ShowScanProtocols;
         public static DiscoveredDevice CreateDevice(DnsDevice dnsDevice)
         {
             try

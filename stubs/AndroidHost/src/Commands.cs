@@ -285,7 +285,7 @@ namespace AndroidHost
                     yield return n.Menu;
         }
 
-        static IEnumerable<View> Descendants(View v)
+        internal static IEnumerable<View> Descendants(View v)
         {
             yield return v;
             if (v is ViewGroup g)
@@ -469,7 +469,7 @@ namespace AndroidHost
                     AppendView(sb, g.GetChildAt(i), depth + 1);
         }
 
-        static string Text(View v) => v switch
+        internal static string Text(View v) => v switch
         {
             EditText e when string.IsNullOrEmpty(e.Text) => e.Hint != null ? "(hint) " + e.Hint : null,
             TextView t => t.Text,

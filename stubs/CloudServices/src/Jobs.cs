@@ -144,7 +144,7 @@ namespace CloudServices
             {
                 var task = body?["smartTask"] as JObject;
                 var config = task?["smartTaskConfig"];
-                var tos = config?["email"]?["tos"] as JArray;
+                var tos = (config?["email"] as JObject)?["tos"] as JArray;
                 var repositories = config?["repositories"] as JArray;
                 var job = new CloudJob { Id = NewId(12), Account = caller, Task = task };
                 if (tos != null && tos.Count > 0)
