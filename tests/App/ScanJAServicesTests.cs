@@ -49,8 +49,9 @@ namespace AlroTec.Tests.App
         static async Task<Application> StartApp()
         {
             HostData.DataFolder = TestData.NewFolder();
+            var before = ViewModelMaster.Instance;
             var app = ActivityThread.StartApplication(typeof(AlroTecApplication));
-            for (int i = 0; i < 300 && !ViewModelMaster.IsInitialized; i++)
+            for (int i = 0; i < 300 && !(ViewModelMaster.IsInitialized && ViewModelMaster.Instance != before); i++)
                 await Task.Delay(100);
             Assert.True(ViewModelMaster.IsInitialized);
             return app;
@@ -104,6 +105,7 @@ namespace AlroTec.Tests.App
             var refuse = Task.Run(async () =>
             {
                 var ctx = await cloud.GetContextAsync();
+                new System.IO.StreamReader(ctx.Request.InputStream).ReadToEnd();
                 ctx.Response.StatusCode = 401;
                 ctx.Response.Close();
             });

@@ -42,8 +42,9 @@ namespace AlroTec.Tests.Resources
         static async Task<Host> StartHost()
         {
             HostData.DataFolder = TestData.NewFolder();
+            var before = ViewModelMaster.Instance;
             ActivityThread.StartApplication(typeof(AlroTecApplication));
-            for (int i = 0; i < 300 && !ViewModelMaster.IsInitialized; i++)
+            for (int i = 0; i < 300 && !(ViewModelMaster.IsInitialized && ViewModelMaster.Instance != before); i++)
                 await Task.Delay(100);
             var host = new Host();
             host.PerformCreate(null);
