@@ -333,6 +333,97 @@ namespace Android.App
             listener == null ? null : (s, e) => listener.OnClick((IDialogInterface)s, e.Which);
     }
 
+    /// <summary>
+    /// What the framework and the support AlertDialog.Builder share: each setter records a step that
+    /// Create applies to the new dialog through its AlertController.
+    /// </summary>
+    public abstract class AlertDialogBuilderBase<TBuilder, TDialog> : Java.Lang.Object
+        where TBuilder : AlertDialogBuilderBase<TBuilder, TDialog>
+        where TDialog : Dialog
+    {
+        readonly List<Action<TDialog>> _steps = new List<Action<TDialog>>();
+        bool _cancelable = true;
+        IDialogInterfaceOnDismissListener _onDismiss;
+        IDialogInterfaceOnCancelListener _onCancel;
+
+        protected AlertDialogBuilderBase(Context context, int themeResId)
+        {
+            Context = context;
+            ThemeResId = themeResId;
+        }
+
+        public Context Context { get; }
+        protected int ThemeResId { get; }
+
+        protected abstract TDialog NewDialog();
+        internal abstract AlertController ControllerOf(TDialog dialog);
+
+        string Str(int id) => Android.Content.Res.Resources.Of(Context).GetString(id);
+
+        TBuilder Step(Action<TDialog> step)
+        {
+            _steps.Add(step);
+            return (TBuilder)this;
+        }
+
+        TBuilder Button(DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler) => Step(d => ControllerOf(d).SetButton((int)which, text, handler));
+
+        public TBuilder SetTitle(string title) => Step(d => d.SetTitle(title));
+        public TBuilder SetTitle(int titleId) => SetTitle(Str(titleId));
+        public TBuilder SetMessage(string message) => Step(d => ControllerOf(d).SetMessage(message));
+        public TBuilder SetMessage(int messageId) => SetMessage(Str(messageId));
+        public TBuilder SetView(View view) => Step(d => ControllerOf(d).SetView(view));
+        public TBuilder SetView(int layoutResId) => Step(d => ControllerOf(d).SetView(LayoutInflater.From(Context).Inflate(layoutResId, null)));
+        public TBuilder SetIcon(Drawable icon) => Step(d => ControllerOf(d).Icon = icon);
+        public TBuilder SetIcon(int iconId) => SetIcon(iconId == 0 ? null : new ResourceDrawable(iconId));
+
+        public TBuilder SetCancelable(bool cancelable)
+        {
+            _cancelable = cancelable;
+            return (TBuilder)this;
+        }
+
+        public TBuilder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, text, handler);
+        public TBuilder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(Str(textId), handler);
+        public TBuilder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) => SetPositiveButton(text, AlertController.Handler(listener));
+        public TBuilder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, text, handler);
+        public TBuilder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(Str(textId), handler);
+        public TBuilder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) => SetNegativeButton(text, AlertController.Handler(listener));
+        public TBuilder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, text, handler);
+        public TBuilder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNeutralButton(Str(textId), handler);
+        public TBuilder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) => Step(d => ControllerOf(d).SetItems(items, handler));
+
+        public TBuilder SetOnDismissListener(IDialogInterfaceOnDismissListener listener)
+        {
+            _onDismiss = listener;
+            return (TBuilder)this;
+        }
+
+        public TBuilder SetOnCancelListener(IDialogInterfaceOnCancelListener listener)
+        {
+            _onCancel = listener;
+            return (TBuilder)this;
+        }
+
+        public TDialog Create()
+        {
+            var dialog = NewDialog();
+            foreach (var step in _steps)
+                step(dialog);
+            dialog.SetCancelable(_cancelable);
+            dialog.SetOnDismissListener(_onDismiss);
+            dialog.SetOnCancelListener(_onCancel);
+            return dialog;
+        }
+
+        public TDialog Show()
+        {
+            var dialog = Create();
+            dialog.Show();
+            return dialog;
+        }
+    }
+
     public class AlertDialog : Dialog, IDialogInterface
     {
         internal readonly AlertController Controller;
@@ -372,89 +463,20 @@ namespace Android.App
             Controller.Install();
         }
 
-        public class Builder : Java.Lang.Object
+        public class Builder : AlertDialogBuilderBase<Builder, AlertDialog>
         {
-            readonly List<Action<AlertDialog>> _steps = new List<Action<AlertDialog>>();
-            bool _cancelable = true;
-            IDialogInterfaceOnDismissListener _onDismiss;
-            IDialogInterfaceOnCancelListener _onCancel;
-
             public Builder(Context context)
                 : this(context, 0)
             {
             }
 
             public Builder(Context context, int themeResId)
+                : base(context, themeResId)
             {
-                Context = context;
-                ThemeResId = themeResId;
             }
 
-            public Context Context { get; }
-            int ThemeResId { get; }
-
-            string Str(int id) => Android.Content.Res.Resources.Of(Context).GetString(id);
-
-            Builder Step(Action<AlertDialog> step)
-            {
-                _steps.Add(step);
-                return this;
-            }
-
-            public Builder SetTitle(string title) => Step(d => d.SetTitle(title));
-            public Builder SetTitle(int titleId) => SetTitle(Str(titleId));
-            public Builder SetMessage(string message) => Step(d => d.SetMessage(message));
-            public Builder SetMessage(int messageId) => SetMessage(Str(messageId));
-            public Builder SetView(View view) => Step(d => d.SetView(view));
-            public Builder SetView(int layoutResId) => Step(d => d.SetView(LayoutInflater.From(Context).Inflate(layoutResId, null)));
-            public Builder SetIcon(Drawable icon) => Step(d => d.SetIcon(icon));
-            public Builder SetIcon(int iconId) => Step(d => d.SetIcon(iconId == 0 ? null : new ResourceDrawable(iconId)));
-
-            public Builder SetCancelable(bool cancelable)
-            {
-                _cancelable = cancelable;
-                return this;
-            }
-
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Positive, text, handler));
-            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(Str(textId), handler);
-            public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) => SetPositiveButton(text, AlertController.Handler(listener));
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Negative, text, handler));
-            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(Str(textId), handler);
-            public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) => SetNegativeButton(text, AlertController.Handler(listener));
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Neutral, text, handler));
-            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNeutralButton(Str(textId), handler);
-            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) => Step(d => d.Controller.SetItems(items, handler));
-
-            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener)
-            {
-                _onDismiss = listener;
-                return this;
-            }
-
-            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener)
-            {
-                _onCancel = listener;
-                return this;
-            }
-
-            public AlertDialog Create()
-            {
-                var dialog = new AlertDialog(Context, ThemeResId);
-                foreach (var step in _steps)
-                    step(dialog);
-                dialog.SetCancelable(_cancelable);
-                dialog.SetOnDismissListener(_onDismiss);
-                dialog.SetOnCancelListener(_onCancel);
-                return dialog;
-            }
-
-            public AlertDialog Show()
-            {
-                var dialog = Create();
-                dialog.Show();
-                return dialog;
-            }
+            protected override AlertDialog NewDialog() => new AlertDialog(Context, ThemeResId);
+            internal override AlertController ControllerOf(AlertDialog dialog) => dialog.Controller;
         }
     }
 }

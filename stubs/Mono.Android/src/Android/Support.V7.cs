@@ -220,89 +220,20 @@ namespace Android.Support.V7.App
             Controller.Install();
         }
 
-        public class Builder : Java.Lang.Object
+        public class Builder : Android.App.AlertDialogBuilderBase<Builder, AlertDialog>
         {
-            readonly List<Action<AlertDialog>> _steps = new List<Action<AlertDialog>>();
-            bool _cancelable = true;
-            IDialogInterfaceOnDismissListener _onDismiss;
-            IDialogInterfaceOnCancelListener _onCancel;
-
             public Builder(Context context)
                 : this(context, 0)
             {
             }
 
             public Builder(Context context, int themeResId)
+                : base(context, themeResId)
             {
-                Context = context;
-                ThemeResId = themeResId;
             }
 
-            public Context Context { get; }
-            int ThemeResId { get; }
-
-            string Str(int id) => Android.Content.Res.Resources.Of(Context).GetString(id);
-
-            Builder Step(Action<AlertDialog> step)
-            {
-                _steps.Add(step);
-                return this;
-            }
-
-            public Builder SetTitle(string title) => Step(d => d.SetTitle(title));
-            public Builder SetTitle(int titleId) => SetTitle(Str(titleId));
-            public Builder SetMessage(string message) => Step(d => d.SetMessage(message));
-            public Builder SetMessage(int messageId) => SetMessage(Str(messageId));
-            public Builder SetView(Android.Views.View view) => Step(d => d.SetView(view));
-            public Builder SetView(int layoutResId) => Step(d => d.SetView(LayoutInflater.From(Context).Inflate(layoutResId, null)));
-            public Builder SetIcon(Drawable icon) => Step(d => d.SetIcon(icon));
-            public Builder SetIcon(int iconId) => Step(d => d.SetIcon(iconId == 0 ? null : new ResourceDrawable(iconId)));
-
-            public Builder SetCancelable(bool cancelable)
-            {
-                _cancelable = cancelable;
-                return this;
-            }
-
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Positive, text, handler));
-            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(Str(textId), handler);
-            public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) => SetPositiveButton(text, Android.App.AlertController.Handler(listener));
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Negative, text, handler));
-            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(Str(textId), handler);
-            public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) => SetNegativeButton(text, Android.App.AlertController.Handler(listener));
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Neutral, text, handler));
-            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNeutralButton(Str(textId), handler);
-            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) => Step(d => d.Controller.SetItems(items, handler));
-
-            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener)
-            {
-                _onDismiss = listener;
-                return this;
-            }
-
-            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener)
-            {
-                _onCancel = listener;
-                return this;
-            }
-
-            public AlertDialog Create()
-            {
-                var dialog = new AlertDialog(Context, ThemeResId);
-                foreach (var step in _steps)
-                    step(dialog);
-                dialog.SetCancelable(_cancelable);
-                dialog.SetOnDismissListener(_onDismiss);
-                dialog.SetOnCancelListener(_onCancel);
-                return dialog;
-            }
-
-            public AlertDialog Show()
-            {
-                var dialog = Create();
-                dialog.Show();
-                return dialog;
-            }
+            protected override AlertDialog NewDialog() => new AlertDialog(Context, ThemeResId);
+            internal override Android.App.AlertController ControllerOf(AlertDialog dialog) => dialog.Controller;
         }
     }
 
