@@ -86,10 +86,42 @@ namespace AlroTec.Tests.Settings
             }
         }
 
+        /// <summary>
+        /// Signed in, a card's destination list adds Dropbox, which the account authorises in the browser; the card
+        /// keeps it after a restart, and developer settings' Sync Shortcuts uploads the card with it to the account.
+        /// </summary>
+        [Fact]
+        public void ACloudDestinationAddedFromTheListStaysAndSyncShortcutsUploadsIt()
+        {
+            string data = NewDataFolder();
+            using var cloud = new CloudServices.CloudServer(TestData.FreeTcpPort());
+            var account = cloud.AddAccount("ann@example.com", "pw");
+            cloud.Start();
+            try
+            {
+                RunHost(data, cloud.BaseUrl, FirstRun.Concat(new[] { "item list_item 0", "click WELVAVELCreateAccount_WELVAVELButton", "browse",
+                    "browse email=ann@example.com password=pw", "wait 3000", "click MenuButton", "menu popup_edit", "click shNoDestLayout",
+                    "click img_dest_add", "item destinationNonTenzingList 1", "browse", "browse decision=allow", "wait 3000", "back", "back", "back" }).ToArray());
+                Assert.Contains("dropbox", account.Repositories);
+
+                string output = RunHost(data, cloud.BaseUrl, new[] { "click MenuButton", "menu popup_edit", "screen", "back", OpenAbout }
+                    .Concat(Enumerable.Repeat("click icon", 8)).Concat(new[] { "click button1", "back", "item list_item 4", "click syncbutton", "wait 3000" }).ToArray());
+                Assert.Contains("#destinationName \"Dropbox\"", output.Split("> screen")[1]);
+                Assert.Contains("dropbox", account.Shortcuts?.ToString() ?? "");
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
+        }
+
         static string NewDataFolder() => Path.Combine(Path.GetTempPath(), "alrotec-settings-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>Runs the host built next to this test's build on the commands; its output.</summary>
-        static string RunHost(string data, params string[] commands)
+        static string RunHost(string data, params string[] commands) => RunHost(data, null, commands);
+
+        /// <summary>The same, with the cloud at the given address.</summary>
+        static string RunHost(string data, string cloud, string[] commands)
         {
             string testBin = AppContext.BaseDirectory;
             string config = new DirectoryInfo(testBin).Parent.Name;
@@ -98,10 +130,10 @@ namespace AlroTec.Tests.Settings
             start.ArgumentList.Add(Path.Combine(root, "stubs", "AndroidHost", "bin", config, "net10.0", "AndroidHost.dll"));
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(data);
-            // Nothing the app sends may leave this machine: discovery and cloud point at closed loopback ports.
+            // Nothing the app sends may leave this machine: discovery (and the cloud, unless one is given) point at closed loopback ports.
             start.Environment["ALROTEC_WSD_ADDRESS"] = "127.0.0.1:" + FreePort();
             start.Environment["ALROTEC_MDNS_ADDRESS"] = "127.0.0.1:" + FreePort();
-            start.Environment["ALROTEC_CLOUD_BASE"] = start.Environment["ALROTEC_TEST_SERVICE"] = "http://127.0.0.1:" + FreePort();
+            start.Environment["ALROTEC_CLOUD_BASE"] = start.Environment["ALROTEC_TEST_SERVICE"] = cloud ?? "http://127.0.0.1:" + FreePort();
             using var process = Process.Start(start);
             process.StandardInput.Write(string.Join("\n", commands) + "\n");
             process.StandardInput.Close();

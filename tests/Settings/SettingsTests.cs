@@ -102,6 +102,7 @@ namespace AlroTec.Tests.Settings
             vm.SelectShortcut(0);
             vm.BeginEdit();
             vm.AddDestination(vm.AvailableDestinations.First(d => d.Icon == DestinationIcon.Email));
+            Assert.True(vm.CanCopyEmail); // its menu offers Duplicate
             vm.SetEditMark();
             bool building = false, valid = false;
             master.DestinationEditVM.EmailValidity("ann@example.com, bob@example", ref building, ref valid);

@@ -170,9 +170,10 @@ namespace AlroTec.Android.Activities
                         utility.IsCreateShortcutNav=false;
                     }
 
-                    // This is cleared before the launch so a stale true from an earlier instance
-                    // cannot trigger checkNextTime.
+                    // These are cleared before the launch so a stale true from an earlier instance
+                    // cannot trigger checkNextTime, or the check on the first resume.
                     browserLaunched = false;
+                    checkNextTime = false;
 
                     authenticationURL = Intent.GetStringExtra("url");
 
@@ -468,12 +469,14 @@ namespace AlroTec.Android.Activities
 				result = await WELVAVELAuthUtility.HandleRedirectUri(uri.ToString());
 			}
 
-			else if (utility.authenticationStatus == Utilities.AuthenticationStatus.CreateAccount)
+			else if (utility.authenticationStatus == Utilities.AuthenticationStatus.CreateAccount || utility.authenticationStatus == Utilities.AuthenticationStatus.AccountCreated)
 			{
 				result = await WELVAVELAuthUtility.HandleRedirectUri(uri.ToString());
 			}
 
 			ProcessResult(result);
+			// A second browser round trip (create account, change password) keeps this screen for its redirect.
+			currentStatus = utility.authenticationStatus;
 		}
 		/// <summary>
 		/// Process the result.

@@ -390,9 +390,13 @@ namespace AlroTec.Android.Fragments
         public override void OnDestroy()
         {
             base.OnDestroy();
-            // A pop does not restart the fragment beneath, so back presses are handed back to it here.
-            if (DestinationSettingsActivity.mCallbacks == this)
-                DestinationSettingsActivity.mCallbacks = FragmentManager?.FindFragmentById(Resource.Id.fragmentContainer) as DestinationSettingsActivity.BackPressCallBack;
+            // A pop does not restart the fragment beneath, so back presses (also from the email screen
+            // popped with this list) are handed back to it here, and its list shows what was added.
+            var beneath = FragmentManager?.FindFragmentById(Resource.Id.fragmentContainer) as DestinationSettingsActivity.BackPressCallBack;
+            if (DestinationSettingsActivity.mCallbacks == this || DestinationSettingsActivity.mCallbacks is ConfigureDestinationFragment)
+                DestinationSettingsActivity.mCallbacks = beneath;
+            if (beneath is DestinationSettingsFragment && !_activity.IsFinishing)
+                DestinationSettingsFragment.resetFragment();
             
             if(_spinnerDialog != null && _spinnerDialog.IsShowing)
             {

@@ -122,7 +122,7 @@ namespace AlroTec.Android.Fragments
 				utility.authenticationStatus = Utilities.AuthenticationStatus.LoggedIn;
 				FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
 				var fragment = new WELVAVELLoggedInFragment();
-				fragmentTransaction.Replace(Resource.Id.homescreen_content, fragment);
+				fragmentTransaction.Replace(Resource.Id.maincontent, fragment);
 				fragmentTransaction.Commit();
 			}
 			else if(utility.authenticationStatus == Utilities.AuthenticationStatus.Error)

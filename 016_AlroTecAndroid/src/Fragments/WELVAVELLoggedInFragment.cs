@@ -93,7 +93,7 @@ namespace AlroTec.Android.Fragments
             {
                 FragmentTransaction transaction = FragmentManager.BeginTransaction();
                 WELVAVELCaptureAccountFragment logInFragment = new WELVAVELCaptureAccountFragment();
-                transaction.Replace(Resource.Id.loggedInSection, logInFragment);
+                transaction.Replace(Resource.Id.maincontent, logInFragment);
                 transaction.Commit();
             }
             if (!string.IsNullOrEmpty(_vmMaster.AppSettingsVM.TenzingEmail))

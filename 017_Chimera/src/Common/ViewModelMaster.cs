@@ -57,6 +57,8 @@ namespace Chimera.Common
 
                 Instance = master;
                 IsInitialized = true;
+                // A send the app was stopped in goes on from where it was.
+                master.JobVM.RestartDispatchJobs().Forget();
                 RunAfterInitialized?.Invoke(master, EventArgs.Empty);
                 return master;
             }

@@ -298,6 +298,7 @@ namespace Chimera.Destinations
 
                             welvavelResult = TenzingResult.Success;
                             TenzingModel.Instance.LoggedIn = true;
+                            HillaryModel.Instance.LoggedIn = true;
                             await AppSettingsViewModel.Instance.TenzingLogin();
                         }
                         catch (Exception e)
@@ -378,6 +379,8 @@ namespace Chimera.Destinations
                 JObject json = (JObject)JsonConvert.DeserializeObject(await response.Content.ReadAsStringAsync());
                 _sdmAccessToken = json.GetValue("access_token")?.ToString();
                 _sdmRefreshToken = json.GetValue("refresh_token")?.ToString();
+                TenzingModel.Instance.LoggedIn = true;
+                HillaryModel.Instance.LoggedIn = true;
             }
             else
             {
@@ -488,6 +491,15 @@ namespace Chimera.Destinations
                         {
                             welvavelResult = await GetAndStoreWELVAVELAndSDMTokens(idToken);
                         }
+                    }
+                    else if (uri.ParseQueryString().TryGetValue("code", out authCode))
+                    {
+                        // The SDM authorize answers with its code and the state sent; a sign-in service code opens that round trip.
+                        String codeState;
+                        if (uri.ParseQueryString().TryGetValue("state", out codeState) && codeState.Equals(SDMAuthState))
+                            welvavelResult = await GetAndStoreSDMTokens(authCode);
+                        else
+                            GetSDMTokens();
                     }
                 }
             }

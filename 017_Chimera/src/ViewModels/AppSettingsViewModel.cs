@@ -87,6 +87,7 @@ namespace Chimera.ViewModels
             if (!string.IsNullOrEmpty(_storedCredentials.UserName) && !string.IsNullOrEmpty(_storedCredentials.Password))
             {
                 TenzingModel.Instance.SetCredentials(_storedCredentials.UserName, _storedCredentials.Password);
+                HillaryModel.Instance.SetCredentials(_storedCredentials.UserName, _storedCredentials.Password);
             }
 
             // Built on every init. The list is cleared first, so a second init does not add
@@ -289,6 +290,7 @@ namespace Chimera.ViewModels
         {
             DestinationEditViewModel.Instance.EmailFrom = WELVAVELAuthUtility.WELVAVELEmail;
             TenzingModel.Instance.Login();
+            HillaryModel.Instance.Login();
 
             _lastCreatedAccount = ""; // if user has not had a Tenzing account before, don't remember email even when login fails
 
@@ -430,6 +432,7 @@ namespace Chimera.ViewModels
         public void TenzingLogOut()
         {
             TenzingModel.Instance.Logout();
+            HillaryModel.Instance.Logout();
             _lastCreatedAccount = "";
 
             foreach (TenzingDestinationInfo di in AppSettings.Instance.TenzingDestinationInfo)
@@ -514,6 +517,7 @@ namespace Chimera.ViewModels
             if (result == HillaryResult.Success)
             {
                 _lastCreatedAccount = "";
+                TenzingModel.Instance.Logout();
 
                 _storedCredentials.DeleteCredentials();
 

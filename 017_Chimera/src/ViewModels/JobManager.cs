@@ -48,6 +48,8 @@ namespace Chimera.ViewModels
                 using (await _JobManagerLock.LockAsync())
                 {
                     bool IsLoggedIn = TenzingModel.Instance.LoggedIn;
+                    if (IsLoggedIn)
+                        _tenzingAccount = TenzingModel.Instance.AccountEmail;
 
                     // Get any previously saved jobs to we can recover after app restart
                     JobsToRestore = await storage.Restore<Job>("Jobs", AppStorageType.Document);

@@ -1242,11 +1242,13 @@ namespace Chimera.ViewModels
                 }
             }
         }
+        // Email leaves AvailableDestinations once the shortcut uses it, so a copy is offered while Email is
+        // among all known destinations.
         public bool CanCopyEmail
         {
             get
             {
-                foreach (var d in AvailableDestinations)
+                foreach (var d in AllDestinations)
                 {
                     if (d.Name == "Email")
                         return true;

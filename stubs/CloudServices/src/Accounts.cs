@@ -279,7 +279,7 @@ namespace CloudServices
 
         /// <summary>
         /// POST /oauth/v1/token (clientAuth: HTTP Basic with the app's client id and secret), JSON or form body:
-        /// token-exchange of an id_token, refresh_token (rotated) or authorization_code.
+        /// token-exchange of an id_token, refresh_token or authorization_code.
         /// </summary>
         private void Token(Exchange x, bool clientAuth)
         {
@@ -312,8 +312,9 @@ namespace CloudServices
                 x.Json(400, new JObject { ["error"] = "invalid_grant" });
                 return;
             }
-            if (grant.Kind != TokenKind.IdToken)
-                _tokens.Remove(field("refresh_token") ?? field("code"));
+            // A code is used once; a refresh token serves again until it expires (the app's clients log in with it on each call).
+            if (grant.Kind == TokenKind.Code)
+                _tokens.Remove(field("code"));
             x.Json(200, TokenReply(grant.Account));
         }
 
@@ -332,7 +333,8 @@ namespace CloudServices
                 x.Json(grant == null ? 400 : 404, new JObject { ["error"] = grant == null ? "invalid_grant" : "not_found" });
                 return;
             }
-            _tokens.Remove(value);
+            if (grant.Kind == TokenKind.Code)
+                _tokens.Remove(value);
             var reply = TokenReply(grant.Account);
             if (which == "welvavel/refresh")
                 reply["access_token"] = Issue(grant.Account, TokenKind.IdToken, AccessLifetime);

@@ -84,6 +84,8 @@ namespace Chimera.Destinations.Tenzing
             using (new Logging(this))
             {
                 this.Logout();
+                // The sign-in addresses follow the chosen service even when the service object is kept.
+                Chimera.Destinations.DataModel.WELVAVELConstants.ConfigureWELVAVELConstants();
                 if (CurrentServiceType != service)
                 {
                     _service = TenzingServiceFactory.CreateService(service);

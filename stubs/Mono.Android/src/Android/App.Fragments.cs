@@ -499,6 +499,12 @@ namespace Android.App
         {
             if (IsDestroyed)
                 throw new InvalidOperationException("Activity has been destroyed");
+            // Committed from a fragment's lifecycle call: as Android's commit, it runs once that call is over.
+            if (_moving > 0)
+            {
+                new Handler(Looper.MainLooper ?? Looper.MyLooper()).Post(() => { if (!IsDestroyed) Execute(record); });
+                return;
+            }
             record.Run();
             if (record.AddsToBackStack)
             {
@@ -668,7 +674,15 @@ namespace Android.App
                 MoveToState(f, f.AddedFlag ? state : Math.Min(state, f.DetachedFlag || f.RemovingFlag ? f.State : state));
         }
 
+        int _moving;
+
         void MoveToState(Fragment f, int newState)
+        {
+            _moving++;
+            try { MoveToStateNow(f, newState); } finally { _moving--; }
+        }
+
+        void MoveToStateNow(Fragment f, int newState)
         {
             if (!f.AddedFlag && newState > Fragment.Created)
                 newState = Math.Min(newState, f.State);

@@ -1,0 +1,72 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using CloudServices;
+using Xunit;
+
+namespace AlroTec.Tests.UiJobs
+{
+    /// <summary>The drawer's Cloud Account screen through the host, the browser played by 'browse', against the cloud stand-in.</summary>
+    public class CloudAccountTests : IDisposable
+    {
+        const string OpenAccount = "click btnSkip\nclick acceptButton\nclick button1\nitem list_item 0\n";
+        readonly CloudServer _cloud = new CloudServer();
+
+        public CloudAccountTests() => _cloud.Start();
+
+        public void Dispose() => _cloud.Dispose();
+
+        /// <summary>Create account ends on the signed-in page (tokens fetched); sign-out then shows the signed-out page alone.</summary>
+        [Fact]
+        public void ACreatedAccountIsSignedInAndSignOutLeavesOnlyTheSignInPage()
+        {
+            string[] screens = RunHost(OpenAccount + "click WELVAVELCreateAccount_CreateAccount\nbrowse\nbrowse email=ann@example.com password=pw given_name=Ann\n" +
+                "browse\nwait 1000\nscreen\nclick logout\nbrowse\nwait 1000\nscreen\n").Split("> screen");
+            Assert.NotNull(_cloud.FindAccount("ann@example.com"));
+            Assert.Contains("#changePass", screens[1]);
+            Assert.Contains("#WELVAVELCreateAccount_WELVAVELButton", screens[2]);
+            Assert.DoesNotContain("#changePass", screens[2]);
+        }
+
+        /// <summary>Change password takes the new one and signs in again; delete account removes it and signs out.</summary>
+        [Fact]
+        public void ChangePasswordAndDeleteAccountDoWhatTheySay()
+        {
+            var account = _cloud.AddAccount("ann@example.com", "pw");
+            string[] screens = RunHost(OpenAccount + "click WELVAVELCreateAccount_WELVAVELButton\nbrowse\nbrowse email=ann@example.com password=pw\nwait 1000\n" +
+                "menu home\nitem list_item 0\nclick changePass\nbrowse\nbrowse password=pw new_password=pw2\nbrowse\nwait 1000\nscreen\n" +
+                "click deleteaccount\nclick button1\nwait 2000\nscreen\n").Split("> screen");
+            Assert.Equal("pw2", account.Password);
+            Assert.Contains("#loggedInEmail \"ann@example.com\"", screens[1]);
+            Assert.Null(_cloud.FindAccount("ann@example.com"));
+            Assert.DoesNotContain("#changePass", screens[2]);
+        }
+
+        string RunHost(string commands)
+        {
+            string data = Path.Combine(Path.GetTempPath(), "alrotec-account-" + Guid.NewGuid().ToString("N"));
+            string testBin = AppContext.BaseDirectory;
+            string root = Path.GetFullPath(Path.Combine(testBin, "..", "..", "..", ".."));
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+            start.ArgumentList.Add(Path.Combine(root, "stubs", "AndroidHost", "bin", new DirectoryInfo(testBin).Parent.Name, "net10.0", "AndroidHost.dll"));
+            start.ArgumentList.Add("--data");
+            start.ArgumentList.Add(data);
+            start.Environment["ALROTEC_WSD_ADDRESS"] = start.Environment["ALROTEC_MDNS_ADDRESS"] = "127.0.0.1:" + TestData.FreeTcpPort();
+            start.Environment["ALROTEC_CLOUD_BASE"] = start.Environment["ALROTEC_TEST_SERVICE"] = _cloud.BaseUrl;
+            try
+            {
+                using var process = Process.Start(start);
+                process.StandardInput.Write(commands);
+                process.StandardInput.Close();
+                string output = process.StandardOutput.ReadToEnd();
+                Assert.True(process.WaitForExit(120000), "the host did not end");
+                return output;
+            }
+            finally
+            {
+                if (Directory.Exists(data))
+                    Directory.Delete(data, true);
+            }
+        }
+    }
+}
