@@ -214,6 +214,8 @@ namespace AndroidHost
             switch (v)
             {
                 case AdapterView list:
+                    if (n < 0 || n >= list.Count)
+                        throw new HostError("no row " + n);
                     // A row that takes clicks itself gets the tap; else the list reports an item click.
                     if (list.GetViewForPosition(n) is View row && row.HasOnClickListeners)
                         row.PerformClick();
