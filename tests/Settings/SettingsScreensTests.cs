@@ -101,7 +101,7 @@ namespace AlroTec.Tests.Settings
             {
                 RunHost(data, cloud.BaseUrl, FirstRun.Concat(new[] { "item list_item 0", "click WELVAVELCreateAccount_WELVAVELButton", "browse",
                     "browse email=ann@example.com password=pw", "wait 3000", "click MenuButton", "menu popup_edit", "click shNoDestLayout",
-                    "click img_dest_add", "item destinationNonTenzingList 1", "browse", "browse decision=allow", "wait 3000", "back", "back", "back" }).ToArray());
+                    "click img_dest_add", "item destinationNonTenzingList 1", "browse", "browse decision=allow", "wait 3000", "back", "back" }).ToArray());
                 Assert.Contains("dropbox", account.Repositories);
 
                 string output = RunHost(data, cloud.BaseUrl, new[] { "click MenuButton", "menu popup_edit", "screen", "back", OpenAbout }

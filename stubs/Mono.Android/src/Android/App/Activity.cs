@@ -167,7 +167,8 @@ namespace Android.App
         {
             if (upIntent == null)
                 return false;
-            upIntent.AddFlags(ActivityFlags.ClearTop);
+            // The parent, when in the task, gets the intent as a new one.
+            upIntent.AddFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
             StartActivity(upIntent);
             Finish();
             return true;

@@ -4,7 +4,7 @@
 // is destroyed instead); finishing the top activity pauses it, restarts and resumes the one below (its
 // OnActivityResult first, if it asked for a result), then stops and destroys it.
 // Flags: ClearTask|NewTask (the new activity becomes the only one), ClearTop and LaunchMode.SingleTask/SingleTop
-// (an instance below is brought back with OnNewIntent). Everything runs on the UI looper.
+// (an instance below is brought back with OnNewIntent; with ClearTop alone a standard one is started anew). Everything runs on the UI looper.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -158,7 +158,18 @@ namespace Android.App
                 Activity existing;
                 lock (_task)
                     existing = bringBack ? _task.LastOrDefault(a => a.GetType() == type && !a.IsFinishing) : top?.GetType() == type ? top : null;
-                if (existing != null)
+                // ClearTop on a standard activity without SingleTop: it finishes with those above it and starts anew.
+                bool recreate = (intent.Flags & ActivityFlags.ClearTop) != 0 && !singleTop && (attribute?.LaunchMode ?? LaunchMode.Multiple) == LaunchMode.Multiple;
+                if (existing != null && recreate)
+                {
+                    List<Activity> cleared;
+                    lock (_task)
+                        cleared = _task.Skip(_task.IndexOf(existing)).Reverse().ToList();
+                    foreach (var a in cleared)
+                        a.Finish();
+                    top = Top;
+                }
+                else if (existing != null)
                 {
                     BringBack(existing, intent);
                     return;
