@@ -201,6 +201,11 @@ namespace AlroTec.Tests.CloudStandIn
             Assert.Equal(JobDispatchState.Complete, delivered.DispatchState);
             Assert.Equal(JobDispatchState.Cancelled, cancelled.DispatchState);
             Assert.Equal(new[] { "cancelled", "complete" }, _cloud.JobsOf(Email).Select(j => j.State));
+
+            // After a restart the signed-in account's jobs are still listed.
+            await Task.Delay(1000);
+            master = await ViewModelMaster.CreateInstanceAsync();
+            Assert.Contains(master.JobVM.JobCollection, j => j.Jobid == delivered.Jobid && j.DispatchState == JobDispatchState.Complete);
         }
     }
 }
