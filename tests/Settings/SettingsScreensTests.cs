@@ -1,9 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 namespace AlroTec.Tests.Settings
@@ -23,7 +20,7 @@ namespace AlroTec.Tests.Settings
             string data = NewDataFolder();
             try
             {
-                string output = RunHost(data, FirstRun.Concat(new[] { OpenAbout }).Concat(Enumerable.Repeat("click icon", 7))
+                string output = TestData.RunHost(data, null, FirstRun.Concat(new[] { OpenAbout }).Concat(Enumerable.Repeat("click icon", 7))
                     .Concat(new[] { "screen", "click icon", "screen", "click button1", "back", "item list_item 4", "check LogToFileSw", "screen", "click ViewLogButton", "wait 4000" }).ToArray());
                 string[] screens = output.Split("> screen");
                 Assert.DoesNotContain("Developer Tools", screens[1]);
@@ -35,7 +32,7 @@ namespace AlroTec.Tests.Settings
                 Assert.True(new FileInfo(Path.Combine(data, "external", "DCIM", "AlroTec", "default.log")).Length > 0);
 
                 // The next start keeps them unlocked, with the switch on.
-                Assert.Contains("#LogToFileSw checked", RunHost(data, "item list_item 4", "screen"));
+                Assert.Contains("#LogToFileSw checked", TestData.RunHost(data, null, "item list_item 4", "screen"));
             }
             finally
             {
@@ -53,11 +50,11 @@ namespace AlroTec.Tests.Settings
             string data = NewDataFolder();
             try
             {
-                string output = RunHost(data, FirstRun.Concat(new[] { "menu menu_add", "item shortcutTemplateTypeListView 0", "item template_list 0",
+                string output = TestData.RunHost(data, null, FirstRun.Concat(new[] { "menu menu_add", "item shortcutTemplateTypeListView 0", "item template_list 0",
                     "type DialogEditTextEditText Invoices", "click button1", "back", "click MenuButton", "menu popup_delete", "screen", "click button1" }).ToArray());
                 Assert.Contains("#DialogTextViewContent \"Do you want to delete this shortcut?\"", output);
 
-                string home = RunHost(data, "screen");
+                string home = TestData.RunHost(data, null, "screen");
                 Assert.Contains("#ShortcutName \"Invoices\"", home);
                 // Of the two first-run cards and the new one, the deleted first card is gone.
                 Assert.Equal(2, home.Split("#ShortcutName ").Length - 1);
@@ -74,7 +71,7 @@ namespace AlroTec.Tests.Settings
             string data = NewDataFolder();
             try
             {
-                string output = RunHost(data, FirstRun.Concat(new[] { OpenAbout, "click licence_text", "screen" }).ToArray());
+                string output = TestData.RunHost(data, null, FirstRun.Concat(new[] { OpenAbout, "click licence_text", "screen" }).ToArray());
                 string screen = output.Split("> screen")[1];
                 Assert.Contains("Activity ThirdPartyLicenseActivity", screen);
                 Assert.Contains("#licenceTextView \"Third-party software used by this app", screen);
@@ -99,12 +96,12 @@ namespace AlroTec.Tests.Settings
             cloud.Start();
             try
             {
-                RunHost(data, cloud.BaseUrl, FirstRun.Concat(new[] { "item list_item 0", "click WELVAVELCreateAccount_WELVAVELButton", "browse",
+                TestData.RunHost(data, TestData.Cloud(cloud.BaseUrl), FirstRun.Concat(new[] { "item list_item 0", "click WELVAVELCreateAccount_WELVAVELButton", "browse",
                     "browse email=ann@example.com password=pw", "wait 3000", "click MenuButton", "menu popup_edit", "click shNoDestLayout",
                     "click img_dest_add", "item destinationNonTenzingList 1", "browse", "browse decision=allow", "wait 3000", "back", "back" }).ToArray());
                 Assert.Contains("dropbox", account.Repositories);
 
-                string output = RunHost(data, cloud.BaseUrl, new[] { "click MenuButton", "menu popup_edit", "screen", "back", OpenAbout }
+                string output = TestData.RunHost(data, TestData.Cloud(cloud.BaseUrl), new[] { "click MenuButton", "menu popup_edit", "screen", "back", OpenAbout }
                     .Concat(Enumerable.Repeat("click icon", 8)).Concat(new[] { "click button1", "back", "item list_item 4", "click syncbutton", "wait 3000" }).ToArray());
                 Assert.Contains("#destinationName \"Dropbox\"", output.Split("> screen")[1]);
                 Assert.Contains("dropbox", account.Shortcuts?.ToString() ?? "");
@@ -116,37 +113,5 @@ namespace AlroTec.Tests.Settings
         }
 
         static string NewDataFolder() => Path.Combine(Path.GetTempPath(), "alrotec-settings-" + Guid.NewGuid().ToString("N"));
-
-        /// <summary>Runs the host built next to this test's build on the commands; its output.</summary>
-        static string RunHost(string data, params string[] commands) => RunHost(data, null, commands);
-
-        /// <summary>The same, with the cloud at the given address.</summary>
-        static string RunHost(string data, string cloud, string[] commands)
-        {
-            string testBin = AppContext.BaseDirectory;
-            string config = new DirectoryInfo(testBin).Parent.Name;
-            string root = Path.GetFullPath(Path.Combine(testBin, "..", "..", "..", ".."));
-            var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-            start.ArgumentList.Add(Path.Combine(root, "stubs", "AndroidHost", "bin", config, "net10.0", "AndroidHost.dll"));
-            start.ArgumentList.Add("--data");
-            start.ArgumentList.Add(data);
-            // Nothing the app sends may leave this machine: discovery (and the cloud, unless one is given) point at closed loopback ports.
-            start.Environment["ALROTEC_WSD_ADDRESS"] = "127.0.0.1:" + FreePort();
-            start.Environment["ALROTEC_MDNS_ADDRESS"] = "127.0.0.1:" + FreePort();
-            start.Environment["ALROTEC_CLOUD_BASE"] = start.Environment["ALROTEC_TEST_SERVICE"] = cloud ?? "http://127.0.0.1:" + FreePort();
-            using var process = Process.Start(start);
-            process.StandardInput.Write(string.Join("\n", commands) + "\n");
-            process.StandardInput.Close();
-            string output = process.StandardOutput.ReadToEnd();
-            Assert.True(process.WaitForExit(120000), "the host did not end");
-            return output;
-        }
-
-        static int FreePort()
-        {
-            using var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
-            return ((IPEndPoint)socket.LocalEndPoint).Port;
-        }
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using CloudServices;
 using Xunit;
 
@@ -15,6 +13,8 @@ namespace AlroTec.Tests.UiJobs
         public CloudAccountTests() => _cloud.Start();
 
         public void Dispose() => _cloud.Dispose();
+
+        string RunHost(string commands) => TestData.RunHost(null, TestData.Cloud(_cloud.BaseUrl), commands.TrimEnd('\n'));
 
         /// <summary>Create account ends on the signed-in page (tokens fetched); sign-out then shows the signed-out page alone.</summary>
         [Fact]
@@ -40,33 +40,6 @@ namespace AlroTec.Tests.UiJobs
             Assert.Contains("#loggedInEmail \"ann@example.com\"", screens[1]);
             Assert.Null(_cloud.FindAccount("ann@example.com"));
             Assert.DoesNotContain("#changePass", screens[2]);
-        }
-
-        string RunHost(string commands)
-        {
-            string data = Path.Combine(Path.GetTempPath(), "alrotec-account-" + Guid.NewGuid().ToString("N"));
-            string testBin = AppContext.BaseDirectory;
-            string root = Path.GetFullPath(Path.Combine(testBin, "..", "..", "..", ".."));
-            var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-            start.ArgumentList.Add(Path.Combine(root, "stubs", "AndroidHost", "bin", new DirectoryInfo(testBin).Parent.Name, "net10.0", "AndroidHost.dll"));
-            start.ArgumentList.Add("--data");
-            start.ArgumentList.Add(data);
-            start.Environment["ALROTEC_WSD_ADDRESS"] = start.Environment["ALROTEC_MDNS_ADDRESS"] = "127.0.0.1:" + TestData.FreeTcpPort();
-            start.Environment["ALROTEC_CLOUD_BASE"] = start.Environment["ALROTEC_TEST_SERVICE"] = _cloud.BaseUrl;
-            try
-            {
-                using var process = Process.Start(start);
-                process.StandardInput.Write(commands);
-                process.StandardInput.Close();
-                string output = process.StandardOutput.ReadToEnd();
-                Assert.True(process.WaitForExit(120000), "the host did not end");
-                return output;
-            }
-            finally
-            {
-                if (Directory.Exists(data))
-                    Directory.Delete(data, true);
-            }
         }
     }
 }

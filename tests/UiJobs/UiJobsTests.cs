@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -24,10 +22,10 @@ namespace AlroTec.Tests.UiJobs
         {
             string address = FreeLoopbackAddress();
             var scanner = ScannerDevice.ScannerDevice.Start(new[] { "--address", address, "--protocols", "escl", "--feeder-pages", "2",
-                "--wsd-port", FreePort().ToString(), "--mdns-port", FreePort().ToString() });
+                "--wsd-port", TestData.FreeUdpPort().ToString(), "--mdns-port", TestData.FreeUdpPort().ToString() });
             try
             {
-                string output = RunHost(new Dictionary<string, string> { ["ANDROID_P2P_PEER_ADDRESS"] = address },
+                string output = TestData.RunHost(null, new Dictionary<string, string> { ["ANDROID_P2P_PEER_ADDRESS"] = address },
                     FirstRun.Concat(new[] { "item grid_view 0", "menu wifidirect", "screen", "item list 0", "wait 3000", "screen", "click currentJob", "wait 8000", "screen" }).ToArray());
                 string[] screens = output.Split("> screen");
                 Assert.Contains("Activity WifiDirectActivity", screens[1]);
@@ -50,12 +48,12 @@ namespace AlroTec.Tests.UiJobs
         public void AutoSendShortcutScansFromTheHomeScreen()
         {
             string address = FreeLoopbackAddress();
-            int wsd = FreePort(), mdns = FreePort();
+            int wsd = TestData.FreeUdpPort(), mdns = TestData.FreeUdpPort();
             var scanner = ScannerDevice.ScannerDevice.Start(new[] { "--address", address, "--protocols", "escl", "--feeder-pages", "2",
                 "--wsd-port", wsd.ToString(), "--mdns-port", mdns.ToString() });
             try
             {
-                string output = RunHost(new Dictionary<string, string> { ["ALROTEC_WSD_ADDRESS"] = address + ":" + wsd, ["ALROTEC_MDNS_ADDRESS"] = address + ":" + mdns },
+                string output = TestData.RunHost(null, new Dictionary<string, string> { ["ALROTEC_WSD_ADDRESS"] = address + ":" + wsd, ["ALROTEC_MDNS_ADDRESS"] = address + ":" + mdns },
                     FirstRun.Concat(new[] { "click MenuButton", "menu popup_edit", "check autoSendSwitch", "back", "item grid_view 0",
                         "item ScannerSelectionsList 0", "click allJobs", "wait 8000", "screen" }).ToArray());
                 Assert.Contains("Activity DestinationSettingsActivity", output.Split("> screen")[1]);
@@ -65,46 +63,6 @@ namespace AlroTec.Tests.UiJobs
             {
                 scanner.Stop();
             }
-        }
-
-        /// <summary>Runs the host built next to this test's build on the commands, in a new data folder; its output.</summary>
-        static string RunHost(Dictionary<string, string> settings, params string[] commands)
-        {
-            string data = Path.Combine(Path.GetTempPath(), "alrotec-uijobs-" + Guid.NewGuid().ToString("N"));
-            string testBin = AppContext.BaseDirectory;
-            string config = new DirectoryInfo(testBin).Parent.Name;
-            string root = Path.GetFullPath(Path.Combine(testBin, "..", "..", "..", ".."));
-            var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-            start.ArgumentList.Add(Path.Combine(root, "stubs", "AndroidHost", "bin", config, "net10.0", "AndroidHost.dll"));
-            start.ArgumentList.Add("--data");
-            start.ArgumentList.Add(data);
-            // Nothing the app sends may leave this machine: what the test doesn't set points at closed loopback ports.
-            start.Environment["ALROTEC_WSD_ADDRESS"] = "127.0.0.1:" + FreePort();
-            start.Environment["ALROTEC_MDNS_ADDRESS"] = "127.0.0.1:" + FreePort();
-            start.Environment["ALROTEC_CLOUD_BASE"] = start.Environment["ALROTEC_TEST_SERVICE"] = "http://127.0.0.1:" + FreePort();
-            foreach (var setting in settings)
-                start.Environment[setting.Key] = setting.Value;
-            try
-            {
-                using var process = Process.Start(start);
-                process.StandardInput.Write(string.Join("\n", commands) + "\n");
-                process.StandardInput.Close();
-                string output = process.StandardOutput.ReadToEnd();
-                Assert.True(process.WaitForExit(120000), "the host did not end");
-                return output;
-            }
-            finally
-            {
-                if (Directory.Exists(data))
-                    Directory.Delete(data, true);
-            }
-        }
-
-        static int FreePort()
-        {
-            using var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
-            return ((IPEndPoint)socket.LocalEndPoint).Port;
         }
 
         /// <summary>A loopback address where nothing listens on the scanner's device ports (80, 8289).</summary>

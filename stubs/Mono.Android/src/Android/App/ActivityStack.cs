@@ -146,7 +146,8 @@ namespace Android.App
                 throw new ArgumentException("StartActivityForResult needs an activity");
 
             bool singleTop = (intent.Flags & ActivityFlags.SingleTop) != 0 || attribute?.LaunchMode == LaunchMode.SingleTop;
-            bool bringBack = (intent.Flags & ActivityFlags.ClearTop) != 0 || attribute?.LaunchMode == LaunchMode.SingleTask;
+            bool clearTop = (intent.Flags & ActivityFlags.ClearTop) != 0;
+            bool bringBack = clearTop || attribute?.LaunchMode == LaunchMode.SingleTask;
             if ((intent.Flags & ActivityFlags.ClearTask) != 0 && (intent.Flags & ActivityFlags.NewTask) != 0)
             {
                 foreach (var a in Activities.Reverse())
@@ -159,7 +160,7 @@ namespace Android.App
                 lock (_task)
                     existing = bringBack ? _task.LastOrDefault(a => a.GetType() == type && !a.IsFinishing) : top?.GetType() == type ? top : null;
                 // ClearTop on a standard activity without SingleTop: it finishes with those above it and starts anew.
-                bool recreate = (intent.Flags & ActivityFlags.ClearTop) != 0 && !singleTop && (attribute?.LaunchMode ?? LaunchMode.Multiple) == LaunchMode.Multiple;
+                bool recreate = clearTop && !singleTop && (attribute?.LaunchMode ?? LaunchMode.Multiple) == LaunchMode.Multiple;
                 if (existing != null && recreate)
                 {
                     List<Activity> cleared;
