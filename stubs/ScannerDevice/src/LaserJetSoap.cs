@@ -91,7 +91,7 @@ namespace ScannerDevice
                     LaserJetRetrieveImage(ctx, request);
                     break;
                 case "CancelJobRequest":
-                    var cancel = LaserJetJob((int?)request.Element("JobId") ?? 0, null);
+                    var cancel = ProtocolJob(_ljJobs, (int?)request.Element("JobId") ?? 0, null);
                     if (cancel == null)
                     {
                         RespondXml(ctx, 400, SoapEnvelope(SoapFault("ClientErrorJobIdNotFound", "no such job")), "application/soap+xml");
@@ -109,19 +109,6 @@ namespace ScannerDevice
             }
 
             return Task.CompletedTask;
-        }
-
-        ScanJob LaserJetJob(int id, string token)
-        {
-            lock (_ljJobs)
-            {
-                if (!_ljJobs.Contains(id))
-                {
-                    return null;
-                }
-            }
-
-            return FindJob(j => j.Id == id && (token == null || j.Token == token));
         }
 
         void LaserJetCreateJob(HttpListenerContext ctx, XElement request)
@@ -165,7 +152,7 @@ namespace ScannerDevice
 
         void LaserJetRetrieveImage(HttpListenerContext ctx, XElement request)
         {
-            var job = LaserJetJob((int?)request.Element("JobId") ?? 0, (string)request.Element("JobToken"));
+            var job = ProtocolJob(_ljJobs, (int?)request.Element("JobId") ?? 0, (string)request.Element("JobToken"));
             if (job == null || job.Canceled)
             {
                 RespondXml(ctx, 400, SoapEnvelope(SoapFault(job == null ? "ClientErrorJobIdNotFound" : "ClientErrorJobCancelled", "no such job")), "application/soap+xml");

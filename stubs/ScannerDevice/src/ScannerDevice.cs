@@ -348,6 +348,20 @@ namespace ScannerDevice
             }
         }
 
+        /// <summary>The job with this id (and token, when given) among the ids one protocol created.</summary>
+        ScanJob ProtocolJob(HashSet<int> protocolJobs, int id, string token)
+        {
+            lock (protocolJobs)
+            {
+                if (!protocolJobs.Contains(id))
+                {
+                    return null;
+                }
+            }
+
+            return FindJob(j => j.Id == id && (token == null || j.Token == token));
+        }
+
         public List<ScanJob> Jobs
         {
             get { lock (_lock) { return _jobs.ToList(); } }

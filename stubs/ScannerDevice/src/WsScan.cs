@@ -91,7 +91,7 @@ namespace ScannerDevice
                     WsRetrieveImage(ctx, envelope, request);
                     break;
                 case "CancelJob":
-                    var cancel = WsJob((int?)request?.Element(Sca + "JobId") ?? 0, null);
+                    var cancel = ProtocolJob(_wsJobs, (int?)request?.Element(Sca + "JobId") ?? 0, null);
                     if (cancel == null)
                     {
                         RespondXml(ctx, 400, WsFault(envelope, "ClientErrorJobIdNotFound", "no such job"), "application/soap+xml");
@@ -109,19 +109,6 @@ namespace ScannerDevice
             }
 
             return Task.CompletedTask;
-        }
-
-        ScanJob WsJob(int id, string token)
-        {
-            lock (_wsJobs)
-            {
-                if (!_wsJobs.Contains(id))
-                {
-                    return null;
-                }
-            }
-
-            return FindJob(j => j.Id == id && (token == null || j.Token == token));
         }
 
         static XElement WsSize(string name, int width, int height)
@@ -165,7 +152,7 @@ namespace ScannerDevice
 
         XElement WsStatus()
         {
-            bool busy = Jobs.Any(j => WsJob(j.Id, null) != null && j.Remaining > 0 && j.Delivered > 0);
+            bool busy = Jobs.Any(j => ProtocolJob(_wsJobs, j.Id, null) != null && j.Remaining > 0 && j.Delivered > 0);
             var status = new XElement(Sca + "ScannerStatus",
                 new XElement(Sca + "ScannerCurrentTime", DateTime.UtcNow.ToString("s") + "Z"),
                 new XElement(Sca + "ScannerState", busy ? "Processing" : "Idle"),
@@ -225,7 +212,7 @@ namespace ScannerDevice
 
         void WsRetrieveImage(HttpListenerContext ctx, XElement envelope, XElement request)
         {
-            var job = WsJob((int?)request?.Element(Sca + "JobId") ?? 0, (string)request?.Element(Sca + "JobToken"));
+            var job = ProtocolJob(_wsJobs, (int?)request?.Element(Sca + "JobId") ?? 0, (string)request?.Element(Sca + "JobToken"));
             var jpeg = job == null || job.Canceled ? null : NextPage(job);
             if (jpeg == null)
             {
