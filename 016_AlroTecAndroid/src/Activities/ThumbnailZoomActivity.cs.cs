@@ -103,9 +103,7 @@ namespace AlroTec.Android.Activities
         private void CloseZoomView()
         {
             DisposeImages();
-            // A new ThumbnailDetail is started instead of returning to the existing one.
-            Intent thumbnailDetailIntent = new Intent(this, typeof(ThumbnailDetail));            
-            StartActivity(thumbnailDetailIntent);
+            Finish();
         }
         
         private void DisposeImages()
@@ -129,8 +127,7 @@ namespace AlroTec.Android.Activities
 
         public override void OnBackPressed()
         {
-            // Back first finishes this activity, then recycles the bitmap and opens the detail
-            // screen.
+            // Back first finishes this activity, then recycles the bitmap.
             base.OnBackPressed();
             CloseZoomView();
         }

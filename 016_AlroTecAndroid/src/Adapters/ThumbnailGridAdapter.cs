@@ -232,7 +232,7 @@ namespace AlroTec.Android.Adapters
                 CapturedImage selectedImage = vmMaster.ViewerVM.ImageCollection[tempPos];
                 vmMaster.ViewerVM.SelectThumbnailImage(selectedImage, SelectOp.Toggle);
 
-                utility.SetToolbar(activity.Resources.GetString(Resource.String.if_thumbnailview_title), activity.Resources.GetInteger(Resource.Integer.toolbar_titlealignleft), Resource.Menu.multipage_thumbnailselected_menu, -1, vmMaster.ViewerVM.SelectedThumbnailCount);
+                utility.SetToolbar(activity.Resources.GetString(Resource.String.if_thumbnailview_title), activity.Resources.GetInteger(Resource.Integer.toolbar_titlealignleft), Resource.Id.selectall, -1, vmMaster.ViewerVM.SelectedThumbnailCount);
 
                 ThumbnailViewer.toolbar.SetBackgroundColor(utility.GetColorFromInteger(ContextCompat.GetColor(activity, Resource.Color.hpSecondaryBackgroundColor)));
                 (activity as AppCompatActivity).SupportActionBar.SetDisplayHomeAsUpEnabled(true);
@@ -275,7 +275,7 @@ namespace AlroTec.Android.Adapters
                     CapturedImage selectedImage = vmMaster.ViewerVM.ImageCollection[tempPos];
                     vmMaster.ViewerVM.SelectThumbnailImage(selectedImage, SelectOp.Toggle);
                     processClick = false;
-                    utility.SetToolbar(activity.Resources.GetString(Resource.String.if_thumbnailview_title), activity.Resources.GetInteger(Resource.Integer.toolbar_titlealignleft), Resource.Menu.multipage_thumbnailselected_menu, -1, vmMaster.ViewerVM.SelectedThumbnailCount);
+                    utility.SetToolbar(activity.Resources.GetString(Resource.String.if_thumbnailview_title), activity.Resources.GetInteger(Resource.Integer.toolbar_titlealignleft), Resource.Id.selectall, -1, vmMaster.ViewerVM.SelectedThumbnailCount);
 
                     ThumbnailViewer.toolbar.SetBackgroundColor(utility.GetColorFromInteger(ContextCompat.GetColor(activity, Resource.Color.hpSecondaryBackgroundColor)));
                     (activity as AppCompatActivity).SupportActionBar.SetDisplayHomeAsUpEnabled(true);

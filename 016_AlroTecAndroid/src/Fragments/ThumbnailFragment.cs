@@ -460,6 +460,8 @@ namespace AlroTec.Android.Fragments
                 // calls; the same pattern is used for the CaptureVM and job handlers below.
                 _vmMaster.ViewerVM.ImageCollection.CollectionChanged -= new System.Collections.Specialized.NotifyCollectionChangedEventHandler(ImageCollection_CollectionChanged);
                 _vmMaster.ViewerVM.ImageCollection.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(ImageCollection_CollectionChanged);
+                // Pages added while unsubscribed (the camera from "+") are drawn now.
+                updateUI();
             }
 
             // A non-None stage means TryDispatch left for a settings or configuration screen;

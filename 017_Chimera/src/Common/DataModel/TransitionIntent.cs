@@ -15,7 +15,6 @@ namespace Chimera.Common.DataModel
         EditJob,
         FromModify,
         FromThumbnail,
-        FromThumbnailSettings,
         Hillary,
         HillaryAuth,
         HomeScreentoWifiDirect,
@@ -39,6 +38,7 @@ namespace Chimera.Common.DataModel
         ScanFullfilmentSelection = SSA_SS_F,
         ScanUnrichable = PP_SS_U,
         FromThumbnailUnreachable = PP_SS_U,
+        FromThumbnailSettings = ModifyConnectionSettings,
         DefaultScanWizard = SSA_SS_F,
     }
 }

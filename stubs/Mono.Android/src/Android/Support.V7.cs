@@ -151,6 +151,8 @@ namespace Android.Support.V7.App
             _navigationToolbar = toolbar;
             if (toolbar != null)
                 toolbar.NavigationClick += OnNavigationClick;
+            // A new action bar builds the options menu anew.
+            InvalidateOptionsMenu();
         }
 
         Toolbar _navigationToolbar;
@@ -433,6 +435,7 @@ namespace Android.Support.V7.Widget
         readonly List<ViewHolder> _holders = new List<ViewHolder>();
         readonly Dictionary<int, Stack<ViewHolder>> _pool = new Dictionary<int, Stack<ViewHolder>>();
         readonly List<ItemDecoration> _decorations = new List<ItemDecoration>();
+        readonly HashSet<ViewHolder> _changed = new HashSet<ViewHolder>();
 
         public RecyclerView(Context context) : base(context) { }
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -476,6 +479,21 @@ namespace Android.Support.V7.Widget
         protected override void OnLayout(bool changed, int l, int t, int r, int b)
         {
             EnsureItemViews();
+            var rebind = new List<ViewHolder>(_changed);
+            _changed.Clear();
+            foreach (var holder in rebind)
+            {
+                int i = _holders.IndexOf(holder);
+                if (i < 0)
+                    continue;
+                if (_adapter.GetItemViewType(i) != holder.ItemViewType)
+                {
+                    OnItemRangeRemoved(i, 1);
+                    OnItemRangeInserted(i, 1);
+                }
+                else
+                    Bind(holder, i);
+            }
             base.OnLayout(changed, l, t, r, b);
         }
 
@@ -573,20 +591,14 @@ namespace Android.Support.V7.Widget
                 InsertHolder(i);
         }
 
+        /// <summary>The rows are bound again at the next layout pass, as on a device.</summary>
         internal void OnItemRangeChanged(int positionStart, int itemCount)
         {
             if (!_populated)
                 return;
             for (int i = positionStart; i < positionStart + itemCount && i < _holders.Count; i++)
-            {
-                if (_adapter.GetItemViewType(i) != _holders[i].ItemViewType)
-                {
-                    OnItemRangeRemoved(i, 1);
-                    OnItemRangeInserted(i, 1);
-                }
-                else
-                    Bind(_holders[i], i);
-            }
+                _changed.Add(_holders[i]);
+            RequestLayout();
         }
 
         internal void OnItemRangeInserted(int positionStart, int itemCount)

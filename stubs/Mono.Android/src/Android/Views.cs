@@ -548,8 +548,10 @@ namespace Android.Views
             Parent?.RequestLayout();
         }
 
+        /// <summary>Asks the view's window to draw it at its next traversal on the UI loop, as on a device.</summary>
         public void Invalidate()
         {
+            (RootView.Parent as ViewRootImpl)?.Invalidate(this);
         }
 
         public void PostInvalidate()

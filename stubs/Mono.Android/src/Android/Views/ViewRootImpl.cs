@@ -1,8 +1,10 @@
 // Stand-in for the Android platform: a window's view root (android.view.ViewRootImpl). It is the parent of the
 // window's top view: a RequestLayout anywhere in the tree schedules one traversal on the UI looper, which measures
 // the views (each child by its layout params within its parent's size), lays them out at the display size, and
-// then tells the tree's global layout and pre-draw listeners.
+// then tells the tree's global layout and pre-draw listeners. An Invalidate schedules one too: after any layout,
+// each invalidated view that is still shown draws (OnDraw with a canvas that renders nothing).
 using System;
+using System.Collections.Generic;
 using Android.OS;
 
 namespace Android.Views
@@ -10,7 +12,8 @@ namespace Android.Views
     public sealed class ViewRootImpl : Java.Lang.Object, IViewParent
     {
         readonly View _top;
-        bool _scheduled;
+        bool _scheduled, _layoutRequested;
+        readonly List<View> _invalid = new List<View>();
 
         ViewRootImpl(View top)
         {
@@ -34,6 +37,19 @@ namespace Android.Views
 
         public void RequestLayout()
         {
+            _layoutRequested = true;
+            Schedule();
+        }
+
+        internal void Invalidate(View view)
+        {
+            if (!_invalid.Contains(view))
+                _invalid.Add(view);
+            Schedule();
+        }
+
+        void Schedule()
+        {
             var looper = Looper.MainLooper;
             if (_scheduled || looper == null)
                 return;
@@ -46,13 +62,22 @@ namespace Android.Views
             _scheduled = false;
             if (_top.Parent != this)
                 return;
-            var metrics = Android.App.ActivityThread.Resources.DisplayMetrics;
-            int width = View.MeasureSpec.MakeMeasureSpec(metrics.WidthPixels, MeasureSpecMode.Exactly);
-            int height = View.MeasureSpec.MakeMeasureSpec(metrics.HeightPixels, MeasureSpecMode.Exactly);
-            Measure(_top, width, height);
-            _top.Layout(0, 0, _top.MeasuredWidth, _top.MeasuredHeight);
-            _top.ViewTreeObserver.DispatchOnGlobalLayout();
+            if (_layoutRequested)
+            {
+                _layoutRequested = false;
+                var metrics = Android.App.ActivityThread.Resources.DisplayMetrics;
+                int width = View.MeasureSpec.MakeMeasureSpec(metrics.WidthPixels, MeasureSpecMode.Exactly);
+                int height = View.MeasureSpec.MakeMeasureSpec(metrics.HeightPixels, MeasureSpecMode.Exactly);
+                Measure(_top, width, height);
+                _top.Layout(0, 0, _top.MeasuredWidth, _top.MeasuredHeight);
+                _top.ViewTreeObserver.DispatchOnGlobalLayout();
+            }
             _top.ViewTreeObserver.DispatchOnPreDraw();
+            var invalid = _invalid.ToArray();
+            _invalid.Clear();
+            foreach (var view in invalid)
+                if (view.IsShown && view.RootView == _top)
+                    view.Draw(new Android.Graphics.Canvas());
         }
 
         static void Measure(View view, int widthSpec, int heightSpec)
