@@ -223,6 +223,31 @@ namespace AlroTec.Tests.Pages
             }
         }
 
+        /// <summary>A camera job on its screens as the user runs it (the device stand-in on typed input).</summary>
+        [Fact]
+        public void TheCameraJobsScreensShowAndEditItsPages()
+        {
+            string[] screens = TestData.RunHost(null, null, "click btnSkip", "click acceptButton", "click button1", "item grid_view 1", "wait 3000", "click capture_done",
+                "click addscan", "wait 3000", "click capture_done", "screen",
+                "click edit", "item gridview 0", "item gridview 0", "item gridview 1", "screen", "back", "screen",
+                "click settings", "click compressionSettings_tv", "item dest_settings_compression_spinner 2", "back", "back", "click settings", "screen", "back",
+                "item gridview 0", "menu action_zoom_to_fit", "click closeZoomView", "screen",
+                "click thumnail_detail_cropImage", "screen", "drag cropimageview 61 61 300 400", "screen").Split("> screen");
+            // Pages taken with "+" are in the grid; tapping a page twice in edit mode unticks it.
+            int pages = Regex.Matches(screens[1], "#thumnailCardView").Count;
+            Assert.Contains($"\"{pages} photos\"", screens[1]);
+            Assert.Contains($"\"1 of {pages} photos selected\"", screens[2]);
+            Assert.Single(Regex.Matches(screens[2], "#checkboxButton checked"));
+            Assert.DoesNotContain("share_thumb", screens[2]);
+            Assert.Single(Regex.Matches(screens[3], "share_thumb"));
+            // A setting changed from the viewer is the job's.
+            Assert.Contains("Task: HomeScreen > ThumbnailViewer > SettingsActivity\n", screens[4]);
+            Assert.Contains("\"Compression: High\"", screens[4]);
+            Assert.Contains("Task: HomeScreen > ThumbnailViewer > ThumbnailDetail\n", screens[5]);
+            // Dragging the crop frame's corner makes the crop smaller.
+            Assert.NotEqual(Regex.Match(screens[6], "#Crop_Rect_Dimensions .*").Value, Regex.Match(screens[7], "#Crop_Rect_Dimensions .*").Value);
+        }
+
         [Fact]
         public async Task SharingAsPdfWritesAFileWithTheJobsPages()
         {
