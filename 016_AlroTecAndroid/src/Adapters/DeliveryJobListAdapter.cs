@@ -105,10 +105,7 @@ namespace AlroTec.Android.Adapters
             if (_joblist.Count >= 0)
             {
                 viewHolder.DeliveryShortcutName.Text = _joblist[position].Shortcut.Name;
-                // Cancel is only ever made visible here and is not hidden for other jobs. A reused
-                // row may keep the visibility set for an earlier job.
-                if (_joblist[position].CanCancel)
-                    viewHolder.Cancel.Visibility = ViewStates.Visible;
+                viewHolder.Cancel.Visibility = _joblist[position].CanCancel ? ViewStates.Visible : ViewStates.Gone;
                 viewHolder.Cancel.SetTag(Resource.Id.itemposition, position);
                 // The adapter itself is the listener, and it tells rows apart by the tag set on
                 // the line above.
