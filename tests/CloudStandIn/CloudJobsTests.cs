@@ -206,6 +206,10 @@ namespace AlroTec.Tests.CloudStandIn
             await Task.Delay(1000);
             master = await ViewModelMaster.CreateInstanceAsync();
             Assert.Contains(master.JobVM.JobCollection, j => j.Jobid == delivered.Jobid && j.DispatchState == JobDispatchState.Complete);
+
+            // The delivery status screen shows the two finished jobs without their Cancel link.
+            string screen = TestData.RunHost(Android.Runtime.HostData.DataFolder, TestData.Cloud(_cloud.BaseUrl), "click btnSkip", "click acceptButton", "click button1", "item list_item 1", "screen");
+            Assert.Equal(2, Regex.Matches(screen, "#cancel \"Cancel\" gone").Count);
         }
     }
 }

@@ -206,9 +206,13 @@ namespace AlroTec.Tests.Pages
                 search.DiscoverybyIPCommand.Execute(null);
                 await Until(() => search.IsDeviceAdded);
                 vm.JobVM.CurrentJob.Shortcut.CaptureDevice = search.SelectedDevice;
+                var texts = new ConcurrentQueue<string>();
+                vm.CaptureVM.PropertyChanged += (s, e) => texts.Enqueue(vm.CaptureVM.ScanStatusString);
 
-                // The thumbnails screen's scan service.
+                // The thumbnails screen's scan service, its progress text naming the page.
                 await vm.CaptureVM.StartAsyncScan();
+                Assert.Contains("Scanning page 1", texts);
+                Assert.Contains("Processing page 1", texts);
 
                 // The page's darkest half percent of pixels is black now (the scanned page's is grey).
                 var page = Decode(Assert.Single(vm.JobVM.CurrentJob.ImageCollection).OriginalFilename);

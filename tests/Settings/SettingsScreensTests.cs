@@ -76,6 +76,7 @@ namespace AlroTec.Tests.Settings
                 Assert.Contains("Activity ThirdPartyLicenseActivity", screen);
                 Assert.Contains("#licenceTextView \"Third-party software used by this app", screen);
                 Assert.Contains("Newtonsoft.Json 13.0.3", screen);
+                Assert.DoesNotContain("SkiaSharp", screen);
             }
             finally
             {
@@ -104,6 +105,7 @@ namespace AlroTec.Tests.Settings
                 string output = TestData.RunHost(data, TestData.Cloud(cloud.BaseUrl), new[] { "click MenuButton", "menu popup_edit", "screen", "back", OpenAbout }
                     .Concat(Enumerable.Repeat("click icon", 8)).Concat(new[] { "click button1", "back", "item list_item 4", "click syncbutton", "wait 3000" }).ToArray());
                 Assert.Contains("#destinationName \"Dropbox\"", output.Split("> screen")[1]);
+                Assert.Contains("#scanSettingsText_tv \"Color, 200, A4, Document Feeder if Loaded, 1-Sided\"", output);
                 Assert.Contains("dropbox", account.Shortcuts?.ToString() ?? "");
             }
             finally

@@ -16,9 +16,11 @@ namespace AlroTec.Tests.Start
                 string first = TestData.RunHost(data, null, "screen", "click btnSkip", "screen", "click acceptButton", "click button1", "screen", "click toolbar", "screen");
                 string[] screens = first.Split("> screen");
                 Assert.Contains("Activity ShowTipsActivity", screens[1]);
+                Assert.Contains("#btnFinish \"Finish\" invisible", screens[1]);
                 Assert.Contains("Activity TermsOfUse", screens[2]);
                 Assert.Contains("Activity HomeScreen", screens[3]);
                 Assert.Contains("#grid_view", screens[3]);
+                Assert.Contains("#ShortcutName \"Simple Scan\"", screens[3]);
                 Assert.Contains("#drawer_layout drawer-closed", screens[3]);
                 Assert.Contains("#left_drawer", screens[4]);
 

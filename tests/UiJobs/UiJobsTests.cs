@@ -33,6 +33,8 @@ namespace AlroTec.Tests.UiJobs
                 Assert.Contains("#deviceName", screens[2]); // connected: this job or all jobs?
                 Assert.Contains("Activity ThumbnailViewer", screens[3]);
                 Assert.Equal(2, Regex.Matches(screens[3], "#thumnailCardView").Count);
+                Assert.Contains("#tvToolbarHeader \"2 photos\"", screens[3]);
+                Assert.DoesNotContain("0 photos", screens[3]);
             }
             finally
             {
@@ -64,6 +66,19 @@ namespace AlroTec.Tests.UiJobs
                 scanner.Stop();
             }
         }
+
+        /// <summary>Search by address with the field left empty shows the error under it, hidden until then.</summary>
+        [Fact]
+        public void SearchingAnEmptyAddressShowsTheError()
+        {
+            string[] screens = TestData.RunHost(null, null, FirstRun.Concat(new[] { "item grid_view 0", "menu searchview_toolbar", "screen", "click button1", "screen" }).ToArray()).Split("> screen");
+            Assert.Contains("#tvstatus \"Enter a valid scanner address.\" invisible", screens[1]);
+            Assert.Contains("#tvstatus \"Enter a valid scanner address.\"\n", screens[2]);
+        }
+
+        [Fact]
+        public void DeliveryStatusWithNoJobsTellsHowToMakeOne() =>
+            Assert.Contains("#no_jobs_text \"No jobs yet. Tap a shortcut to create a job.\"\n", TestData.RunHost(null, null, FirstRun.Append("item list_item 1").Append("screen").ToArray()));
 
         /// <summary>A loopback address where nothing listens on the scanner's device ports (80, 8289).</summary>
         static string FreeLoopbackAddress()
