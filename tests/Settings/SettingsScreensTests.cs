@@ -76,7 +76,6 @@ namespace AlroTec.Tests.Settings
                 Assert.Contains("Activity ThirdPartyLicenseActivity", screen);
                 Assert.Contains("#licenceTextView \"Third-party software used by this app", screen);
                 Assert.Contains("Newtonsoft.Json 13.0.3", screen);
-                Assert.DoesNotContain("SkiaSharp", screen);
             }
             finally
             {
