@@ -3,7 +3,8 @@
 # the settings pointing the app at them), then the device (stubs/AndroidHost) in the foreground, reading the
 # user's commands from stdin. The background ones stop when the host ends.
 #   ./run.sh [host options: --data DIR ...] < commands.txt
-# Data folder: ANDROID_DATA_DIR (default /tmp/alrotec-data). Scanner address: SCANNER_ADDRESS (default 127.0.0.1).
+# Data folder: ANDROID_DATA_DIR (default /tmp/alrotec-data). Scanner address: SCANNER_ADDRESS (default 127.0.0.1);
+# more scanner options: SCANNER_OPTIONS (e.g. "--page-turn 90").
 set -e
 cd "$(dirname "$0")"
 out=bin/Debug/net10.0
@@ -24,7 +25,7 @@ pids=()
 trap 'kill "${pids[@]}" 2>/dev/null || true' EXIT
 
 addr="${SCANNER_ADDRESS:-127.0.0.1}"
-dotnet "$scanner" --address "$addr" --wsd-port 13702 --mdns-port 15353 > "$logs/scanner.log" 2>&1 &
+dotnet "$scanner" --address "$addr" --wsd-port 13702 --mdns-port 15353 $SCANNER_OPTIONS > "$logs/scanner.log" 2>&1 &
 pids+=($!)
 dotnet "$cloud" > "$logs/cloud.log" 2>&1 &
 pids+=($!)

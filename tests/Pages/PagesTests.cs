@@ -192,15 +192,15 @@ namespace AlroTec.Tests.Pages
         }
 
         [Fact]
-        public async Task AutoExposureStretchesTheLevelsOfANewScannedPage()
+        public async Task AutoProcessingTurnsStraightensAndStretchesANewScannedPage()
         {
-            // The scanner stand-in on the loopback address the scanner tests give it.
+            // The scanner stand-in on the loopback address the scanner tests give it, with a dim page laid turned and skewed.
             string[] wsd = Environment.GetEnvironmentVariable("ALROTEC_WSD_ADDRESS").Split(':');
             var scanner = ScannerDevice.ScannerDevice.Start(new[] { "--address", wsd[0], "--protocols", "escl", "--feeder-pages", "0", "--wsd-port", wsd[1],
-                "--mdns-port", Environment.GetEnvironmentVariable("ALROTEC_MDNS_ADDRESS").Split(':')[1] });
+                "--mdns-port", Environment.GetEnvironmentVariable("ALROTEC_MDNS_ADDRESS").Split(':')[1], "--page-turn", "90", "--page-skew", "3", "--page-dim", "60" });
             try
             {
-                var shortcut = new Shortcut { Name = "Scan", DeviceAssignment = DeviceAssignments.SelectScanner, Resolution = 75, AutoExpose = true };
+                var shortcut = new Shortcut { Name = "Scan", DeviceAssignment = DeviceAssignments.SelectScanner, Resolution = 75, AutoOrient = true, Straighten = true, AutoExpose = true };
                 var vm = await StartJob(shortcut);
                 var search = new DiscoveryViewModel { Address = wsd[0] };
                 search.DiscoverybyIPCommand.Execute(null);
@@ -210,12 +210,19 @@ namespace AlroTec.Tests.Pages
                 // The thumbnails screen's scan service.
                 await vm.CaptureVM.StartAsyncScan();
 
-                // The page's darkest half percent of pixels is black now (the scanned page's is grey).
+                // The page's darkest half percent of pixels and its paper are black and white now (the scanned page's are grey).
                 var page = Decode(Assert.Single(vm.JobVM.CurrentJob.ImageCollection).OriginalFilename);
                 var levels = new int[page.Width * page.Height];
                 page.GetPixels(levels, 0, page.Width, 0, 0, page.Width, page.Height);
-                var dark = levels.Select(c => (Color.GetRedComponent(c) * 299 + Color.GetGreenComponent(c) * 587 + Color.GetBlueComponent(c) * 114) / 1000).OrderBy(l => l).ElementAt(levels.Length / 200);
-                Assert.InRange(dark, 0, 8);
+                var sorted = levels.Select(c => (Color.GetRedComponent(c) * 299 + Color.GetGreenComponent(c) * 587 + Color.GetBlueComponent(c) * 114) / 1000).OrderBy(l => l).ToList();
+                Assert.InRange(sorted[levels.Length / 200], 0, 8);
+                Assert.InRange(sorted[levels.Length / 2], 247, 255);
+
+                // Upright and straight: the red heading bar's top edge is level, near the top of a portrait page.
+                int BarTop(int x) => Enumerable.Range(0, page.Height).First(y => Color.GetRedComponent(levels[y * page.Width + x]) - Color.GetGreenComponent(levels[y * page.Width + x]) > 60);
+                Assert.True(page.Width < page.Height);
+                Assert.InRange(BarTop(page.Width / 5), 55, 65);
+                Assert.InRange(BarTop(page.Width * 4 / 5) - BarTop(page.Width / 5), -2, 2);
             }
             finally
             {

@@ -6,11 +6,11 @@ namespace ScannerDevice
     /// <summary>
     /// A white page with a frame, a coloured heading bar, the page number in large digits and rows of text
     /// lines, drawn in inches at the job's resolution; the job's region (pixel offset and size) is cut from it.
-    /// Grey jobs give a one-channel JPEG.
+    /// The page is placed as the options lay it on the glass. Grey jobs give a one-channel JPEG.
     /// </summary>
     public static class PageImage
     {
-        public static byte[] Render(ScanJob job, int page, int sheet)
+        public static byte[] Render(ScanJob job, int page, int sheet, Options options)
         {
             using (var bitmap = new SKBitmap(new SKImageInfo(job.Width, job.Height, SKColorType.Rgba8888, SKAlphaType.Opaque)))
             {
@@ -40,16 +40,39 @@ namespace ScannerDevice
                     }
                 }
 
-                if (!job.Gray)
+                using (var placed = Place(bitmap, options))
                 {
-                    return Encode(bitmap);
-                }
+                    if (!job.Gray)
+                    {
+                        return Encode(placed);
+                    }
 
-                using (var gray = bitmap.Copy(SKColorType.Gray8))
-                {
-                    return Encode(gray);
+                    using (var gray = placed.Copy(SKColorType.Gray8))
+                    {
+                        return Encode(gray);
+                    }
                 }
             }
+        }
+
+        /// <summary>The page turned clockwise by PageTurn (the image turns with it), then by PageSkew degrees about
+        /// its centre on the white lid, its levels and the lid's at PageDim percent.</summary>
+        static SKBitmap Place(SKBitmap page, Options options)
+        {
+            bool across = options.PageTurn % 180 != 0;
+            var placed = new SKBitmap(new SKImageInfo(across ? page.Height : page.Width, across ? page.Width : page.Height, SKColorType.Rgba8888, SKAlphaType.Opaque));
+            float f = options.PageDim / 100f;
+            using (var canvas = new SKCanvas(placed))
+            using (var image = SKImage.FromBitmap(page))
+            using (var paint = new SKPaint { ColorFilter = SKColorFilter.CreateColorMatrix(new[] { f, 0, 0, 0, 0, 0, f, 0, 0, 0, 0, 0, f, 0, 0, 0, 0, 0, 1, 0 }) })
+            {
+                canvas.Clear(new SKColor((byte)(255 * f), (byte)(255 * f), (byte)(255 * f)));
+                canvas.Translate(placed.Width / 2f, placed.Height / 2f);
+                canvas.RotateDegrees(options.PageTurn + options.PageSkew);
+                canvas.DrawImage(image, -page.Width / 2f, -page.Height / 2f, new SKSamplingOptions(SKFilterMode.Linear), paint);
+            }
+
+            return placed;
         }
 
         static byte[] Encode(SKBitmap bitmap)

@@ -17,7 +17,8 @@ namespace ScannerDevice
     /// Command-line options: --address A (127.0.0.1), --http-port N (80: eSCL, LEDM, WS-Discovery over HTTP,
     /// WS-Transfer, WS-Scan), --soap-port N (8289: LaserJet SOAP), --wsd-port N (3702), --mdns-port N (5353; 0 picks a
     /// free port), --protocols escl,ledm,wsscan,ljsoap (the ones served and advertised), --feeder-pages N (3),
-    /// --name NAME.
+    /// --name NAME; the page as a user lays it on the glass: --page-turn 0|90|180|270 (degrees clockwise; the image
+    /// turns with it), --page-skew DEGREES (clockwise, about its centre), --page-dim PERCENT (its levels, 100).
     /// </summary>
     public class Options
     {
@@ -29,6 +30,8 @@ namespace ScannerDevice
         public HashSet<string> Protocols = new HashSet<string> { "escl", "ledm", "wsscan", "ljsoap" };
         public int FeederPages = 3;
         public string Name;
+        public int PageTurn, PageDim = 100;
+        public float PageSkew;
 
         public static Options Parse(string[] args)
         {
@@ -46,6 +49,9 @@ namespace ScannerDevice
                     case "--protocols": o.Protocols = new HashSet<string>(v.ToLowerInvariant().Split(',', StringSplitOptions.RemoveEmptyEntries)); break;
                     case "--feeder-pages": o.FeederPages = int.Parse(v); break;
                     case "--name": o.Name = v; break;
+                    case "--page-turn": o.PageTurn = int.Parse(v); break;
+                    case "--page-skew": o.PageSkew = float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); break;
+                    case "--page-dim": o.PageDim = int.Parse(v); break;
                     default: throw new ArgumentException("unknown option " + args[i]);
                 }
             }
@@ -386,9 +392,9 @@ namespace ScannerDevice
                 }
             }
 
-            var jpeg = PageImage.Render(job, page, sheet);
-            job.LastWidth = job.Width;
-            job.LastHeight = job.Height;
+            var jpeg = PageImage.Render(job, page, sheet, _options);
+            job.LastWidth = _options.PageTurn % 180 == 0 ? job.Width : job.Height;
+            job.LastHeight = _options.PageTurn % 180 == 0 ? job.Height : job.Width;
             return jpeg;
         }
 
