@@ -65,7 +65,7 @@ namespace Com.HP.Itglib.Lib
         {
             return (p[i] * 299 + p[i + 1] * 587 + p[i + 2] * 114) / 1000;
         }
-    
+
         /// <summary>The page's text lines: their angle, their direction and, per line across them, the count and
         /// summed position along them of their dark pixels.</summary>
         sealed class Lines
@@ -120,11 +120,11 @@ namespace Com.HP.Itglib.Lib
             }
 
             /// <summary>How far the lines' ends (side 1) or starts (side -1) spread: each line's mean position
-            /// plus or minus half its length.</summary>
+            /// plus or minus half its length, in the profile's peaks (a line's edges, slightly slanted, hold part of it).</summary>
             public double Spread(int side)
             {
                 long max = _count.Max();
-                var ends = Enumerable.Range(0, _count.Length).Where(i => _count[i] > 0 && _count[i] * 4 >= max)
+                var ends = Enumerable.Range(1, _count.Length - 2).Where(i => _count[i] > 0 && _count[i] * 4 >= max && _count[i] >= _count[i - 1] && _count[i] >= _count[i + 1])
                     .Select(i => _sum[i] / _count[i] + side * _count[i] / 2.0).ToList();
                 double mean = ends.DefaultIfEmpty().Average();
                 return ends.Sum(e => (e - mean) * (e - mean));
