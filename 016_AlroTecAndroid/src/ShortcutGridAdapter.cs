@@ -127,7 +127,9 @@ namespace AlroTec.Android
 
         public void UpdateList(ObservableCollection<Shortcut> list)
         {
+            shortcutList.CollectionChanged -= ShortcutCollection_CollectionChanged;
             shortcutList = list;
+            shortcutList.CollectionChanged += ShortcutCollection_CollectionChanged;
         }
 
         /// <summary>

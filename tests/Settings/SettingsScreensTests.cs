@@ -42,7 +42,7 @@ namespace AlroTec.Tests.Settings
 
         /// <summary>
         /// Add from a template (type, template, name, back to home), then delete the first card from its
-        /// menu (confirmed); after a restart the new card is there and the deleted one is gone.
+        /// menu (confirmed): the grid drops it, and after a restart the new card is there and the deleted one is gone.
         /// </summary>
         [Fact]
         public void AShortcutAddedFromATemplateStaysAndADeletedOneIsGoneAfterARestart()
@@ -51,8 +51,10 @@ namespace AlroTec.Tests.Settings
             try
             {
                 string output = TestData.RunHost(data, null, FirstRun.Concat(new[] { "menu menu_add", "item shortcutTemplateTypeListView 0", "item template_list 0",
-                    "type DialogEditTextEditText Invoices", "click button1", "back", "click MenuButton", "menu popup_delete", "screen", "click button1" }).ToArray());
+                    "type DialogEditTextEditText Invoices", "click button1", "back", "click MenuButton", "menu popup_delete", "screen", "click button1", "screen" }).ToArray());
                 Assert.Contains("#DialogTextViewContent \"Do you want to delete this shortcut?\"", output);
+                // The grid drops the card at once.
+                Assert.Equal(2, output.Split("> screen")[2].Split("#ShortcutName ").Length - 1);
 
                 string home = TestData.RunHost(data, null, "screen");
                 Assert.Contains("#ShortcutName \"Invoices\"", home);
