@@ -33,6 +33,9 @@ namespace AlroTec.Tests
             return ((IPEndPoint)socket.LocalEndPoint).Port;
         }
 
+        /// <summary>From the home screen, the drawer's Cloud Account signs in as ann@example.com (pw) and comes back.</summary>
+        public static readonly string[] SignIn = { "item list_item 0", "click WELVAVELCreateAccount_WELVAVELButton", "browse", "browse email=ann@example.com password=pw", "wait 3000" };
+
         /// <summary>The settings that point the app's cloud (its hosts and the test service) at baseUrl.</summary>
         public static Dictionary<string, string> Cloud(string baseUrl) =>
             new Dictionary<string, string> { ["ALROTEC_CLOUD_BASE"] = baseUrl, ["ALROTEC_TEST_SERVICE"] = baseUrl };

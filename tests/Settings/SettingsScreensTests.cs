@@ -98,8 +98,7 @@ namespace AlroTec.Tests.Settings
             cloud.Start();
             try
             {
-                TestData.RunHost(data, TestData.Cloud(cloud.BaseUrl), FirstRun.Concat(new[] { "item list_item 0", "click WELVAVELCreateAccount_WELVAVELButton", "browse",
-                    "browse email=ann@example.com password=pw", "wait 3000", "click MenuButton", "menu popup_edit", "click shNoDestLayout",
+                TestData.RunHost(data, TestData.Cloud(cloud.BaseUrl), FirstRun.Concat(TestData.SignIn).Concat(new[] { "click MenuButton", "menu popup_edit", "click shNoDestLayout",
                     "click img_dest_add", "item destinationNonTenzingList 1", "browse", "browse decision=allow", "wait 3000", "back", "back" }).ToArray());
                 Assert.Contains("dropbox", account.Repositories);
 
@@ -112,6 +111,19 @@ namespace AlroTec.Tests.Settings
             {
                 Directory.Delete(data, true);
             }
+        }
+
+        /// <summary>Back after an email destination's Edit and Save leaves destination settings.</summary>
+        [Fact]
+        public void BackAfterEditingAnEmailDestinationLeavesDestinationSettings()
+        {
+            using var cloud = new CloudServices.CloudServer(TestData.FreeTcpPort());
+            cloud.AddAccount("ann@example.com", "pw");
+            cloud.Start();
+            string output = TestData.RunHost(null, TestData.Cloud(cloud.BaseUrl), FirstRun.Concat(TestData.SignIn).Concat(new[] { "click MenuButton", "menu popup_edit",
+                "click shNoDestLayout", "click img_dest_add", "item destinationNonTenzingList 0", "type email_config_input_to_et bob@example.com", "click btnSave",
+                "click destinationMore", "menu menu_edit_email", "click btnSave", "back", "screen" }).ToArray());
+            Assert.Contains("Activity SettingsActivity", output.Split("> screen")[1]);
         }
 
         static string NewDataFolder() => Path.Combine(Path.GetTempPath(), "alrotec-settings-" + Guid.NewGuid().ToString("N"));

@@ -42,7 +42,8 @@ namespace AlroTec.Tests.UiJobs
 
         /// <summary>
         /// A shortcut set to send automatically scans from the home screen through ScanJAJobsService (no thumbnails):
-        /// the feeder's pages are taken, then the send asks for a destination, the shortcut having none.
+        /// the feeder's pages are taken, then the send asks for a destination, the shortcut having none; with an email
+        /// destination added, Back sends the pages.
         /// </summary>
         [Fact]
         public void AutoSendShortcutScansFromTheHomeScreen()
@@ -51,13 +52,20 @@ namespace AlroTec.Tests.UiJobs
             int wsd = TestData.FreeUdpPort(), mdns = TestData.FreeUdpPort();
             var scanner = ScannerDevice.ScannerDevice.Start(new[] { "--address", address, "--protocols", "escl", "--feeder-pages", "2",
                 "--wsd-port", wsd.ToString(), "--mdns-port", mdns.ToString() });
+            using var cloud = new CloudServices.CloudServer(TestData.FreeTcpPort());
+            cloud.AddAccount("ann@example.com", "pw");
+            cloud.Start();
             try
             {
-                string output = TestData.RunHost(null, new Dictionary<string, string> { ["ALROTEC_WSD_ADDRESS"] = address + ":" + wsd, ["ALROTEC_MDNS_ADDRESS"] = address + ":" + mdns },
-                    FirstRun.Concat(new[] { "click MenuButton", "menu popup_edit", "check autoSendSwitch", "back", "item grid_view 0",
-                        "item ScannerSelectionsList 0", "click allJobs", "wait 8000", "screen" }).ToArray());
+                var settings = TestData.Cloud(cloud.BaseUrl);
+                settings["ALROTEC_WSD_ADDRESS"] = address + ":" + wsd;
+                settings["ALROTEC_MDNS_ADDRESS"] = address + ":" + mdns;
+                string output = TestData.RunHost(null, settings, FirstRun.Concat(TestData.SignIn).Concat(new[] { "click MenuButton", "menu popup_edit",
+                    "check autoSendSwitch", "back", "item grid_view 0", "item ScannerSelectionsList 0", "click allJobs", "wait 8000", "screen", "click img_dest_add",
+                    "item destinationNonTenzingList 0", "type email_config_input_to_et bob@example.com", "click btnSave", "back", "wait 8000" }).ToArray());
                 Assert.Contains("Activity DestinationSettingsActivity", output.Split("> screen")[1]);
                 Assert.Equal(2, scanner.Jobs.Sum(j => j.Delivered));
+                Assert.Single(cloud.JobsOf("ann@example.com")); // the pages sent
             }
             finally
             {

@@ -68,6 +68,9 @@ namespace AlroTec.Android.Fragments
         private ShortcutViewModel _ShortcutVM;
 
         public static bool isEmailConfig = false;
+
+        /// <summary>The screen's back handler before this one took over.</summary>
+        DestinationSettingsActivity.BackPressCallBack _beneath;
         #endregion
 
         #region Constructors
@@ -117,7 +120,9 @@ namespace AlroTec.Android.Fragments
 
             // Each host activity forwards its hardware back press through a static callback;
             // registering in OnStart makes this fragment the receiver whichever activity is
-            // hosting it, replacing any fragment registered earlier.
+            // hosting it, replacing any fragment registered earlier (given it back in OnDestroy).
+            if (DestinationSettingsActivity.mCallbacks != this)
+                _beneath = DestinationSettingsActivity.mCallbacks;
             DestinationSettingsActivity.mCallbacks = this;
             SettingsActivity.mCallbacks = this;
             WELVAVELAuthenticationActivity.mCallbacks = this;
@@ -130,6 +135,13 @@ namespace AlroTec.Android.Fragments
             }
         }
 
+
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            if (DestinationSettingsActivity.mCallbacks == this)
+                DestinationSettingsActivity.mCallbacks = _beneath;
+        }
 
         /// <summary>
         /// Create this fragment view..

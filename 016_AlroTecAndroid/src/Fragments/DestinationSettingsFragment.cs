@@ -360,8 +360,8 @@ namespace AlroTec.Android.Fragments
         public void onBackPressedCallback()
         {
             
-            // While an automatic send is in progress, Back asks first instead of closing.
-            if (_vmMaster.ShortcutVM.AutoSend && AutoSendManager.Instance.status != AutoSendManager.AutoSendStatus.None)
+            // While an automatic send is in progress with no destination, Back asks first instead of closing.
+            if (_vmMaster.ShortcutVM.AutoSend && AutoSendManager.Instance.status != AutoSendManager.AutoSendStatus.None && _vmMaster.ShortcutVM.DestinationList.Count == 0)
             {
                 _utility?.ShowBackDialog(_activity);
                 return;
