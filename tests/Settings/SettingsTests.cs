@@ -49,6 +49,32 @@ namespace AlroTec.Tests.Settings
         }
 
         /// <summary>
+        /// The developer switches a view model holds (scan protocols, sample scanners and images, secure scan) are as
+        /// saved after a restart, before developer settings are opened.
+        /// </summary>
+        [Fact]
+        public async Task DeveloperSwitchesAreAsSavedAfterARestart()
+        {
+            var settings = (await NewDevice()).AppSettingsVM;
+            settings.DeveloperSettingsEnabled = true;
+            settings.ShowScanProtocols = settings.SampleScanners = settings.SampleImages = true;
+            settings.SecureScan = false;
+            var master = await Restart();
+            try
+            {
+                Assert.True(master.DiscoveryVM.ShowScanProtocols && master.DiscoveryVM.UseSamples && master.CaptureVM.UseSamples);
+                Assert.False(Chimera.Scan.ScannerFactory.SecureScan);
+            }
+            finally
+            {
+                // Process-wide: back to the defaults for the other tests.
+                master.AppSettingsVM.DeveloperSettingsEnabled = false;
+                master.CaptureVM.SecureScan = true;
+                master.DiscoveryVM.ShowScanProtocols = false;
+            }
+        }
+
+        /// <summary>
         /// Scanner selection and the settings screen's colour and resolution dialogs, then a scan
         /// from the home screen card after a restart: the scanner gets what the shortcut says.
         /// </summary>

@@ -51,9 +51,12 @@ namespace Chimera.Common
                 master.JobVM = JobViewModel.CreateInstance();
                 master.ViewerVM = ViewerViewModel.CreateInstance();
                 master.CaptureVM = CaptureViewModel.CreateInstance();
+                // The developer switches these view models hold start as saved.
+                master.CaptureVM.UseSamples = master.AppSettingsVM.SampleImages;
+                master.CaptureVM.SecureScan = master.AppSettingsVM.SecureScan;
                 master.DestinationEditVM = DestinationEditViewModel.CreateInstance();
                 master.DispatchVM = DispatchViewModel.CreateInstance();
-                master.DiscoveryVM = new DiscoveryViewModel();
+                master.DiscoveryVM = new DiscoveryViewModel { ShowScanProtocols = master.AppSettingsVM.ShowScanProtocols, UseSamples = master.AppSettingsVM.SampleScanners };
 
                 Instance = master;
                 IsInitialized = true;
