@@ -134,6 +134,10 @@ namespace AlroTec.Android
                     HandleWiFiDirect();
                     return true;
 
+                case Resource.Id.refreshoption:
+                    this.vmMaster.DiscoveryVM.ClearAndRestartDiscovery().Forget();
+                    return true;
+
                 case 16908332:
                     this.vmMaster.ShortcutVM.ValidateDevices(this.vmMaster.DiscoveryVM.AvailableDevicesCollection);
                     this.vmMaster.DiscoveryVM.StopDiscovery();

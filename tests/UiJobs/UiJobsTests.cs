@@ -73,6 +73,19 @@ namespace AlroTec.Tests.UiJobs
             }
         }
 
+        /// <summary>The scanner list's toolbar Refresh searches again: a second WS-Discovery probe.</summary>
+        [Fact]
+        public void TheScannerListsRefreshSearchesAgain()
+        {
+            using var wsd = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            TestData.RunHost(null, new Dictionary<string, string> { ["ALROTEC_WSD_ADDRESS"] = "127.0.0.1:" + ((IPEndPoint)wsd.Client.LocalEndPoint).Port },
+                FirstRun.Concat(new[] { "item grid_view 0", "wait 5000", "menu refreshoption", "wait 1000" }).ToArray());
+            int probes = 0;
+            for (var from = new IPEndPoint(IPAddress.Any, 0); wsd.Available > 0; probes++)
+                wsd.Receive(ref from);
+            Assert.Equal(2, probes);
+        }
+
         /// <summary>A loopback address where nothing listens on the scanner's device ports (80, 8289).</summary>
         static string FreeLoopbackAddress()
         {
