@@ -28,6 +28,7 @@ namespace AlroTec.Tests.UiJobs
                 string output = TestData.RunHost(null, new Dictionary<string, string> { ["ANDROID_P2P_PEER_ADDRESS"] = address },
                     FirstRun.Concat(new[] { "item grid_view 0", "menu wifidirect", "screen", "item list 0", "wait 3000", "screen", "click currentJob", "wait 8000", "screen" }).ToArray());
                 string[] screens = output.Split("> screen");
+                Assert.DoesNotContain("FATAL EXCEPTION", output);
                 Assert.Contains("Activity WifiDirectActivity", screens[1]);
                 Assert.Contains("#device_name \"Stand-in Scanner\"", screens[1]);
                 Assert.Contains("#deviceName", screens[2]); // connected: this job or all jobs?

@@ -359,6 +359,9 @@ namespace Android.App
         {
             FragmentManager.DispatchDestroy();
             OnDestroy();
+            // Its window is removed: the views are not laid out again.
+            if (_window?.DecorView != null)
+                _window.DecorView.Parent = null;
             IsDestroyed = true;
         }
 
