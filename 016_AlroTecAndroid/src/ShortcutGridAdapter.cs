@@ -95,8 +95,8 @@ namespace AlroTec.Android
         }
 
         /// <summary>
-        /// The adapter subscribes to the view model's shortcut collection and never unsubscribes,
-        /// so every instance stays reachable from that collection.
+        /// The adapter subscribes to the shortcut collection it shows (UpdateList moves it to a new one) and
+        /// never unsubscribes from it, so every instance stays reachable from that collection.
         /// </summary>
         public ShortcutGridAdapter(Activity activity, ObservableCollection<Shortcut> shortcutList1, OnStartDragListener dragStartListener, Activity _activity) : base()
         {
