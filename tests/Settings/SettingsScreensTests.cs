@@ -42,7 +42,7 @@ namespace AlroTec.Tests.Settings
 
         /// <summary>
         /// Add from a template (type, template, name, back to home), then delete the first card from its
-        /// menu (confirmed); after a restart the new card is there and the deleted one is gone.
+        /// menu (confirmed): the grid drops it, and after a restart the new card is there and the deleted one is gone.
         /// </summary>
         [Fact]
         public void AShortcutAddedFromATemplateStaysAndADeletedOneIsGoneAfterARestart()
@@ -51,8 +51,10 @@ namespace AlroTec.Tests.Settings
             try
             {
                 string output = TestData.RunHost(data, null, FirstRun.Concat(new[] { "menu menu_add", "item shortcutTemplateTypeListView 0", "item template_list 0",
-                    "type DialogEditTextEditText Invoices", "click button1", "back", "click MenuButton", "menu popup_delete", "screen", "click button1" }).ToArray());
+                    "type DialogEditTextEditText Invoices", "click button1", "back", "click MenuButton", "menu popup_delete", "screen", "click button1", "screen" }).ToArray());
                 Assert.Contains("#DialogTextViewContent \"Do you want to delete this shortcut?\"", output);
+                // The grid drops the card at once.
+                Assert.Equal(2, output.Split("> screen")[2].Split("#ShortcutName ").Length - 1);
 
                 string home = TestData.RunHost(data, null, "screen");
                 Assert.Contains("#ShortcutName \"Invoices\"", home);
@@ -96,8 +98,7 @@ namespace AlroTec.Tests.Settings
             cloud.Start();
             try
             {
-                TestData.RunHost(data, TestData.Cloud(cloud.BaseUrl), FirstRun.Concat(new[] { "item list_item 0", "click WELVAVELCreateAccount_WELVAVELButton", "browse",
-                    "browse email=ann@example.com password=pw", "wait 3000", "click MenuButton", "menu popup_edit", "click shNoDestLayout",
+                TestData.RunHost(data, TestData.Cloud(cloud.BaseUrl), FirstRun.Concat(TestData.SignIn).Concat(new[] { "click MenuButton", "menu popup_edit", "click shNoDestLayout",
                     "click img_dest_add", "item destinationNonTenzingList 1", "browse", "browse decision=allow", "wait 3000", "back", "back" }).ToArray());
                 Assert.Contains("dropbox", account.Repositories);
 
@@ -111,6 +112,19 @@ namespace AlroTec.Tests.Settings
             {
                 Directory.Delete(data, true);
             }
+        }
+
+        /// <summary>Back after an email destination's Edit and Save leaves destination settings.</summary>
+        [Fact]
+        public void BackAfterEditingAnEmailDestinationLeavesDestinationSettings()
+        {
+            using var cloud = new CloudServices.CloudServer(TestData.FreeTcpPort());
+            cloud.AddAccount("ann@example.com", "pw");
+            cloud.Start();
+            string output = TestData.RunHost(null, TestData.Cloud(cloud.BaseUrl), FirstRun.Concat(TestData.SignIn).Concat(new[] { "click MenuButton", "menu popup_edit",
+                "click shNoDestLayout", "click img_dest_add", "item destinationNonTenzingList 0", "type email_config_input_to_et bob@example.com", "click btnSave",
+                "click destinationMore", "menu menu_edit_email", "click btnSave", "back", "screen" }).ToArray());
+            Assert.Contains("Activity SettingsActivity", output.Split("> screen")[1]);
         }
 
         static string NewDataFolder() => Path.Combine(Path.GetTempPath(), "alrotec-settings-" + Guid.NewGuid().ToString("N"));

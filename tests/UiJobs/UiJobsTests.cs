@@ -28,6 +28,7 @@ namespace AlroTec.Tests.UiJobs
                 string output = TestData.RunHost(null, new Dictionary<string, string> { ["ANDROID_P2P_PEER_ADDRESS"] = address },
                     FirstRun.Concat(new[] { "item grid_view 0", "menu wifidirect", "screen", "item list 0", "wait 3000", "screen", "click currentJob", "wait 8000", "screen" }).ToArray());
                 string[] screens = output.Split("> screen");
+                Assert.DoesNotContain("FATAL EXCEPTION", output);
                 Assert.Contains("Activity WifiDirectActivity", screens[1]);
                 Assert.Contains("#device_name \"Stand-in Scanner\"", screens[1]);
                 Assert.Contains("#deviceName", screens[2]); // connected: this job or all jobs?
@@ -44,7 +45,8 @@ namespace AlroTec.Tests.UiJobs
 
         /// <summary>
         /// A shortcut set to send automatically scans from the home screen through ScanJAJobsService (no thumbnails):
-        /// the feeder's pages are taken, then the send asks for a destination, the shortcut having none.
+        /// the feeder's pages are taken, then the send asks for a destination, the shortcut having none; with an email
+        /// destination added, Back sends the pages.
         /// </summary>
         [Fact]
         public void AutoSendShortcutScansFromTheHomeScreen()
@@ -53,13 +55,20 @@ namespace AlroTec.Tests.UiJobs
             int wsd = TestData.FreeUdpPort(), mdns = TestData.FreeUdpPort();
             var scanner = ScannerDevice.ScannerDevice.Start(new[] { "--address", address, "--protocols", "escl", "--feeder-pages", "2",
                 "--wsd-port", wsd.ToString(), "--mdns-port", mdns.ToString() });
+            using var cloud = new CloudServices.CloudServer(TestData.FreeTcpPort());
+            cloud.AddAccount("ann@example.com", "pw");
+            cloud.Start();
             try
             {
-                string output = TestData.RunHost(null, new Dictionary<string, string> { ["ALROTEC_WSD_ADDRESS"] = address + ":" + wsd, ["ALROTEC_MDNS_ADDRESS"] = address + ":" + mdns },
-                    FirstRun.Concat(new[] { "click MenuButton", "menu popup_edit", "check autoSendSwitch", "back", "item grid_view 0",
-                        "item ScannerSelectionsList 0", "click allJobs", "wait 8000", "screen" }).ToArray());
+                var settings = TestData.Cloud(cloud.BaseUrl);
+                settings["ALROTEC_WSD_ADDRESS"] = address + ":" + wsd;
+                settings["ALROTEC_MDNS_ADDRESS"] = address + ":" + mdns;
+                string output = TestData.RunHost(null, settings, FirstRun.Concat(TestData.SignIn).Concat(new[] { "click MenuButton", "menu popup_edit",
+                    "check autoSendSwitch", "back", "item grid_view 0", "item ScannerSelectionsList 0", "click allJobs", "wait 8000", "screen", "click img_dest_add",
+                    "item destinationNonTenzingList 0", "type email_config_input_to_et bob@example.com", "click btnSave", "back", "wait 8000" }).ToArray());
                 Assert.Contains("Activity DestinationSettingsActivity", output.Split("> screen")[1]);
                 Assert.Equal(2, scanner.Jobs.Sum(j => j.Delivered));
+                Assert.Single(cloud.JobsOf("ann@example.com")); // the pages sent
             }
             finally
             {
@@ -79,6 +88,19 @@ namespace AlroTec.Tests.UiJobs
         [Fact]
         public void DeliveryStatusWithNoJobsTellsHowToMakeOne() =>
             Assert.Contains("#no_jobs_text \"No jobs yet. Tap a shortcut to create a job.\"\n", TestData.RunHost(null, null, FirstRun.Append("item list_item 1").Append("screen").ToArray()));
+
+        /// <summary>The scanner list's toolbar Refresh searches again: a second WS-Discovery probe.</summary>
+        [Fact]
+        public void TheScannerListsRefreshSearchesAgain()
+        {
+            using var wsd = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            TestData.RunHost(null, new Dictionary<string, string> { ["ALROTEC_WSD_ADDRESS"] = "127.0.0.1:" + ((IPEndPoint)wsd.Client.LocalEndPoint).Port },
+                FirstRun.Concat(new[] { "item grid_view 0", "wait 5000", "menu refreshoption", "wait 1000" }).ToArray());
+            int probes = 0;
+            for (var from = new IPEndPoint(IPAddress.Any, 0); wsd.Available > 0; probes++)
+                wsd.Receive(ref from);
+            Assert.Equal(2, probes);
+        }
 
         /// <summary>A loopback address where nothing listens on the scanner's device ports (80, 8289).</summary>
         static string FreeLoopbackAddress()
