@@ -238,8 +238,9 @@ namespace AlroTec.Tests.Pages
         [Fact]
         public void TheCameraJobsScreensShowAndEditItsPages()
         {
-            string[] screens = TestData.RunHost(null, null, "click btnSkip", "click acceptButton", "click button1", "item grid_view 1", "wait 3000", "click capture_done",
-                "click addscan", "wait 3000", "click capture_done", "screen",
+            string data = TestData.NewFolder();
+            string[] screens = TestData.RunHost(data, null, "click btnSkip", "click acceptButton", "click button1", "item grid_view 1", "wait 3000", "click capture_done",
+                "click addscan", "wait 3000", "click capture_done", "screen", "click addscan", "wait 3500", "back", "wait 3000",
                 "click edit", "item gridview 0", "item gridview 0", "item gridview 1", "screen", "back", "screen",
                 "click settings", "click compressionSettings_tv", "item dest_settings_compression_spinner 2", "back", "back", "click settings", "screen", "back",
                 "item gridview 0", "menu action_zoom_to_fit", "click closeZoomView", "screen",
@@ -247,6 +248,9 @@ namespace AlroTec.Tests.Pages
             // Pages taken with "+" are in the grid; tapping a page twice in edit mode unticks it.
             int pages = Regex.Matches(screens[1], "#thumnailCardView").Count;
             Assert.Contains($"\"{pages} photos\"", screens[1]);
+            // A capture cancelled with Back while its page is processed leaves no page file.
+            Assert.Equal(pages, Directory.GetFiles(Assert.Single(Directory.GetDirectories(data, ".ralmezo", SearchOption.AllDirectories))).Length);
+            Directory.Delete(data, true);
             Assert.Contains($"\"1 of {pages} photos selected\"", screens[2]);
             Assert.Single(Regex.Matches(screens[2], "#checkboxButton checked"));
             Assert.DoesNotContain("share_thumb", screens[2]);

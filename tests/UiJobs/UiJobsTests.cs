@@ -103,7 +103,7 @@ namespace AlroTec.Tests.UiJobs
         }
 
         /// <summary>A loopback address where nothing listens on the scanner's device ports (80, 8289).</summary>
-        static string FreeLoopbackAddress()
+        internal static string FreeLoopbackAddress()
         {
             var random = new Random();
             while (true)

@@ -39,7 +39,7 @@ namespace AlroTec.Android.Tasks
         protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] @params)
         {
             // Cancel(true) does not stop this method, so later steps still run. The callback's
-            // cancel state is checked again in OnPostExecute.
+            // cancel state is checked again before the page is saved; a cancelled task returns without saving it.
             CheckAndCancelTask();
             if (@params == null || @params.Length < 1)
             {
@@ -115,6 +115,8 @@ namespace AlroTec.Android.Tasks
                 try
                 {
                     CheckAndCancelTask();
+                    if (callback.IsCancelled())
+                    { return null; }
                     DateTime startTime = DateTime.Now;
                     // Saves at JPEG quality 70.
                     BitmapImageLoader.SaveBitmapAsJpeg(bitmap, imagePath, 70);

@@ -379,6 +379,8 @@ namespace Chimera.Destinations
                 JObject json = (JObject)JsonConvert.DeserializeObject(await response.Content.ReadAsStringAsync());
                 _sdmAccessToken = json.GetValue("access_token")?.ToString();
                 _sdmRefreshToken = json.GetValue("refresh_token")?.ToString();
+                ExpiresInSeconds = json.Value<Int64>("expires_in");
+                GetExpiryDateFromExpiresIn();
                 TenzingModel.Instance.LoggedIn = true;
                 HillaryModel.Instance.LoggedIn = true;
             }
