@@ -66,7 +66,7 @@ namespace IXVEVO.IppProvider.Abstractions
 
         public const string IPP_JOB_STATE = "job-state";
 
-        public const string IPP_JOB_STATE_REASON = "job-state-reason";
+        public const string IPP_JOB_STATE_REASON = "job-state-reasons";
 
         public const string IPP_JOB_ID = "job-id";
 
@@ -76,8 +76,8 @@ namespace IXVEVO.IppProvider.Abstractions
 
         public const string IPP_JOB_STATE_MESSAGE= "job-printer-state-message";
 
-        public const string IPP_JOB_MEDIA_COMPLETED = "job-media-progress";
-        public const string IPP_JOB_MEDIA_PROGRESS = "job-media-sheets-completed";
+        public const string IPP_JOB_MEDIA_COMPLETED = "job-media-sheets-completed";
+        public const string IPP_JOB_MEDIA_PROGRESS = "job-media-progress";
 
 
         public const string IPP_DOCUMENT_URI = "document-uri";
