@@ -373,7 +373,7 @@ namespace IXVEVO.DeveloperSettings
                 var appName = _appName;
 
                 //Grab the defaults
-                Default = new DeveloperSettings();
+                var _default = new DeveloperSettings();
 
                 //Make sure we don't clober appName or context
                 _appName = appName;
