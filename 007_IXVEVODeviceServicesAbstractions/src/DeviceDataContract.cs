@@ -26,6 +26,7 @@ namespace IXVEVO.DeviceServices.Abstractions
         public Version DataContractVersion
         {
             get;
+            private set;
         }
 
         /// <summary>
@@ -660,8 +661,8 @@ namespace IXVEVO.DeviceServices.Abstractions
         /// </summary>
         public DeviceDataContract()
         {
-            // Set only here. The property has no setter, so the stored version cannot be changed
-            // after construction.
+            // Set here. The setter is private, so the stored version cannot be changed from
+            // outside after construction.
             DataContractVersion = new Version(8, 0);
 
             // Each new instance gets its own guid. A loaded record keeps its stored one, and
@@ -838,8 +839,9 @@ namespace IXVEVO.DeviceServices.Abstractions
             {
                 dataList.Clear();
                 dataList.AddRange(otherVal);
+                return dataList;
             }
-            return dataList;
+            return currentVal ?? dataList;
         }
 
         /// <summary>
