@@ -187,7 +187,7 @@ namespace IXVEVO.HttpProvider
                     }
                     if (requestContent != null)
                     {
-                        var requestUri = resp.RequestMessage?.RequestUri?.OriginalString;
+                        var requestUri = resp.RequestMessage?.RequestUri?.OriginalString ?? String.Empty;
                         bool isIppPrintRequest = requestUri.Contains("/ipp/print");
                         bool isMediaRequest = requestUri.Contains("storage") && requestUri.Contains("avatar");
                         bool boolDisplayRequestContents = !isIppPrintRequest && !isMediaRequest;
