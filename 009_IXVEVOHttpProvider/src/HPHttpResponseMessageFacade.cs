@@ -35,7 +35,7 @@ namespace IXVEVO.HttpProvider
 
         /// <summary>
         /// Error-only form: every backing field stays null, so members that dereference the
-        /// response unguarded (Version, ToString) throw on this instance.
+        /// response unguarded (the Version setter) throw on this instance.
         /// </summary>
         public HPHttpResponseMessageFacade(Exception err)
         {
@@ -214,7 +214,7 @@ namespace IXVEVO.HttpProvider
         {
             get
             {
-                return _netResponseMessage.Version.ToString();
+                return _netResponseMessage?.Version.ToString();
             }
 
             set
@@ -232,10 +232,9 @@ namespace IXVEVO.HttpProvider
 
         public override string ToString()
         {
-            // ReasonPhrase is uppercased without a null check, so a response with no reason phrase
-            // throws here.
-            string ret = "HTTP/" + Version + " " + StatusCode + " " + ReasonPhrase.ToUpper() + "\r\n";
-            foreach (KeyValuePair<string, string> h in Headers)
+            // ReasonPhrase is uppercased when present; a missing reason phrase is left empty.
+            string ret = "HTTP/" + Version + " " + StatusCode + " " + ReasonPhrase?.ToUpper() + "\r\n";
+            foreach (KeyValuePair<string, string> h in Headers ?? new Dictionary<string, string>())
             {
                 ret += h.Key + ": " + h.Value + "\r\n";
             }

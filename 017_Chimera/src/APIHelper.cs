@@ -225,9 +225,8 @@ namespace Chimera
 
 			public override string ToString()
 			{
-				// ReasonPhrase can be null on a constructed response, which would make ToUpper
-				// throw here.
-				string retString = $"HTTP/{Version} {StatusCode} {ReasonPhrase.ToUpper()}\r\n";
+				// ReasonPhrase can be null on a constructed response; it is then left empty.
+				string retString = $"HTTP/{Version} {StatusCode} {_netResponseMessage.ReasonPhrase?.ToUpper()}\r\n";
 				foreach (var header in Headers)
 					retString += $"{header.Key}: {header.Value}\r\n";
 				retString += "\r\n";
