@@ -177,9 +177,9 @@ namespace IXVEVO.HttpProvider
             {
                 lock (_pendingOperations)
                 {
-                    // The filtered sequence is evaluated lazily, after the lock is released, so
-                    // callers may enumerate it while another thread changes the dictionary.
-                    return _pendingOperations.Any() ? _pendingOperations.Select(kv => kv.Key).Where(t => !t.IsCanceled && !t.IsCompleted && !t.IsFaulted) : Enumerable.Empty<Task>();
+                    // The filtered sequence is copied while the lock is held, so callers get a
+                    // snapshot that later changes to the dictionary do not affect.
+                    return _pendingOperations.Any() ? _pendingOperations.Select(kv => kv.Key).Where(t => !t.IsCanceled && !t.IsCompleted && !t.IsFaulted).ToList() : Enumerable.Empty<Task>();
                 }
             }
         }

@@ -79,8 +79,8 @@ namespace IXVEVO.HttpProvider
         public ILogHelper Logger { get; set; }
 
         /// <summary>
-        /// Tasks that are canceled, completed or faulted are filtered out. The lazy query is
-        /// returned from inside the lock but enumerated after it is released.
+        /// Tasks that are canceled, completed or faulted are filtered out. A snapshot is copied
+        /// while the lock is held.
         /// </summary>
         public IEnumerable<Task> PendingRequests {
             get {
@@ -88,7 +88,7 @@ namespace IXVEVO.HttpProvider
                     return _pendingOperations.Any()
                                ? _pendingOperations.Select(kv => kv.Key).Where(
                                      t =>
-                                     !t.IsCanceled && !t.IsCompleted && !t.IsFaulted)
+                                     !t.IsCanceled && !t.IsCompleted && !t.IsFaulted).ToList()
                                : Enumerable.Empty<Task>();
                     }
                 }
