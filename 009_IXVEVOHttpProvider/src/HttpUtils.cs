@@ -14,7 +14,6 @@ namespace IXVEVO.HttpProvider
 {
     public class HttpUtils
     {
-        private static HPHostName _hostName;
 
         public static HPHostName HPHostNameFromAddress(string address)
         {
@@ -24,27 +23,27 @@ namespace IXVEVO.HttpProvider
             }
 
             // The lookup runs on an AsyncTask and the caller blocks on Get for up to 1000 seconds,
-            // so this call is synchronous; the result comes back through the static _hostName, not
-            // the task's return value.
+            // so this call is synchronous; the result comes back through the task's _result field,
+            // not the task's return value.
             var _updateHostnameTask = new GetAddressTask();
             var execute = _updateHostnameTask.Execute(address);
             execute.Get(1000, Java.Util.Concurrent.TimeUnit.Seconds);
 
-            // If the lookup never assigns _hostName, this returns whatever an earlier call left
-            // there, or null on the first call.
-            return _hostName;
+            // If the lookup never assigns _result, this returns null.
+            return _updateHostnameTask._result;
         }
 
         class GetAddressTask : Android.OS.AsyncTask
         {
             string _addrStr;
+            internal HPHostName _result;
             protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] address)
             {
                 _addrStr = address[0].ToString();
                 // GetByName may query DNS, which is why this runs on the task's worker thread
                 // rather than the caller's.
                 InetAddress javaAddress = InetAddress.GetByName(_addrStr);
-                _hostName = new HPHostName
+                _result = new HPHostName
                 {
                     CanonicalName = javaAddress.CanonicalHostName,
                     DisplayName = javaAddress.HostName,
@@ -58,10 +57,10 @@ namespace IXVEVO.HttpProvider
                     switch (ipAddress.AddressFamily)
                     {
                         case System.Net.Sockets.AddressFamily.InterNetwork:
-                            _hostName.Type = HOSTNAME_TYPE.IPv4;
+                            _result.Type = HOSTNAME_TYPE.IPv4;
                             break;
                         case System.Net.Sockets.AddressFamily.InterNetworkV6:
-                            _hostName.Type = HOSTNAME_TYPE.IPv6;
+                            _result.Type = HOSTNAME_TYPE.IPv6;
                             break;
                     }
                 }
