@@ -204,9 +204,9 @@ namespace IXVEVO.HttpProvider
             }
 
         /// <summary>
-        /// Loops until count bytes have arrived or the token is cancelled. On cancellation it
-        /// returns a short list rather than throwing. Each read asks only for the remaining bytes,
-        /// so the result never exceeds count.
+        /// Loops until count bytes have arrived or the token is cancelled. On cancellation before
+        /// all bytes arrive it throws OperationCanceledException. Each read asks only for the
+        /// remaining bytes, so the result never exceeds count.
         /// </summary>
         private async Task<List<byte>> ReadData(IHttpTransport transport, uint count, uint maxPacketSize, CancellationToken ct)
             {
@@ -217,6 +217,8 @@ namespace IXVEVO.HttpProvider
                 if (dt != null)
                     data.AddRange(dt);
                 }
+            if (data.Count < count)
+                ct.ThrowIfCancellationRequested();
             return data;
             }
 
@@ -270,12 +272,14 @@ namespace IXVEVO.HttpProvider
                 {
                 USBHttpResponseMessage resp = null;
                 string respHeader = "";
+                bool lockTaken = false;
                 try
                     {
                     transport.Logger = Logger;
 
                     // Asynchronously wait to enter the Semaphore. If no one has been granted access to the Semaphore, code execution will proceed, otherwise this thread waits here until the semaphore is released 
-                    await _navigateLock.WaitAsync();
+                    await _navigateLock.WaitAsync(cancellationToken);
+                    lockTaken = true;
 
                     Logger?.LogInfo(LogLevel.Trace, $"USBHttpClient got the lock for {method} {requestUri}");
 
@@ -459,14 +463,18 @@ namespace IXVEVO.HttpProvider
                 finally
                     {
                     // A non-null resp means ownership of the lock moved to the returned response.
-                    // If the lock was never acquired, this Release would over-release the
-                    // semaphore.
-                    if (resp == null) // if not release during dispose
+                    // If the lock was never acquired, nothing is flushed or released.
+                    if (resp == null && lockTaken) // if not release during dispose
                         {
-                        await transport.FlushInputBuffer();
-
-                        Logger?.LogInfo(LogLevel.Trace, $"USBHttpClient failed to get response, releasing the lock for {method} {requestUri}");
-                        _navigateLock.Release();
+                        try
+                            {
+                            await transport.FlushInputBuffer();
+                            }
+                        finally
+                            {
+                            Logger?.LogInfo(LogLevel.Trace, $"USBHttpClient failed to get response, releasing the lock for {method} {requestUri}");
+                            _navigateLock.Release();
+                            }
                         }
                     }
                 }
