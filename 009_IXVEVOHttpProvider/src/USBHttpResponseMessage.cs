@@ -169,9 +169,12 @@ namespace IXVEVO.HttpProvider
         public override string ToString()
             {
             var msg = "HTTP/" + Version + " " + StatusCode + " " + ReasonPhrase + "\r\n";
-            foreach (var kv in Headers)
+            if (Headers != null)
                 {
-                msg += kv.Key + ": " + kv.Value + "\r\n";
+                foreach (var kv in Headers)
+                    {
+                    msg += kv.Key + ": " + kv.Value + "\r\n";
+                    }
                 }
             msg += "\r\n";
             return msg;
