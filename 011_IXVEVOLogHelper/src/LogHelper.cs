@@ -394,9 +394,10 @@ namespace IXVEVO.LogHelper
 
                         // if bRepeat is true during OnLoopTick(), then call it again!!
                         bRepeat = false;
-                        // The oobe flag is fixed when the loop starts, so a loop started for one
-                        // log only ever flushes that log on its ticks.
-                        await OnLoopTick(oobeLog);
+                        // Each tick flushes both logs, so a loop started for one log also
+                        // saves entries buffered for the other.
+                        await OnLoopTick(false);
+                        await OnLoopTick(true);
                     } while (bRepeat);
 
                     bWithinOnLoopTick = false;
@@ -626,6 +627,9 @@ namespace IXVEVO.LogHelper
             if( !IsLoggingEnabled && !IsOobeLoggingEnabled)
                 return;
 
+            string ctx = SynchronizationContext.Current != null ? "UiThread" : " other  ";
+            string tid = Environment.CurrentManagedThreadId.ToString();
+
             await Task.Run(async () =>
 
             {
@@ -639,7 +643,7 @@ namespace IXVEVO.LogHelper
                         Timestamp = DateTime.Now.ToString("hh:mm:ss.fff"),
                         Module =  LogFileName,
                         Id = indent + EnumToString(id),
-                        Msg = "Ctx:" + (SynchronizationContext.Current !=null ? "UiThread" : " other  ") +  "|" + GetBaseName(file)+":"+ method + "|TID:" + Environment.CurrentManagedThreadId.ToString() +  "|\t" + msg
+                        Msg = "Ctx:" + ctx +  "|" + GetBaseName(file)+":"+ method + "|TID:" + tid +  "|\t" + msg
                     };
 
                     // Grab the filename for exceptions in general
