@@ -211,7 +211,7 @@ namespace IXVEVO.LogHelper
                 if (caller != null) {
                      _line += caller.GetType().FullName + ".";
                 }
-                _line += method + "\t" + string.Format(format, args);
+                _line += method + "\t" + string.Format(format, args).Replace("{", "{{").Replace("}", "}}");
                 WriteLine(FormatLogHeader() + string.Format(_line, "(->)"));
             }
 
@@ -237,13 +237,16 @@ namespace IXVEVO.LogHelper
             {
                 get
                 {
-                    if (!_ind.ContainsKey(id)) {
-                        _ind.Add(id, 0);
+                    lock (_ind)
+                    {
+                        if (!_ind.ContainsKey(id)) {
+                            _ind.Add(id, 0);
+                        }
+                        return _ind[id];
                     }
-                    return _ind[id];
                 }
 
-                set { _ind[id] = value; }
+                set { lock (_ind) { _ind[id] = value; } }
             }
         }
         #endregion
