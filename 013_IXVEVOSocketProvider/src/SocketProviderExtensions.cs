@@ -106,10 +106,10 @@ namespace IXVEVO.SocketProvider
                 var success = false;
                 try
                 {
-                    // Binding is skipped when the socket is already bound to this address and
-                    // port, so a reused client can pass through here again without failing.
+                    // Binding is skipped when the socket is already bound as this call would bind
+                    // it, so a reused client can pass through here again without failing.
                     if (client.Client.IsBound
-                        && client.GetLocalAddress() == localAddress
+                        && client.GetLocalAddress() == (string.IsNullOrEmpty(localPort) ? localAddress : IPAddress.Any.ToString())
                         && client.GetLocalPort() == localPort)
                     {
                         success = true;
