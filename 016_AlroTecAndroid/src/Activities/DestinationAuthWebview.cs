@@ -118,6 +118,10 @@ namespace AlroTec.Android.Activities
 				currentStatus = (Utilities.AuthenticationStatus)savedInstanceState.GetInt("currentStatus");
 				
             }
+            else
+            {
+                _activityFinished = FINISHED.No;
+            }
 			LinearLayout _mbanner = (LinearLayout)FindViewById(Resource.Id.Rl_banner);
 			if (utility.isWELVAVELLogin)
             {
@@ -357,10 +361,13 @@ namespace AlroTec.Android.Activities
         }
         public override void OnBackPressed()
         {
-            // The base call starts finishing this activity. BackPress then rolls back state and
-            // finishes the activity referenced by webview_context.
+            // The base call starts finishing this activity. Outside the sign-in flow, BackPress then
+            // rolls back state and finishes the activity referenced by webview_context.
             base.OnBackPressed();
-            BackPress();
+            if (!utility.isWELVAVELLogin)
+            {
+                BackPress();
+            }
         }
 
         public void DestinationAuthorization(bool _isAuth)
