@@ -260,9 +260,9 @@ namespace AlroTec.Android.Activities {
             switch (button.Id)
             {
                 case Resource.Id.btnSearch:
-                    // A subscription is added on every search. Cancel, the second positive tap,
-                    // Home and the hide button each remove one, which keeps status updates tied to
-                    // the open dialog.
+                    // A subscription is added on every search. Closing the dialog in any way, Home,
+                    // the hide button and leaving the screen remove it, which keeps status updates
+                    // tied to the open dialog.
                     vmMaster.DiscoveryVM.PropertyChanged += OnPropertyChanged;
                     // status, ipAddress and device belong to the dialog layout. They stay null
                     // until showIPDialog has run once, and before that first run they are skipped.
@@ -333,6 +333,7 @@ namespace AlroTec.Android.Activities {
                .SetPositiveButton(Resources.GetString(Resource.String.setbutton), delegate { })
                .SetNegativeButton(Resources.GetString(Resource.String.cancelbutton), delegate { });
             searchAlert = builder.Create();
+            searchAlert.DismissEvent += (s, e) => vmMaster.DiscoveryVM.PropertyChanged -= OnPropertyChanged;
             searchAlert.Show();
 
             // Window is available only once the dialog has been shown, so the keyboard mode is set
@@ -424,6 +425,12 @@ namespace AlroTec.Android.Activities {
             base.OnPause();
         }
 
+        protected override void OnDestroy()
+        {
+            vmMaster.DiscoveryVM.PropertyChanged -= OnPropertyChanged;
+            base.OnDestroy();
+        }
+
         protected override void OnResume()
         {
             base.OnResume();
@@ -494,13 +501,15 @@ namespace AlroTec.Android.Activities {
         {
             if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
-                // On API 23 and above, the request is made only when CanWrite reports false. Below
-                // API 23, this method does nothing.
+                // On API 23 and above, the request is made only when CanWrite reports false. Otherwise,
+                // and below API 23, the setting is applied at once.
                 if (!Settings.System.CanWrite(this))
                 {
                     RequestPermissions(new String[] { global::Android.Manifest.Permission.WriteExternalStorage, global::Android.Manifest.Permission.ReadExternalStorage }, requestCode);
+                    return;
                 }
             }
+            OnRequestPermissionsResult(requestCode, new string[0], new Permission[] { Permission.Granted });
         }
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
