@@ -18,7 +18,7 @@ namespace AlroTec.Android.Activities
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.HelpAndSupportScreen);
             _utility = Utilities.Instance;
-            // Reassigned on create only; OnResume rebuilds the toolbar because another activity
+            // Reassigned here and on resume; OnResume rebuilds the toolbar because another activity
             // may have taken over the shared Utilities while this one was hidden.
             _utility.AppCombat = this;
             FindViewById<LinearLayout>(Resource.Id.onlineresourceslayout).Click += delegate {
@@ -41,6 +41,7 @@ namespace AlroTec.Android.Activities
         protected override void OnResume()
         {
             base.OnResume();
+            _utility.AppCombat = this;
             // Done on every resume, not just on create, so the toolbar is rebuilt after returning
             // from the tips or what's-new screens.
             _utility.SetToolbar(Resources.GetString(Resource.String.HELP), Resources.GetInteger(Resource.Integer.ToolBarTextSize), Resource.Id.helpToolbar, -1, -1, false);
