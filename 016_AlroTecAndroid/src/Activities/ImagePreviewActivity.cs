@@ -167,7 +167,8 @@ namespace AlroTec.Android.Activities
             // with the running task.
             EnableCloseButton(false);
 
-            SceneInfo sceneInf = new SceneInfo(sceneInfo.Image, GetQuadFromPoints(imageView.GetQuadPoints()), sceneInfo.QuadConfidence);
+            // Without a scene the task gets null and ends in its error path.
+            SceneInfo sceneInf = sceneInfo == null ? null : new SceneInfo(sceneInfo.Image, GetQuadFromPoints(imageView.GetQuadPoints()), sceneInfo.QuadConfidence);
 
             if (sceneInf != null && sceneInf.Quad != null)
             {
