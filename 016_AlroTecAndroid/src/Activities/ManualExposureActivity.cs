@@ -143,22 +143,21 @@ namespace AlroTec.Android.Activities
                 // Byte arrays of 5 bytes or fewer are treated as no image.
                 if (viewerVM.DisplayFile.Image != null && viewerVM.DisplayFile.Image.Data.Length > 5 && imageView != null)
                 {
-                    // Recycles the old bitmap before decoding the new one, so both are never held
-                    // in memory at once.
-                    RecycleImageBitmap();
-
-                    // When this runs off the UI thread, the post returns right away and the check
-                    // below sees the bitmap as it was before decoding finishes.
+                    // Recycling, decoding and the check below run together on the UI thread, so the
+                    // bitmap is shown once decoding finishes.
                     RunOnUiThread(() =>
                     {
+                        // Recycles the old bitmap before decoding the new one, so both are never held
+                        // in memory at once.
+                        RecycleImageBitmap();
                         bitmapImage = utilities.BytearrayToImage(viewerVM.DisplayFile.Image.Data, viewerVM.DisplayFile.Width, viewerVM.DisplayFile.Height);
-                    });
 
-                    if (bitmapImage != null)
-                    {
-                        imageView.SetImageBitmap(bitmapImage);
-                        imageView.RestorePreviousZoomLevel();
-                    }
+                        if (bitmapImage != null)
+                        {
+                            imageView.SetImageBitmap(bitmapImage);
+                            imageView.RestorePreviousZoomLevel();
+                        }
+                    });
                 }
 
             }
