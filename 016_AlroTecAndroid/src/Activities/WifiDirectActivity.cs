@@ -183,7 +183,10 @@ namespace AlroTec.Android.Activities
                     _retryChannel = true;
                     // This re-initialization passes this activity as the channel listener, unlike
                     // the null listener used in OnCreate, so a further loss calls back here.
-                    _manager.Initialize(this, MainLooper, this);
+                    _channel = _manager.Initialize(this, MainLooper, this);
+                    ShutdownReceiver();
+                    _receiver = new WiFiDirectBroadcastReceiver(_manager, _channel, this);
+                    RegisterReceiver(_receiver, _intentFilter);
                 }
                 else
                 {
