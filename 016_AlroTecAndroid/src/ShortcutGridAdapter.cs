@@ -365,14 +365,13 @@ namespace AlroTec.Android
 
         void ShortcutItemLong_Click(object sender, View.LongClickEventArgs e)
         {
-            // Starts a drag with the holder bound last, not necessarily the card that was
-            // long-pressed.
-            mDragStartListener.onStartDrag(gridItemHolder);
+            // Starts a drag with the holder of the long-pressed card.
+            View pressedView = (View)sender;
+            mDragStartListener.onStartDrag(((RecyclerView)pressedView.Parent).GetChildViewHolder(pressedView));
         }
 
         /// <summary>
-        /// Click handlers are added on every bind without being removed, so a recycled view can run
-        /// the same handler more than once.
+        /// Click handlers are removed before being added, so a recycled view runs each once.
         /// </summary>
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
@@ -381,6 +380,7 @@ namespace AlroTec.Android
             // AdapterPosition can differ from position, or be -1, during a bind; the tag written
             // here may therefore not match the row shown.
             var menuItemPosition = gridItemHolder.AdapterPosition;
+            gridItemHolder.MenuButton.Click -= MenuButton_Click;
             gridItemHolder.MenuButton.Click += MenuButton_Click;
             gridItemHolder.MenuButton.SetTag(Resource.Id.customImageLayoutHomegrid, menuItemPosition);
             gridItemHolder.ShortcutName.Text = shortcutList[position].Name;
@@ -438,7 +438,9 @@ namespace AlroTec.Android
                 gridItemHolder.GridLayout.Background = ContextCompat.GetDrawable(activity, Resource.Drawable.review_thumb_stroke);
                 gridItemHolder.GridLayout.Selected = selectedItems.Get(position, false);
             }
+            gridItemHolder.GridLayout.Click -= ShortutItem_Click;
             gridItemHolder.GridLayout.Click += ShortutItem_Click;
+            gridItemHolder.GridLayout.LongClick -= ShortcutItemLong_Click;
             gridItemHolder.GridLayout.LongClick += ShortcutItemLong_Click;
         }
 

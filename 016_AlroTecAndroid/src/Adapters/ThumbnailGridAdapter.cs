@@ -63,8 +63,8 @@ namespace AlroTec.Android.Adapters
         }
 
         /// <summary>
-        /// Holds the most recently bound holder, not the one the user touched, so the long-press
-        /// handler starts a drag on that last bound cell.
+        /// Holds the most recently bound holder, not the one the user touched; the long-press
+        /// handler looks up the holder of the pressed cell instead.
         /// </summary>
         private GridViewHolder gridItemHolder;
         private Utilities utility;
@@ -190,10 +190,12 @@ namespace AlroTec.Android.Adapters
                     gridItemHolder.ThumbnailCheckBox.Visibility = ViewStates.Gone;
                 }
 
-                // Handlers are added on every bind without removal, so a reused cell may fire them
-                // more than once per tap.
+                // Handlers are removed before being added so a reused cell fires each once per tap.
+                gridItemHolder.GridLayout.LongClick -= ImageItemLong_Click;
                 gridItemHolder.GridLayout.LongClick += ImageItemLong_Click;
+                gridItemHolder.GridLayout.Click -= ImageItem_Click;
                 gridItemHolder.GridLayout.Click += ImageItem_Click;
+                gridItemHolder.ThumbnailCheckBox.Click -= ThumbnailCheckBox_Click;
                 gridItemHolder.ThumbnailCheckBox.Click += ThumbnailCheckBox_Click;
 
                 // Re-enables clicks after a rebind, e.g. after NotifyItemChanged from a click
@@ -303,9 +305,11 @@ namespace AlroTec.Android.Adapters
         /// </summary>
         void ImageItemLong_Click(object sender, EventArgs e)
         {
-            if (gridItemHolder != null)
+            View pressedView = (View)sender;
+            GridViewHolder pressedHolder = ((RecyclerView)pressedView.Parent).GetChildViewHolder(pressedView) as GridViewHolder;
+            if (pressedHolder != null)
             {
-                mDragStartListener.onStartDrag(gridItemHolder);
+                mDragStartListener.onStartDrag(pressedHolder);
             }
         }
 
