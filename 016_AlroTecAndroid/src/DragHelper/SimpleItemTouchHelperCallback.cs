@@ -96,6 +96,7 @@ namespace AlroTec.Android.DragHelper
         public override void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
         {
             base.ClearView(recyclerView, viewHolder);
+            (viewHolder as ItemTouchHelperViewHolder)?.onItemClear();
             actionstate = 0;
         }
 
