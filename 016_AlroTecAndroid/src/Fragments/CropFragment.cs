@@ -306,17 +306,17 @@ namespace AlroTec.Android.Fragments
             {
                 // The old bitmap is released before a new one is decoded, so two full images are
                 // not held at once.
-                RecycleImageBitmap();
                 _activity.RunOnUiThread(() =>
                 {
+                    RecycleImageBitmap();
                     imageBitmap = _utilities.BytearrayToImage(vmMaster.ViewerVM.DisplayFile.Image.Data, vmMaster.ViewerVM.DisplayFile.Width, vmMaster.ViewerVM.DisplayFile.Height);
+                    if (imageBitmap != null && _cropview != null)
+                    {
+                        _cropview.SetImageBitmap(imageBitmap);
+                        ResetCropRectangles();
+                        AlignImageView();
+                    }
                 });
-                if (imageBitmap != null && _cropview != null)
-                {
-                    _cropview.SetImageBitmap(imageBitmap);
-                    ResetCropRectangles();
-                    AlignImageView();
-                }
             }
         }
 
@@ -654,14 +654,18 @@ namespace AlroTec.Android.Fragments
         public void OnStartTrackingTouch(SeekBar seekBar)
         {
             System.Console.WriteLine("Abstract method");
+            progressChange = -1;
         }
 
         public void OnStopTrackingTouch(SeekBar seekBar)
         {
-            // This repeats the last drag value when the touch ends. If there was no drag, value
-            // still holds its previous value.
-            _angleTextDisplay.Text = $"{value}";
-            _viewerVM.Angle = value * -1;
+            // This repeats the last drag value when the touch ends. Without a drag in this touch,
+            // the angle is left alone.
+            if (progressChange == seekBar.Progress)
+            {
+                _angleTextDisplay.Text = $"{value}";
+                _viewerVM.Angle = value * -1;
+            }
         }
 
         private void SetInitialUiValues()
