@@ -336,11 +336,11 @@ namespace AlroTec.Android.Fragments
                 switch (result)
                 {
                     case TenzingResult.NoInternet:
-                        _spinnerDialog.Dismiss();
+                        _spinnerDialog?.Dismiss();
                         _dialogFragment.Show(fragMngr, "DestinationAuthNetworkError");
                         break;
                     case TenzingResult.Account_Active:
-                        _spinnerDialog.Dismiss();
+                        _spinnerDialog?.Dismiss();
                         _utility.IsAddDestNav = true;
                         Intent loginIntent = new Intent(_activity, typeof(WELVAVELAuthenticationActivity));
                         loginIntent.PutExtra(ActivityParameterKeys.HillaryIncorrectLoginKey, true);
@@ -348,7 +348,7 @@ namespace AlroTec.Android.Fragments
                         break;
                     case TenzingResult.Page_Load_Error:
                         _utility.IsAddDestNav = true;
-                        _spinnerDialog.Dismiss();
+                        _spinnerDialog?.Dismiss();
                         _dialogFragment.Show(fragMngr, "LogInServerError");
                         break;
                     case TenzingResult.Success:
@@ -356,7 +356,7 @@ namespace AlroTec.Android.Fragments
                         // up.
                         if (mService.Response != null && mService.Response.Data != null)
                         {
-                            _spinnerDialog.Dismiss(); 
+                            _spinnerDialog?.Dismiss(); 
                             // The fourth argument is true only in the auto-send authorization
                             // flow. The transition mode is passed on as an int.
                             if (DestinationSettingsActivity.transitionMode == TransitionIntent.ADD_DESTINATION_AUTOSEND_AUTH)
