@@ -112,7 +112,10 @@ namespace AlroTec.Android.Fragments
         public override void OnResume()
         {
             base.OnResume();
-            _peerFindTimer.Restart();
+            if (_deviceAddressToMatch != null)
+            {
+                _peerFindTimer.Restart();
+            }
 
             // Drives OnPeersAvailable(null) once a second on the UI thread. The timeout checks
             // still run even when the platform sends no peer callbacks.
@@ -578,6 +581,7 @@ namespace AlroTec.Android.Fragments
                          await ((WifiDirectActivity)_activity).TearDownAndRestartDiscovery(true);
                          if (WifiDirectActivity.ConnectToExistingPeer)
                          {
+                             ResetOnPeersAvailableStateMachine();
                              _deviceAddressToMatch = savedDevAddress;
                              _peerFindTimer.Restart();
 
