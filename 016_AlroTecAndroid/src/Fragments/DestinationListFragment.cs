@@ -102,7 +102,7 @@ namespace AlroTec.Android.Fragments
                 }
                 // A saved binder is only present if no result consumed it before saving. The
                 // result handlers null it out.
-                if (_iBinderService != null)
+                if (_iBinderService is LocalBinder)
                 {
                     mService = ((LocalBinder)_iBinderService).getService();
                 }

@@ -89,8 +89,11 @@ namespace AlroTec.Android.Fragments
                 {
                     // The binder is only castable to LocalBinder when the service runs in this
                     // process.
-                    LocalBinder binder = (LocalBinder)_iBinderService;
-                    mService = binder.getService();
+                    LocalBinder binder = _iBinderService as LocalBinder;
+                    if (binder != null)
+                    {
+                        mService = binder.getService();
+                    }
                 }
             }
         }

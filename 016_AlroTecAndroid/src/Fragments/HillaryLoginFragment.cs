@@ -115,7 +115,7 @@ namespace AlroTec.Android.Fragments
                     _spinnerDialog = _utility.ShowSpinner(SpinName, _activity, "", _spinnerDialog);
                     _utility._spinnerName = Utilities.SPINNERNAME.None;
                 }
-                if (_iBinderService != null)
+                if (_iBinderService is LocalBinder)
                 {
                     LocalBinder binder = (LocalBinder)_iBinderService;
                     mService = binder.getService();

@@ -85,10 +85,10 @@ namespace AlroTec.Android.Fragments
                     _spinnerDialog = _utility.ShowSpinnerAlert(_activity, Resources.GetString(Resource.String.retrivingData));
                     _utility._spinnerName = Utilities.SPINNERNAME.None;
 
-                    if (_iBinderService != null)
+                    if (_iBinderService is LocalBinder)
                     {
                         // The saved binder is only usable as LocalBinder when it is the in-process
-                        // binder handed over in OnServiceConnected. A null binder skips this, and
+                        // binder handed over in OnServiceConnected. Any other binder skips this, and
                         // mService stays null until the next connection.
                         LocalBinder binder = (LocalBinder)_iBinderService;
                         mService = binder.getService();

@@ -73,7 +73,7 @@ namespace AlroTec.Android.Fragments
                 }
                 // The binder saved in the bundle is cast back to LocalBinder to reach the service
                 // without waiting for a new connection.
-                if (_iBinderService != null)
+                if (_iBinderService is LocalBinder)
                 {
                     mService = ((LocalBinder)_iBinderService).getService();
                 }               

@@ -110,10 +110,9 @@ namespace AlroTec.Android.Fragments
                 {
                     _spinnerDialog = utility.ShowSpinner(_spinnerName, _activity, "", _spinnerDialog);
                 }
-                if (_iBinderService != null)
+                if (_iBinderService is LocalBinder)
                 {
-                    // The binder is cast straight to LocalBinder, so it must come from the
-                    // in-process service, as it does in OnServiceConnected.
+                    // Only the in-process LocalBinder, as in OnServiceConnected, is used.
                     mService = ((LocalBinder)_iBinderService).getService();
                 }
 

@@ -214,7 +214,7 @@ namespace AlroTec.Android.Fragments
                     string dialogname = savedInstanceState.GetString("dialogname");
                     mBound = savedInstanceState.GetBoolean("isbound");
                     _iBinderService = savedInstanceState.GetBinder("scanjaservice");
-                    if (_iBinderService != null)
+                    if (_iBinderService is LocalBinder)
                     {
                         LocalBinder binder = (LocalBinder)_iBinderService;
                         mService = binder.getService();
