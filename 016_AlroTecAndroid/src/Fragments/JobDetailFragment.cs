@@ -335,7 +335,10 @@ namespace AlroTec.Android.Fragments
 					onBackPressedCallback();
 					return true;
 				case Resource.Id.menu_refresh:
-					_spinnerDialog = _utility.ShowActivitySpinner(_activity, "");
+					if (!_isLoading)
+					{
+						_spinnerDialog = _utility.ShowActivitySpinner(_activity, "");
+					}
 					// The spinner made here is replaced by the one ApiCallWithSpinner creates; it
 					// is never shown. Returning false lets the event continue to other handlers.
 					RefreshJob(true);
