@@ -47,8 +47,8 @@ namespace AlroTec.Android.Fragments
             utility = Utilities.Instance;
             vmMaster = ViewModelMaster.Instance;
             _activity = Activity;
-            // This subscription is never removed in the shown code, so the handler can still touch
-            // this fragment's views after they are destroyed.
+            // This subscription is removed in OnDestroy, so the shared collection does not keep
+            // this fragment alive.
             vmMaster.DiscoveryVM.AvailableDevicesCollection.CollectionChanged += DicoveredDevice_CollectionChanged;
         }      
 
@@ -116,6 +116,7 @@ namespace AlroTec.Android.Fragments
         {
             // The adapter may be null if the view was never created, hence the null-conditional.
             adapter?.DismissAlert();
+            vmMaster.DiscoveryVM.AvailableDevicesCollection.CollectionChanged -= DicoveredDevice_CollectionChanged;
             base.OnDestroy();
         }
 
