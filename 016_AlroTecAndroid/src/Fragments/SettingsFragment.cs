@@ -363,8 +363,11 @@ namespace AlroTec.Android.Fragments
                 // the duplex row shows.
                 Logging.Write("SettingsFragment: SetAdapters: Device {0}, ScanAdfFaceList contains {1} items", vmMaster.ShortcutVM.ScannerName, vmMaster.ShortcutVM.ScanAdfFaceList.Count);
                 var duplexIndex = duplexList.IndexOf(vmMaster.ShortcutVM.ScanAdfFaceT?.Item2);
-                var duplexItem = duplexList[duplexIndex];
-                duplexSpinner.Text = duplexItem;
+                if (duplexIndex >= 0)
+                {
+                    var duplexItem = duplexList[duplexIndex];
+                    duplexSpinner.Text = duplexItem;
+                }
                 duplexSpinnerContainerLayout = rootView.FindViewById<LinearLayout>(Resource.Id.duplexSpinnerLayout);
                 duplexSpinnerContainerLayout.Click -= Spinner_Click;
                 duplexSpinnerContainerLayout.Click += Spinner_Click;
