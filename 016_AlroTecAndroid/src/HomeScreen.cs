@@ -904,6 +904,7 @@ namespace AlroTec.Android
 					sendIntent.SetAction(Intent.ActionSendMultiple);
 					sendIntent.PutExtra(Intent.ExtraSubject, "Here are some files.");
 					sendIntent.SetType("image/jpeg");
+					sendIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
 
 					bool foundNonTenzingDest = false;
 
@@ -923,7 +924,7 @@ namespace AlroTec.Android
 						List<global::Android.Net.Uri> imageUris = new List<global::Android.Net.Uri>();
 						foreach (string path in vmMaster.DispatchVM.GetDispatchedFilePaths)
 						{
-							global::Android.Net.Uri imageUri = global::Android.Net.Uri.Parse("file://" + path);
+							global::Android.Net.Uri imageUri = FileProvider.GetUriForFile(ApplicationContext, "com.hp.aldelor.fileprovider", new Java.IO.File(path));
 							imageUris.Add(imageUri);
 							// The extra is rewritten on every pass with the whole list so far, so
 							// after the loop it holds all the paths.

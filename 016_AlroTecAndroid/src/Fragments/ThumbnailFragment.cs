@@ -592,8 +592,7 @@ namespace AlroTec.Android.Fragments
                 senditem.SetVisible(true);
             }
 
-            // OnCreateOptionsMenu can run again from the edit click, so the send item and button
-            // state are rebuilt each time.
+            // The send item and button state are set each time the menu is created.
             bool SendIsEnabled = _vmMaster.ViewerVM.ImageCollection.Count == 0;
 
             _activity.RunOnUiThread(() =>
@@ -1289,10 +1288,10 @@ namespace AlroTec.Android.Fragments
                 case Resource.Id.edit:
                     {
                         _isEditMode = true;
-                        // The menu is rebuilt so the send item exists, then hidden. The scroll
+                        // The send item is looked up in the existing menu, then hidden. The scroll
                         // position is saved so that updateUI restores it after the grid is
                         // rebuilt.
-                        OnCreateOptionsMenu(_globalMenu, globalinflater);
+                        senditem = _globalMenu.FindItem(Resource.Id.share_thumb);
                         senditem.SetVisible(false);
                         recyclerViewState = _mGridView.GetLayoutManager().OnSaveInstanceState();
                         if (_vmMaster.ViewerVM.SelectedThumbnailCount == 0)
@@ -1494,6 +1493,7 @@ namespace AlroTec.Android.Fragments
                     sendIntent.SetAction(Intent.ActionSendMultiple);
                     sendIntent.PutExtra(Intent.ExtraSubject, "Here are some files.");
                     sendIntent.SetType("image/jpeg"); // currently All Support Images only
+                    sendIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
 
                     // Despite the name, bHasTenzing becomes true when any destination is not
                     // IsTenzing, and only then are the dispatched file paths attached.
@@ -1510,7 +1510,7 @@ namespace AlroTec.Android.Fragments
                         List<global::Android.Net.Uri> fileUris = new List<global::Android.Net.Uri>();
                         foreach (String file in _vmMaster.DispatchVM.GetDispatchedFilePaths)
                         {
-                            global::Android.Net.Uri photoURI = global::Android.Net.Uri.Parse("file://" + file);
+                            global::Android.Net.Uri photoURI = FileProvider.GetUriForFile(_activity.ApplicationContext, "com.hp.aldelor.fileprovider", new File(file));
                             fileUris.Add(photoURI);
                             // The extra is rewritten with the whole list on every pass, so the
                             // last pass carries every file.
