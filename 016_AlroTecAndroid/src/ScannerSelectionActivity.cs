@@ -342,9 +342,10 @@ namespace AlroTec.Android
                     if (this.utility.IsLocationEnabled())
                     {
                         StartWifiDirectActivity();
+                        return;
                     }
                 }
-                else
+
                 {
                     this.vmMaster.DiscoveryVM.PropertyChanged += this.DiscoveryVM_PropertyChanged;
                     this.vmMaster.DiscoveryVM.PropertyChanged += this.OnPropertyChanged;
