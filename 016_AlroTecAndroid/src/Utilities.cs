@@ -803,10 +803,9 @@ namespace AlroTec.Android
 
         public int adjustAlpha(int color, Activity _activity)
         {
-            // The alpha is set to 128 here, but GetColorFromInteger rebuilds the color from RGB
-            // only, so the returned color is opaque again.
+            // The alpha is set to 128 here and the color is returned with that alpha kept.
             int _color = ColorUtils.SetAlphaComponent(color, 128);
-          return (int)GetColorFromInteger(_color);
+          return _color;
         }
 
         public string ConvertToDeviceTimeFormat(DateTime inputDateTime)
