@@ -118,7 +118,7 @@ namespace AlroTec.Android.Utils
         {
             int inSampleSize = 1;
 
-            if (height > reqHeight)
+            if (height > reqHeight && reqHeight > 0)
             {
                 while ((height / 2) >= reqHeight)
                 {
