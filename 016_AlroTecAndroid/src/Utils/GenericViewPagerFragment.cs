@@ -7,13 +7,15 @@ using System;
 namespace AlroTec.Android.Utils
 {
     /// <summary>
-    /// Fragment whose view comes from the delegate passed in. It has no parameterless constructor,
-    /// so the system cannot recreate it after process death.
+    /// Fragment whose view comes from the delegate passed in. When the system recreates it
+    /// through the parameterless constructor, no delegate is set and it shows no view.
     /// </summary>
     [Preserve(AllMembers = true)]
 	internal class GenericViewPagerFragment : global::Android.Support.V4.App.Fragment
 	{
 		private Func<LayoutInflater, ViewGroup, Bundle, View> _view;
+
+        public GenericViewPagerFragment() { }
 
         public GenericViewPagerFragment(Func<LayoutInflater, ViewGroup, Bundle, View> view) { _view = view; }
 
@@ -21,7 +23,7 @@ namespace AlroTec.Android.Utils
 		{
 			base.OnCreateView(inflater, container, savedInstanceState);
 
-			return _view(inflater, container, savedInstanceState);
+			return _view?.Invoke(inflater, container, savedInstanceState);
 		}
 	}
 }
