@@ -57,12 +57,12 @@ namespace Chimera
 			}
 
 			/// <summary>
-			/// Each value here is the header value collection's ToString, not a joined list of its
-			/// values. Duplicate keys cannot occur, since the header collection groups them by
+			/// Each value here is the header's values joined with commas. Duplicate keys cannot
+			/// occur, since the header collection groups them by
 			/// name.
 			/// </summary>
 			public IDictionary<string, string> Headers => _netRequestMessage?.Headers
-				.ToDictionary(h => h.Key, h => h.Value.ToString()) ?? throw new InvalidOperationException();
+				.ToDictionary(h => h.Key, h => string.Join(",", h.Value)) ?? throw new InvalidOperationException();
 
 			public HttpMethod Method
 			{
@@ -152,11 +152,11 @@ namespace Chimera
 			public IHttpContent Content { get { return _content; } }
 
 			/// <summary>
-			/// Multi-valued headers are joined with commas after the first value. For example,
-			/// values "a", "b", "c" become "ab,c", because the first value has no comma after it.
+			/// Multi-valued headers are joined with commas. For example,
+			/// values "a", "b", "c" become "a,b,c".
 			/// </summary>
 			public IDictionary<string, string> Headers => _netResponseMessage?.Headers
-					.ToDictionary(h => h.Key, h => h.Value.First() + string.Join(",", h.Value.Skip(1)))
+					.ToDictionary(h => h.Key, h => string.Join(",", h.Value))
 				?? throw new InvalidOperationException();
 
 			/// <summary>
