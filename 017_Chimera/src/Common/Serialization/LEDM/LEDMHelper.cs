@@ -401,6 +401,10 @@ namespace Chimera.Common.Serialization.LEDM
                 using (IHttpResponseMessage response = await LEDMRequest(method, strTreeOrIfcType, strManifestResourceType,
                     strDefaultLocation, obj, reqObjType, timeout, cts, ignoreCancel))
                 {
+                    if (response == null)
+                    {
+                        return null;
+                    }
                     using (Stream strmResp = await response.Content.ReadAsStreamAsync())
                     {
                         this._lastStatusCode = response.StatusCode;
@@ -482,6 +486,10 @@ namespace Chimera.Common.Serialization.LEDM
                 using (IHttpResponseMessage response = await LEDMRequest(method, strTreeOrIfcType,
                     strManifestResourceType, strDefaultLocation, obj, reqObjType, timeout, cts))
                 {
+                    if (response == null)
+                    {
+                        return null;
+                    }
                     this._lastStatusCode = response.StatusCode;
                     if (response.IsSuccessStatusCode)
                     {
