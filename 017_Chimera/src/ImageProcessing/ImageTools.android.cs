@@ -274,11 +274,10 @@ namespace Chimera.ImageProcessing
         /// <returns></returns>
         public static string GetRandomImageFilename()
         {
-            // Local wall-clock time only, so two calls in the same millisecond, or at the same
-            // time on different days, give the same name.
+            // Local wall-clock time to the millisecond, so two calls in the same millisecond give
+            // the same name.
             DateTime d = DateTime.Now;
-            // The fields are not zero-padded, so 1:23:4.5 and 12:3:4.5 both give "scan12345.jpg".
-            return string.Format("scan{0}{1}{2}{3}.jpg", d.Hour, d.Minute, d.Second, d.Millisecond);
+            return string.Format("scan{0:yyyyMMddHHmmssfff}.jpg", d);
         }
     }
 }
