@@ -34,6 +34,7 @@ namespace Chimera.Destinations.DataModel
             EmailTo = D.EmailTo;
             EmailSubject = D.EmailSubject;
             EmailMessage = D.EmailMessage;
+            DestinationFolder = D.DestinationFolder;
             Icon = D.Icon;
             IsSystemShare = D.IsSystemShare;   
             Status = D.Status;
