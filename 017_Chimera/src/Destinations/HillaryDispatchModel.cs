@@ -288,6 +288,7 @@ namespace Chimera.Destinations
                                 //ok need to cancel write locally BUT then
                                 //ensure IXVEVO cancels the job as well.
                                 cancelRequested = true;
+                                _cts = null;
                                 dispatchState = HillaryDispatchState.CancelJob;
                             }
                         }
@@ -387,7 +388,7 @@ namespace Chimera.Destinations
                                     // connectivityChanged can cut this delay short; it is set back
                                     // to null after disposal so those callers never cancel a
                                     // disposed source.
-                                    using (_restartDelayedJobCts = new CancellationTokenSource())
+                                    using (_restartDelayedJobCts = CancellationTokenSource.CreateLinkedTokenSource(_cts?.Token ?? CancellationToken.None))
                                     {
                                         try
                                         {
@@ -566,7 +567,7 @@ namespace Chimera.Destinations
                                             // the job is either already cancelled or gone. Any
                                             // other result leaves the state at CancelJob, and the
                                             // result is handled as an error on the next pass.
-                                            switch (await _service.CancelSendJob(JobId))
+                                            switch (hillaryResult = await _service.CancelSendJob(JobId))
                                             {
                                                 case HillaryResult.Success:
                                                 case HillaryResult.Conflict:

@@ -230,6 +230,7 @@ namespace Chimera.Destinations.Tenzing
                             // Kept in a local flag because _cts can be set to null further down,
                             // and then the token check above no longer sees the cancel.
                             cancelRequested = true;
+                            _cts = null;
                             dispatchState = TenzingDispatchState.CancelJob;
                         }
 
@@ -311,11 +312,11 @@ namespace Chimera.Destinations.Tenzing
                                         {
                                             DispatchStatus = TenzingDispatchStatus.PausedNoNetwork;
                                         }
-                                        // RestartDelayedJob or a connectivity change cancels this
-                                        // token to retry at once. The backoff grows only when the
+                                        // A cancel, RestartDelayedJob or a connectivity change ends
+                                        // this delay to go on at once. The backoff grows only when the
                                         // delay runs to the end. With 5000 ms that gives 5000,
                                         // then 10000, then 20000.
-                                        using (_restartDelayedJobCts = new CancellationTokenSource())
+                                        using (_restartDelayedJobCts = CancellationTokenSource.CreateLinkedTokenSource(_cts?.Token ?? CancellationToken.None))
                                         {
                                             try
                                             {
