@@ -529,8 +529,15 @@ namespace Chimera.Destinations
                     return HillaryResult.BadRequest;
                 }
 
+                long startPosition = file.CanSeek ? file.Position : 0;
+
                 return await HillaryTaskWithRetry(async () =>
                 {
+                    if (file.CanSeek)
+                    {
+                        file.Position = startPosition;
+                    }
+
                     // No one-time override is set here, so an upload can run up to the one-day
                     // default client timeout.
                     using (new DataAnalyticsTimer("HillaryApiTime", SendDefaultTimeoutSeconds, "AddFileToSendJob"))
