@@ -459,6 +459,7 @@ namespace Chimera.Destinations.Tenzing
                                         using (await _apiLockObject.LockAsync())
                                         {
                                             var apiResp = await _service.CancelSendJob(JobId);
+                                            apiResult = apiResp;
                                             switch (apiResp)
                                             {
                                                 case TenzingResult.Success: 
