@@ -282,6 +282,11 @@ namespace Chimera.Destinations.Tenzing {
                 // Job details are fetched even when listing failed, each one through its own
                 // retried call.
                 var sendJobs = await GetSendJobList(jobs);
+                // A job whose detail could not be read is null in the list; the listing is then
+                // not a success, so callers neither read it nor delete the job.
+                if (ret == TenzingResult.Success && sendJobs.Contains(null)) {
+                    ret = TenzingResult.ServerError;
+                }
 
                 return new TenzingResponse<List<SendJob>>(ret, sendJobs);
 
@@ -368,9 +373,10 @@ namespace Chimera.Destinations.Tenzing {
                     return TenzingHelper.MapExceptionToTenzing(ex);
                 });
 
-                // GetSendJobFromJob dereferences the job, so it throws if the call failed and left
-                // the job null.
-                return new TenzingResponse<SendJob>(ret, GetSendJobFromJob(tenzingJob));
+                // GetSendJobFromJob dereferences the job, so it is called only when the call
+                // returned a job. Otherwise the response carries no data, and a reply with no body
+                // is ServerError.
+                return new TenzingResponse<SendJob>(tenzingJob == null && ret == TenzingResult.Success ? TenzingResult.ServerError : ret, tenzingJob == null ? null : GetSendJobFromJob(tenzingJob));
             }
         }
 
@@ -479,10 +485,14 @@ namespace Chimera.Destinations.Tenzing {
                     return TenzingResult.BadRequest;
                 }
                 var filedetails = new FileParameter(file, filename);
-                // A stream consumed by a failed first attempt is reused unchanged on the retry
-                // after a token refresh.
+                var startPosition = file.CanSeek ? file.Position : 0;
+                // A seekable stream is rewound to its starting position before each attempt, so
+                // the retry after a token refresh uploads the whole file again.
                 return await TenzingTaskWithRetry(async () => {
                     using (new DataAnalyticsTimer("tenzing_api_time", AddFilesTimeout, "AddFileToSendJob")) {
+                        if (file.CanSeek) {
+                            file.Position = startPosition;
+                        }
                         var response = await _tenzingSwaggerClient?.InputAsync(jobId, "Bearer " + WELVAVELAuthUtility.SDMAccessToken, filedetails);
 
                         return TenzingHelper.MapHttpStatusToTenzing(response.StatusCode);
