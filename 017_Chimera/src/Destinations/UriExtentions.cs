@@ -15,7 +15,7 @@ namespace Chimera.Destinations
 
 			while (match.Success)
 			{
-				paramaters.Add(match.Groups[1].Value, match.Groups[2].Value);
+				paramaters[match.Groups[1].Value] = match.Groups[2].Value;
 				match = match.NextMatch();
 			}
 			return paramaters;
