@@ -42,6 +42,11 @@ namespace Chimera.Discovery.Bonjour
             {
                 if (_isStarted)
                     return Task.FromResult(false);
+                _isStarted = true;
+                lock (_uniqueDeviceList)
+                {
+                    _uniqueDeviceList.Clear();
+                }
 
                 if (_client == null)
                     _client = ApiHelper.CreateMdnsResolver();
