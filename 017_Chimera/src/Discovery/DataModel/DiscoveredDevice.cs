@@ -10,6 +10,7 @@ using IXVEVO.DeviceServices.Abstractions;
 using IXVEVO.LogHelper;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -173,7 +174,7 @@ namespace Chimera.Discovery.DataModel
             WFD = false;
             Dictionary<string, string> dict = null;//just trying to not construct a dictionary
             if (ddc.MdnsIppProperties != null && ddc.MdnsIppProperties.Any())
-                dict = ddc.MdnsIppProperties.ToDictionary(s => s.Split('=')[0], s => s.Split('=')[1]);
+                dict = ddc.MdnsIppProperties.Select(s => s.Split('=')).GroupBy(p => p[0]).ToDictionary(g => g.Key, g => g.First().Length > 1 ? g.First()[1] : "");
             InitMdnsProperties(dict, ddc.MdnsServiceTypes);
             InitWsdProperties(ddc.Services, ddc.WsdServiceEndpoints);
         }
@@ -360,7 +361,7 @@ namespace Chimera.Discovery.DataModel
                     null,
                     false);
 
-                if (Convert.ToDouble(scanner_caps?.Version) >= 2.4)
+                if (Convert.ToDouble(scanner_caps?.Version, CultureInfo.InvariantCulture) >= 2.4)
                     return true;
             }
             catch (Exception ex)
