@@ -23,7 +23,7 @@ namespace Chimera.Discovery.WSDiscovery
         /// </summary>
         public const string wsdiscoDefaultSearchType = "sca:ScanDeviceType";
 
-        private CancellationTokenSource _ct;
+        private Dictionary<int, CancellationTokenSource> _ctList = new Dictionary<int, CancellationTokenSource>();
         protected string wsdiscoPort;
         /// <summary>
         /// Keyed by interface address, so each interface has at most one live client; Stop(int)
@@ -140,7 +140,7 @@ namespace Chimera.Discovery.WSDiscovery
 
         /// <summary>
         /// Owns the client for its whole life: registers it, joins the group, sends the probe, then
-        /// reads replies until _discoveryTime elapses or _ct is cancelled. Returns false only on
+        /// reads replies until _discoveryTime elapses or its token in _ctList is cancelled. Returns false only on
         /// setup or send failure.
         /// </summary>
         protected async Task<bool> Start(int localNetworkAddress, Envelope env)
@@ -174,6 +174,7 @@ namespace Chimera.Discovery.WSDiscovery
                         return false;
                     }
 
+                    CancellationTokenSource cts = null;
                     try
                     {
                         // Multicast the wsd:Probe message out on this interface - see 3.2.1 of ws-discovery spec
@@ -185,10 +186,14 @@ namespace Chimera.Discovery.WSDiscovery
                             return false;
                         }
 
-                        _ct = new CancellationTokenSource();
+                        cts = new CancellationTokenSource();
+                        lock (serverListLock)
+                        {
+                            _ctList[localNetworkAddress] = cts;
+                        }
                         // The delay is created once, outside the loop, so the window is measured
                         // from the send and not restarted by each reply.
-                        using (var timeout = Task.Delay(_discoveryTime, _ct.Token))
+                        using (var timeout = Task.Delay(_discoveryTime, cts.Token))
                         {
                             // wait for the results to be delivered
                             while (true)
@@ -198,7 +203,7 @@ namespace Chimera.Discovery.WSDiscovery
                                 // Let's wait for either reception or time-out.
                                 if ((await Task.WhenAny(receive, timeout)) == timeout)
                                 {
-                                    // A delay cancelled through _ct also counts as completed, so
+                                    // A delay cancelled through Stop(int) also counts as completed, so
                                     // Stop ends the loop the same way as the time-out.
                                     break;
                                 }
@@ -211,7 +216,14 @@ namespace Chimera.Discovery.WSDiscovery
                     }
                     finally
                     {
-                        _ct = null;
+                        lock (serverListLock)
+                        {
+                            CancellationTokenSource current;
+                            if (cts != null && _ctList.TryGetValue(localNetworkAddress, out current) && current == cts)
+                            {
+                                _ctList.Remove(localNetworkAddress);
+                            }
+                        }
                         try
                         {
                             // The group is left before the using block disposes the client; if
@@ -239,9 +251,14 @@ namespace Chimera.Discovery.WSDiscovery
 
         protected void Stop(int localNetworkAddress)
         {
-            // Cancelling before taking the lock lets a running receive loop leave at its next
+            // Cancelling this interface's token lets its running receive loop leave at its next
             // WhenAny.
-            _ct?.Cancel();
+            CancellationTokenSource cts;
+            lock (serverListLock)
+            {
+                _ctList.TryGetValue(localNetworkAddress, out cts);
+            }
+            cts?.Cancel();
 
             using (new Logging(this))
             {
