@@ -7,6 +7,7 @@ using Chimera.Discovery.DataModel;
 using IXVEVO.LogHelper;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Text;
@@ -193,7 +194,7 @@ namespace Chimera.Discovery.WSDiscovery
         protected void ParseDeviceTypes(string types)
         {
             // Parse out the device types - these will be combined later with data from TryParseVendorExtension.
-            if (types.Contains(":Computer"))
+            if (types != null && types.Contains(":Computer"))
             {
                 DeviceTypes.Add(DeviceType.Invalid);  // We don't want computers.  Just printing devices.
             }
@@ -419,7 +420,7 @@ namespace Chimera.Discovery.WSDiscovery
                 {
                     var capabilities = (ScannerCapabilitiesType)
                         await ledm.PerformLEDM("GET", typeof(ScannerCapabilitiesType), null, null, "eSCL:eSclManifest", "ScannerCapabilities", "/eSCL/ScannerCapabilities", Timeouts.StandardTimeout);
-                    if (Convert.ToDouble(capabilities.Version) >= 2.0)
+                    if (Convert.ToDouble(capabilities.Version, CultureInfo.InvariantCulture) >= 2.0)
                     {
                         DeviceTypes.Add(DeviceType.eSCL);
                     }
