@@ -8,6 +8,7 @@ using IXVEVO.LogHelper;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Text;
@@ -323,8 +324,9 @@ namespace Chimera.Discovery.WSDiscovery
 
                         foreach (var item in wstransfer.endpoints_)
                         {
-                            // A device offering both services keeps the ServiceEndpoint of
-                            // whichever entry comes last, and is marked both WSScan and Invalid.
+                            // A device hosting a scan service keeps that service's ServiceEndpoint and
+                            // is marked WSScan; a printer service marks it Invalid only when no scan
+                            // service is hosted.
                             if (item.Key.Contains(":ScannerServiceType"))
                             {
                                 ServiceEndpoint = string.Format(item.Value);
@@ -334,7 +336,7 @@ namespace Chimera.Discovery.WSDiscovery
                                 }
                             }
 
-                            if (item.Key.Contains(":PrinterServiceType"))
+                            if (item.Key.Contains(":PrinterServiceType") && !wstransfer.endpoints_.Keys.Any(k => k.Contains(":ScannerServiceType")))
                             {
                                 ServiceEndpoint = string.Format(item.Value);
 

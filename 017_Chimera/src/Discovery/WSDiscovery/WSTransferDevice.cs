@@ -69,13 +69,13 @@ namespace Chimera.Discovery.WSDiscovery
 
             }
 
-            // Only the first Hosted element is read. Additional hosted services are ignored.
+            // Every Hosted element is read, so each hosted service enters the map.
             xmlNodes = doc.GetElementsByTagName("Hosted", @"http://schemas.xmlsoap.org/ws/2006/02/devprof");
-            if (xmlNodes.Count > 0)
+            foreach (XmlNode hosted in xmlNodes)
             {
                 string address = null;
                 string device = null;
-                foreach (XmlNode node in xmlNodes[0].ChildNodes)
+                foreach (XmlNode node in hosted.ChildNodes)
                 {
                     if (node.NodeType == XmlNodeType.Element)
                     {
