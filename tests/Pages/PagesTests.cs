@@ -189,6 +189,18 @@ namespace AlroTec.Tests.Pages
             Assert.Equal((200, 200), (bitmap.Width, bitmap.Height));
             Assert.InRange(Grey(bitmap, 50, 100), 125, 135);
             Assert.InRange(Grey(bitmap, 150, 100), 165, 175);
+
+            // A second page straightened by 2 degrees and cropped to its dark left half keeps that half.
+            await AddCameraPages(vm, await Photo(vm, 400, 300, 100, 140));
+            viewer.SelectedIndex = 1;
+            await viewer.BeginImageEdit(1);
+            await viewer.BeginCropMode();
+            viewer.Angle = 2;
+            viewer.CropRectUpright = new Rect(0, 0, 200, 300);
+            await viewer.EndCropMode();
+            viewer.EndImageEdit();
+            Assert.True(await Chimera.ImageProcessing.ImageProcessingModel.Instance.RenderOutputImage(viewer.ImageCollection[1], output));
+            Assert.InRange(Grey(Decode(output), 100, 150), 95, 105);
         }
 
         [Fact]

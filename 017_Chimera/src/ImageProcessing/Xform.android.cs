@@ -482,7 +482,7 @@ namespace Chimera.ImageProcessing
                 }
                 else
                 {
-                    dstImg = srcImg; // no change, just pass pointer
+                    CenterCrop(srcImg, dstImg, new Rect(0, 0, srcImg.Width, srcImg.Height)); // no change, copy pixels
                 }
                 return 0;
             }
@@ -841,12 +841,13 @@ namespace Chimera.ImageProcessing
                     // divide by zero or lose the quadrant.
                     if (rDist == 0)
                     {
-                        rDist = thetaDist;
+                        rDist = System.Math.Abs(thetaDist);
                         rightAngleRad = thetaDist > 0 ? System.Math.PI / 2 : -System.Math.PI / 2;
                     }
                     else if (thetaDist == 0)
                     {
                         rightAngleRad = rDist > 0 ? 0 : System.Math.PI;
+                        rDist = System.Math.Abs(rDist);
                     }
                     else
                     {
