@@ -4,8 +4,8 @@ using System.Text;
 namespace PortableRazor.Web
 {
     /// <summary>
-    /// Parses into a Dictionary, so a repeated name, or more than one entry without "=", throws
-    /// ArgumentException from Add.
+    /// Parses into a Dictionary, so a repeated name, or more than one entry without "=", keeps
+    /// the last value.
     /// </summary>
     public sealed class HttpUtility
     {
@@ -41,9 +41,8 @@ namespace PortableRazor.Web
             int decodedLength = decoded.Length;
             int namePos = 0;
             bool first = true;
-            // A trailing "&" makes namePos equal the length, and indexing then fails on the next
-            // pass.
-            while (namePos <= decodedLength)
+            // A trailing "&" makes namePos equal the length, which ends the loop.
+            while (namePos < decodedLength)
             {
                 int valuePos = -1, valueEnd = -1;
                 for (int q = namePos; q < decodedLength; q++)
@@ -67,11 +66,10 @@ namespace PortableRazor.Web
                 }
 
                 string name;
-                // A pair without "=" is stored under a null key, which Dictionary.Add rejects with
-                // ArgumentNullException.
+                // A pair without "=" is stored under an empty key.
                 if (valuePos == -1)
                 {
-                    name = null;
+                    name = string.Empty;
                     valuePos = namePos;
                 }
                 else
@@ -89,7 +87,7 @@ namespace PortableRazor.Web
                 }
                 string value = System.Net.WebUtility.UrlDecode(decoded.Substring(valuePos, valueEnd - valuePos));
 
-                result.Add(name, value);
+                result[name] = value;
                 if (namePos == -1)
                     break;
             }
