@@ -521,6 +521,7 @@ namespace Chimera.Scan.DataModel
             _ColorMode = Img._ColorMode;
             _Width = Img._Width;
             _Height = Img._Height;
+            _Resolution = Img._Resolution;
             _OriginalFilename = Img._OriginalFilename;
             _DisplayBaseFilename = Img._DisplayBaseFilename;
             _ThumbBaseFilename = Img._ThumbBaseFilename;
