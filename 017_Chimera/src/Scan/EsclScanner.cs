@@ -263,9 +263,9 @@ namespace Chimera.Scan
                 case CompressionAmount.Low:
                     return _eSclScanCaps.CompressionFactorSupport.Min;
                 case CompressionAmount.Medium:
-                    // The value is half the width of the range, not the midpoint. For example,
-                    // with Min 10 and Max 90 the result is 40, not 50.
-                    return ((_eSclScanCaps.CompressionFactorSupport.Max - _eSclScanCaps.CompressionFactorSupport.Min) / 2);
+                    // The value is the midpoint of the range. For example,
+                    // with Min 10 and Max 90 the result is 50.
+                    return _eSclScanCaps.CompressionFactorSupport.Min + ((_eSclScanCaps.CompressionFactorSupport.Max - _eSclScanCaps.CompressionFactorSupport.Min) / 2);
                 case CompressionAmount.High:
                     return _eSclScanCaps.CompressionFactorSupport.Max;
                 default:
@@ -905,7 +905,7 @@ namespace Chimera.Scan
                 switch (state.JobState)
                 {
                     // A job that is still processing when queried after a page read is reported as
-                    // a feeder fault or as Canceled.
+                    // more pages when the feeder is loaded, else as a feeder fault or as Canceled.
                     case JobState.Processing:
                     case JobState.Processing_eSCLStds:
                         switch (scanStatus.AdfState)
@@ -916,6 +916,8 @@ namespace Chimera.Scan
                                 return ScanStatus.AdfPickFailure;
                             case "ScannerAdfHatchOpen":
                                 return ScanStatus.AdfCoverOpen;
+                            case "ScannerAdfLoaded":
+                                return ScanStatus.MorePagesAvailable;
                             default:
                                 return ScanStatus.Canceled;
                         }
