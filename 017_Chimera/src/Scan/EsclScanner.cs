@@ -160,7 +160,7 @@ namespace Chimera.Scan
                 ScannerStatusType status = await GetScannerStatus();
                 //Check to see if the server knows that it's sources are ADF or automatic.
                 // if that is the case, and there are pages loaded, we're loaded
-                switch( status.AdfState )
+                switch( status?.AdfState )
                 {
                     case "ScannerAdfLoaded":
                         //Scanner may be scanning or idle and ready to pull documents from the ADF
@@ -190,6 +190,11 @@ namespace Chimera.Scan
             using (new Logging(this, "GetAdfState"))
             {
                 ScannerStatusType status = await GetScannerStatus();
+                if (status == null)
+                {
+                    return ScanStatus.ScanUnreachable;
+                }
+
                 switch (status.AdfState)
                 {
                     case "ScannerAdfHatchOpen":

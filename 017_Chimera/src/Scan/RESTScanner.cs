@@ -122,7 +122,7 @@ namespace Chimera.Scan
                 bool ret = false;
                 Settings.ScanStatus stat = await GetScannerStatus();
 
-                if (stat.AdfState == AdfState.Loaded)
+                if (stat != null && stat.AdfState == AdfState.Loaded)
                 {
                     ret = true;
                 }
@@ -139,6 +139,11 @@ namespace Chimera.Scan
             using (new Logging(this))
             {
                 Settings.ScanStatus status = await GetScannerStatus();
+
+                if (status == null)
+                {
+                    return ScanStatus.ScanUnreachable;
+                }
 
                 switch (status.AdfState)
                 {
@@ -520,7 +525,11 @@ namespace Chimera.Scan
                         // TotalLines is what the device reports for the page just scanned. It is
                         // used only when positive, so a zero or empty count leaves the computed
                         // height in place.
-                        Int32 totalLines = Convert.ToInt32(scanJob.PostScanPage.TotalLines);
+                        Int32 totalLines = 0;
+                        if (scanJob.PostScanPage != null)
+                        {
+                            int.TryParse(scanJob.PostScanPage.TotalLines, out totalLines);
+                        }
 
                         // Because Designjet scanners do not support a native scan height, we must calculate the height from the bytes in the JPEG file
                         if (totalLines > 0 && _settings.Source == InputSource.Flatbed && !_cancelflag)
@@ -580,7 +589,7 @@ namespace Chimera.Scan
                     }
                 }
 
-                if (s.ColorSpace == ColorSpace1.Gray)
+                if (s.ColorSpace == ColorSpace1.Gray && _grayRenderings.Count > 0)
                 {
                     if (s.ContentType == Settings.ContentType.Document)
                     {
