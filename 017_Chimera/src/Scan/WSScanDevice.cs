@@ -152,7 +152,7 @@ namespace Chimera.Scan
                                     }
                                     if (colorprocessing.Value == ColorWKVType.Grayscale8)
                                     {
-                                        Caps.dataTypes.Add(DataType.Color);
+                                        Caps.dataTypes.Add(DataType.Gray);
                                     }
                                 }
                             }
@@ -203,7 +203,7 @@ namespace Chimera.Scan
                                     }
                                     if (colorprocessing.Value == ColorWKVType.Grayscale8)
                                     {
-                                        Caps.dataTypes.Add(DataType.Color);
+                                        Caps.dataTypes.Add(DataType.Gray);
                                     }
                                 }
                             }
@@ -1137,7 +1137,7 @@ namespace Chimera.Scan
                         }
                         else
                         {
-                            if (result.ScannerState.Value == ScannerStateWKVType.Stopped && scansettings_?.Source == InputSource.Adf)
+                            if (result.ScannerState.Value == ScannerStateWKVType.Stopped && scansettings_?.Source == InputSource.Adf && EvaluateScannerStateReasons(result.ScannerStateReasons) == ScanStatus.OK)
                             {
                                 ret = ScanStatus.AdfJammed; // We have a Stopped ADF, and we don't have a reason... defaulting to JAMMED
                             }
