@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
@@ -80,9 +82,15 @@ namespace Chimera.ViewModels
 
         public static CaptureViewModel CreateInstance()
         {
-            ServicePointManager.ServerCertificateValidationCallback += (s, c, ch, ssl) => { return true; };
+            ServicePointManager.ServerCertificateValidationCallback -= ValidateServerCertificate;
+            ServicePointManager.ServerCertificateValidationCallback += ValidateServerCertificate;
             _Instance = new CaptureViewModel(0);
             return _Instance;
+        }
+
+        private static bool ValidateServerCertificate(object s, X509Certificate c, X509Chain ch, SslPolicyErrors ssl)
+        {
+            return ssl == SslPolicyErrors.None;
         }
 
         public static CaptureViewModel Instance
@@ -607,8 +615,8 @@ namespace Chimera.ViewModels
 
                 }, cts.Token).ContinueWith(t => 
                 {
-                    _pagesProcessed = _pagesProcessed + 1;
-                    _pagesProcessedThisCapture++;
+                    Interlocked.Increment(ref _pagesProcessed);
+                    Interlocked.Increment(ref _pagesProcessedThisCapture);
 
                 });
             }
