@@ -350,8 +350,7 @@ namespace Chimera.ViewModels
                     if (_FullJobCollection[i].State == JobState.Created || _FullJobCollection[i].State == JobState.Scanning
                         || _FullJobCollection[i].State == JobState.CaptureComplete || _FullJobCollection[i].State == JobState.Error)
                     {
-                        // Deleting jobs does not change _CurrentJobIndex.
-                        await DeleteJobFromCollection(i);
+                        await DeleteJob(_FullJobCollection[i]);
                         ModifiedCollection = true;
                     }
                 }
@@ -528,6 +527,16 @@ namespace Chimera.ViewModels
 
             int i = _FullJobCollection.IndexOf(j);
 
+            if (i == _CurrentJobIndex)
+            {
+                FireJobChangeEvents(false);
+                _CurrentJobIndex = -1;
+            }
+            else if (i < _CurrentJobIndex)
+            {
+                _CurrentJobIndex--;
+            }
+
             await DeleteJobFromCollection(i);
 
             UpdateJobCollection();
@@ -578,11 +587,15 @@ namespace Chimera.ViewModels
                     await DeleteJobFromCollection(i);
                     modified = true;
 
-                    // The index is compared after the job has been deleted, against the index from
-                    // before any deletions.
+                    // The index is compared after the job has been deleted, against the current
+                    // index, which is shifted down when a job below it is deleted.
                     if (i == _CurrentJobIndex)
                     {
                         DeletedCurrent = true;
+                    }
+                    else if (!DeletedCurrent && i < _CurrentJobIndex)
+                    {
+                        _CurrentJobIndex--;
                     }
                 }
             }
@@ -697,6 +710,7 @@ namespace Chimera.ViewModels
             // not wait for it.
             if (ModifiedCollection)
             {
+                UpdateJobCollection();
                 SaveToStorage().Forget();
             }
         }
@@ -731,7 +745,7 @@ namespace Chimera.ViewModels
                     if (TenzingHelper.AreTenzingAccountsEqual(_FullJobCollection[i].Shortcut.TenzingAccount, account))
                     {
                         Logging.Write("Delete Job {0}", _FullJobCollection[i].Shortcut.Name);
-                        await DeleteJobFromCollection(i);
+                        await DeleteJob(_FullJobCollection[i]);
                     }
                 }
                 account = "";
