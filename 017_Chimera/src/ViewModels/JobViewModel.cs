@@ -27,12 +27,14 @@ namespace Chimera.ViewModels
 		public JobViewModel()
 		{
 			_JobManager = new JobManager();
+			_Tenzing = TenzingModel.Instance;
 			Init();
 		}
 
 		public JobViewModel(JobManager jm)
 		{
 			_JobManager = jm;
+			_Tenzing = TenzingModel.Instance;
 			Init();
 		}
 		
