@@ -40,6 +40,7 @@ namespace Chimera.ViewModels
         private bool _isEditing;                                            // already in edit mode
         private bool _editAssignedExternally;
         private bool _updatingCollection;
+        private bool _restoreFailed;                                        // stored shortcuts could not be read
         private Shortcut _pendingShortcut;                                  // shortcut being added during Replay
         private Shortcut _editableShortcut;                                 // shortcut being edited/created
 
@@ -181,6 +182,7 @@ namespace Chimera.ViewModels
                 }
                 catch (Exception ex)
                 {
+                    _restoreFailed = true;
                     Logging.WriteException(ex);
                 }
 
@@ -227,7 +229,8 @@ namespace Chimera.ViewModels
                     CopyTemplateShortcut(1, true);                // 1 Simple Camera Capture, no pending
                     AppSettings.Instance.SetAppState("CameraShortcutAdded", 1);
                     ClearShortcutSelection();
-                    await SaveToStorage().ConfigureAwait(false);
+                    if (!_restoreFailed)
+                        await SaveToStorage().ConfigureAwait(false);
                 }
                 else if (AppSettings.Instance.AppState("CameraShortcutAdded") == 0)
                 {
@@ -455,6 +458,9 @@ namespace Chimera.ViewModels
 
         public async Task Persist()
         {
+            // After a failed restore the stored shortcuts are not overwritten by the automatic save.
+            if (_restoreFailed)
+                return;
             await SaveToStorage().ConfigureAwait(false);
         }
 
@@ -1467,8 +1473,8 @@ namespace Chimera.ViewModels
 
         /// <summary>
         /// Rebuilds the visible and hidden lists from the merged list, using the current account. A
-        /// new ObservableCollection is created rather than cleared, so views bound to the old
-        /// instance are not refreshed until ShortcutCollection is read again.
+        /// new ObservableCollection is created rather than cleared, and a ShortcutCollection change
+        /// is raised so bound views pick up the new instance.
         /// </summary>
         private void UpdateShortcutCollection()
         {
@@ -1530,6 +1536,7 @@ namespace Chimera.ViewModels
                 // Reset only after the starter templates are added, so adding them does not start
                 // saves. The save that follows is left to the caller.
                 _updatingCollection = false;
+                OnPropertyChanged("ShortcutCollection");
             }
         }
 
