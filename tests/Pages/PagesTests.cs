@@ -158,6 +158,11 @@ namespace AlroTec.Tests.Pages
 
             Assert.Equal(new[] { pages[2], pages[0] }, vm.ViewerVM.ImageCollection);
             Assert.Equal(new[] { pages[2], pages[0] }, vm.JobVM.CurrentJob.ImageCollection);
+
+            // Ticking one page, then another: the first ticked page is the selected one.
+            vm.ViewerVM.SelectThumbnailImage(pages[2], SelectOp.Toggle);
+            vm.ViewerVM.SelectThumbnailImage(pages[0], SelectOp.Toggle);
+            Assert.Equal(0, vm.ViewerVM.SelectedIndex);
         }
 
         [Fact]

@@ -232,8 +232,8 @@ namespace Chimera.ViewModels
 
         /// <summary>
         /// Rebuilds the edit targets from the Selected flags. Does nothing while an image is being
-        /// edited, so the edited image stays the target. The getter image changes only when no
-        /// index was held before. With nothing selected it falls back to the placeholder image, so
+        /// edited, so the edited image stays the target. The getter image and index follow the
+        /// first selected page. With nothing selected it falls back to the placeholder image, so
         /// the property getters never see null.
         /// </summary>
         private void TargetSelectedImages()
@@ -248,7 +248,7 @@ namespace Chimera.ViewModels
                 if (I.Selected == true)
                 {
                     _targetSetImages.Add(I);
-                    if (_targetImageIndex == -1)
+                    if (Idx == -1)
                     {
                         Idx = i;
                         _targetGetImage = _targetSetImages[0];
@@ -643,15 +643,21 @@ namespace Chimera.ViewModels
             else
             {
                 _renderDisplayInProgress = true;
-                Logging.Write("Render Normal");
-                await _targetGetImage.RenderDisplay();
-                while (_renderDisplayPending)
+                try
                 {
-                    _renderDisplayPending = false;
-                    Logging.Write("Render from Pending");
+                    Logging.Write("Render Normal");
                     await _targetGetImage.RenderDisplay();
+                    while (_renderDisplayPending)
+                    {
+                        _renderDisplayPending = false;
+                        Logging.Write("Render from Pending");
+                        await _targetGetImage.RenderDisplay();
+                    }
                 }
-                _renderDisplayInProgress = false;
+                finally
+                {
+                    _renderDisplayInProgress = false;
+                }
             }
         }
 
@@ -711,21 +717,27 @@ namespace Chimera.ViewModels
             else
             {
                 _renderDisplayInProgress = true;
-                Logging.Write("Render Normal");
-                // Forces a fresh output render only when the job's output compression differs from
-                // the one last used. The new value is stored before rendering, so the next call
-                // with the same setting does not force again.
-                bool forceRender = !(_ImageProcessingModel.OutputCompression == _JobManager.CurrentJob.Shortcut.OutputCompression);
-                _ImageProcessingModel.OutputCompression = _JobManager.CurrentJob.Shortcut.OutputCompression;
-
-                await _targetGetImage.RenderOutputDisplay(forceRender);
-                while (_renderDisplayPending)
+                try
                 {
-                    _renderDisplayPending = false;
-                    Logging.Write("Render from Pending");
+                    Logging.Write("Render Normal");
+                    // Forces a fresh output render only when the job's output compression differs from
+                    // the one last used. The new value is stored before rendering, so the next call
+                    // with the same setting does not force again.
+                    bool forceRender = !(_ImageProcessingModel.OutputCompression == _JobManager.CurrentJob.Shortcut.OutputCompression);
+                    _ImageProcessingModel.OutputCompression = _JobManager.CurrentJob.Shortcut.OutputCompression;
+
                     await _targetGetImage.RenderOutputDisplay(forceRender);
+                    while (_renderDisplayPending)
+                    {
+                        _renderDisplayPending = false;
+                        Logging.Write("Render from Pending");
+                        await _targetGetImage.RenderOutputDisplay(forceRender);
+                    }
                 }
-                _renderDisplayInProgress = false;
+                finally
+                {
+                    _renderDisplayInProgress = false;
+                }
             }
         }
 
