@@ -135,6 +135,10 @@ namespace Chimera.APIHelper
             options.InPreferredConfig = Bitmap.Config.Argb8888;
             options.InMutable = true;
             _bitmap = await BitmapFactory.DecodeFileAsync(_fileName, options);
+            if (_bitmap == null)
+            {
+                return;
+            }
 
             // The power-of-two sample size can leave the bitmap larger than requested. It is
             // scaled only when both sides are too large, by the smaller ratio, so the aspect ratio
