@@ -74,9 +74,9 @@ namespace Plugin.HPAppSettings
                 {
                     if (settingsList == null)
                     {
-                        // A null list means the read failed. The new setting is saved on its own,
-                        // and the file is rewritten holding only that setting.
-                        settingsList = new List<Setting>();
+                        // A null list means the read failed. Nothing is written, so the stored
+                        // settings are kept.
+                        return result;
                     }
 
                     // if not empty list, look for the setting, set new value if found.
@@ -153,9 +153,7 @@ namespace Plugin.HPAppSettings
                         }
                     }
                 }
-                // This overwrites whatever the save returned. The method reports success even when
-                // the name was absent or the write failed, as long as nothing threw.
-                result = true;
+                // result holds what the save returned, and stays false when the name was absent.
             }
             catch (Exception ex)
             {
@@ -241,9 +239,12 @@ namespace Plugin.HPAppSettings
             string fullDeviceString = deviceName + "_" + serialNumber;
             fullDeviceString = fullDeviceString.Replace(" ", "_");
 
-            // GetVisitedPagesList returns null when the read fails. Find would then throw, and
-            // nothing in this method catches it.
+            // GetVisitedPagesList returns null when the read fails, and that gives false here.
             var pagesList = await GetVisitedPagesList();
+            if (pagesList == null)
+            {
+                return false;
+            }
             // PageName.Equals throws if any stored page has a null PageName.
             var thePage = pagesList.Find(pg => pg.PageName.Equals(page));
             if (thePage != null)
@@ -265,6 +266,10 @@ namespace Plugin.HPAppSettings
             // The list is read, changed and written back with no lock across those steps. A visit
             // recorded at the same moment can be lost.
             var pagesList = await GetVisitedPagesList();
+            if (pagesList == null)
+            {
+                return false;
+            }
 
             var thePage = pagesList.Find(pg => pg.PageName.Equals(page));
             if (thePage == null)
@@ -301,6 +306,10 @@ namespace Plugin.HPAppSettings
             fullDeviceString = fullDeviceString.Replace(" ", "_");
 
             var pagesList = await GetVisitedPagesList();
+            if (pagesList == null)
+            {
+                return false;
+            }
 
             var thePage = pagesList.Find(pg => pg.PageName.Equals(page));
             if (thePage != null)
