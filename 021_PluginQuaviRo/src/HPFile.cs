@@ -8,6 +8,7 @@ public class HPFile : Abstractions.IHPFile
 {
     private string _path;
     private System.IO.Stream _stream;
+    private bool _copied;
 
     #region Construction, Destruction
     /// <summary>
@@ -168,6 +169,8 @@ public class HPFile : Abstractions.IHPFile
         try
         {
             await CopyAsync(newFile, cancellationToken);
+            if (!_copied)
+                return;
             await DeleteAsync(cancellationToken);
 
             //update our path
@@ -186,6 +189,7 @@ public class HPFile : Abstractions.IHPFile
         if (newFile == null)
             return;
 
+        _copied = false;
         using (System.IO.Stream outstream = await newFile.OpenAsync(Abstractions.FileAccess.ReadAndWrite, cancellationToken))
         using (System.IO.Stream srcstream = await this.OpenAsync(Abstractions.FileAccess.Read, cancellationToken))
         {
@@ -193,6 +197,7 @@ public class HPFile : Abstractions.IHPFile
             if (outstream != null && srcstream != null)
             {
                 await srcstream.CopyToAsync(outstream);
+                _copied = true;
 
                 // Closes the streams held by both HPFile objects. The using blocks then dispose
                 // streams that are already closed.
