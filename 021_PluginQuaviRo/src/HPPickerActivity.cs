@@ -18,7 +18,15 @@ public class HPPickerActivity : Android.App.Activity
         base.OnActivityResult(requestCode, resultCode, data);
 
         // ProcessResults needs the ContentResolver of this activity.
-        List<Abstractions.IHPFile> ret = await ProcessResults(this.ContentResolver, resultCode, data);
+        List<Abstractions.IHPFile> ret;
+        try
+        {
+            ret = await ProcessResults(this.ContentResolver, resultCode, data);
+        }
+        catch (Exception)
+        {
+            ret = new List<Abstractions.IHPFile>();
+        }
         if (OnSelected != null)
             OnSelected.Invoke(this, ret);
     }
@@ -60,12 +68,13 @@ public class HPPickerActivity : Android.App.Activity
         cursor.MoveToFirst();
         string document_id = cursor.GetString(0);
 
-        document_id = document_id.Split(':')[1];
+        string[] id_parts = document_id.Split(':');
+        document_id = id_parts[id_parts.Length - 1];
 
         cursor.Close();
 
         cursor = contentResolver.Query(
-            Android.Provider.MediaStore.Images.Media.ExternalContentUri, null,
+            Android.Provider.MediaStore.Files.GetContentUri("external"), null,
             "_id = ? ", new string[] { document_id }, null);
 
         cursor.MoveToFirst();

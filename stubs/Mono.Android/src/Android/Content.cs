@@ -656,8 +656,9 @@ namespace Android.Content
     /// <summary>
     /// Answers queries on the two content providers this device has: the media documents provider
     /// (content://com.android.providers.media.documents/document/ID gives the row document_id = ID)
-    /// and the media store's images (content://media/external/images/media: one row _id, _data per
-    /// image file in external storage, numbered from 1 in path order).
+    /// and the media store's files (content://media/external/file: one row _id, _data per file in
+    /// external storage, numbered from 1 in path order) with its images (content://media/external/images/media:
+    /// the rows of the image files, under the same _id).
     /// </summary>
     public class ContentResolver : Java.Lang.Object
     {
@@ -677,21 +678,22 @@ namespace Android.Content
                 cursor = new Android.Database.MatrixCursor(new[] { "document_id" });
                 cursor.AddRow(new object[] { System.Uri.UnescapeDataString(s.Substring(DocumentsPrefix.Length)) });
             }
-            else if (s == Android.Provider.MediaStore.Images.Media.ExternalContentUri.ToString())
+            else if (s == Android.Provider.MediaStore.Images.Media.ExternalContentUri.ToString()
+                || s == Android.Provider.MediaStore.Files.GetContentUri("external").ToString())
             {
+                bool imagesOnly = s == Android.Provider.MediaStore.Images.Media.ExternalContentUri.ToString();
                 cursor = new Android.Database.MatrixCursor(new[] { "_id", "_data" });
                 string external = Path.Combine(Android.Runtime.HostData.DataFolder, "external");
-                var images = new List<string>();
+                var files = new List<string>();
                 if (Directory.Exists(external))
-                    foreach (var file in Directory.GetFiles(external, "*", SearchOption.AllDirectories))
-                        if (Android.Provider.MediaStore.Images.Media.IsImage(file))
-                            images.Add(file);
-                images.Sort(System.StringComparer.Ordinal);
+                    files.AddRange(Directory.GetFiles(external, "*", SearchOption.AllDirectories));
+                files.Sort(System.StringComparer.Ordinal);
                 string[] where = selection?.Split('=');
-                for (int i = 0; i < images.Count; i++)
+                for (int i = 0; i < files.Count; i++)
                 {
-                    var row = new object[] { (i + 1).ToString(), images[i] };
-                    if (where == null || cursor.Matches(row, where[0].Trim(), selectionArgs[0]))
+                    var row = new object[] { (i + 1).ToString(), files[i] };
+                    if ((!imagesOnly || Android.Provider.MediaStore.Images.Media.IsImage(files[i]))
+                        && (where == null || cursor.Matches(row, where[0].Trim(), selectionArgs[0])))
                         cursor.AddRow(row);
                 }
             }

@@ -6,6 +6,11 @@ namespace Android.Provider
 {
     public sealed class MediaStore
     {
+        public sealed class Files
+        {
+            public static Android.Net.Uri GetContentUri(string volumeName) => Android.Net.Uri.Parse("content://media/" + volumeName + "/file");
+        }
+
         public sealed class Images
         {
             public sealed class Media
