@@ -7,6 +7,8 @@ using Chimera.Discovery.DataModel;
 using IXVEVO.LogHelper;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Text;
@@ -193,7 +195,7 @@ namespace Chimera.Discovery.WSDiscovery
         protected void ParseDeviceTypes(string types)
         {
             // Parse out the device types - these will be combined later with data from TryParseVendorExtension.
-            if (types.Contains(":Computer"))
+            if (types != null && types.Contains(":Computer"))
             {
                 DeviceTypes.Add(DeviceType.Invalid);  // We don't want computers.  Just printing devices.
             }
@@ -322,8 +324,9 @@ namespace Chimera.Discovery.WSDiscovery
 
                         foreach (var item in wstransfer.endpoints_)
                         {
-                            // A device offering both services keeps the ServiceEndpoint of
-                            // whichever entry comes last, and is marked both WSScan and Invalid.
+                            // A device hosting a scan service keeps that service's ServiceEndpoint and
+                            // is marked WSScan; a printer service marks it Invalid only when no scan
+                            // service is hosted.
                             if (item.Key.Contains(":ScannerServiceType"))
                             {
                                 ServiceEndpoint = string.Format(item.Value);
@@ -333,7 +336,7 @@ namespace Chimera.Discovery.WSDiscovery
                                 }
                             }
 
-                            if (item.Key.Contains(":PrinterServiceType"))
+                            if (item.Key.Contains(":PrinterServiceType") && !wstransfer.endpoints_.Keys.Any(k => k.Contains(":ScannerServiceType")))
                             {
                                 ServiceEndpoint = string.Format(item.Value);
 
@@ -419,7 +422,7 @@ namespace Chimera.Discovery.WSDiscovery
                 {
                     var capabilities = (ScannerCapabilitiesType)
                         await ledm.PerformLEDM("GET", typeof(ScannerCapabilitiesType), null, null, "eSCL:eSclManifest", "ScannerCapabilities", "/eSCL/ScannerCapabilities", Timeouts.StandardTimeout);
-                    if (Convert.ToDouble(capabilities.Version) >= 2.0)
+                    if (Convert.ToDouble(capabilities.Version, CultureInfo.InvariantCulture) >= 2.0)
                     {
                         DeviceTypes.Add(DeviceType.eSCL);
                     }
