@@ -80,7 +80,7 @@ namespace AlroTec.Android.Listeners
                 {
                     // Queued after the processing task on the same single thread, so the session
                     // is released only once that task has run.
-                    cameraActivity.executorService.Execute(new RunnableImpl1(cameraActivity, cameraActivity.GetCaptureSession(), completion));
+                    cameraActivity.executorService.Execute(new SceneProcessedRunnable(cameraActivity, cameraActivity.GetCaptureSession(), completion));
                 }
             }
         }

@@ -8,13 +8,13 @@ namespace AlroTec.Android.Listeners
     /// Releases the capture session after a processed frame; only Run is used, the future members
     /// are fixed stubs.
     /// </summary>
-    public class RunnableImpl1 : Java.Lang.Object, IRunnableFuture
+    public class SceneProcessedRunnable : Java.Lang.Object, IRunnableFuture
     {
         public CaptureSession captureSession;
         public CameraActivity cameraActivity;
         public CaptureSession.ISceneProcessingCompletion completion;
 
-        public RunnableImpl1(CameraActivity cameraActivity, CaptureSession captureSession, CaptureSession.ISceneProcessingCompletion completion)
+        public SceneProcessedRunnable(CameraActivity cameraActivity, CaptureSession captureSession, CaptureSession.ISceneProcessingCompletion completion)
         {
             this.captureSession = captureSession;
             this.cameraActivity = cameraActivity;
@@ -46,7 +46,7 @@ namespace AlroTec.Android.Listeners
             // next automatic capture; otherwise it happens at once.
             if (captureSession != null && captureSession.Continuous)
             {
-                cameraActivity.executorService.Schedule(new RunnableImpl2(completion), 3L, TimeUnit.Seconds);
+                cameraActivity.executorService.Schedule(new DelayedSceneProcessedRunnable(completion), 3L, TimeUnit.Seconds);
                 return;
             }
 
@@ -57,11 +57,11 @@ namespace AlroTec.Android.Listeners
         /// Signals completion when run; like the outer class its future and delay members return
         /// constant values.
         /// </summary>
-        private class RunnableImpl2 : Java.Lang.Object, Java.Lang.IRunnable
+        private class DelayedSceneProcessedRunnable : Java.Lang.Object, Java.Lang.IRunnable
         {
             private CaptureSession.ISceneProcessingCompletion completion;
 
-            public RunnableImpl2(CaptureSession.ISceneProcessingCompletion completion)
+            public DelayedSceneProcessedRunnable(CaptureSession.ISceneProcessingCompletion completion)
             {
                 this.completion = completion;
             }
