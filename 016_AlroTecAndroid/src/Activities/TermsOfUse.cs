@@ -59,7 +59,7 @@ namespace AlroTec.Android.Activities
             var fileName = Resources.GetString(Resource.String.terms_of_use_asset_name);
             eulaWebview.VerticalScrollBarEnabled = false;
             eulaWebview.HorizontalScrollBarEnabled = false;
-            eulaWebview.SetWebChromeClient(new MyWebViewClient());
+            eulaWebview.SetWebChromeClient(new MyWebChromeClient());
             eulaWebview.LoadUrl("file:///android_asset/" + fileName);           
         }
 
@@ -106,9 +106,9 @@ namespace AlroTec.Android.Activities
     }
     
     /// <summary>
-    /// Despite its name this is a chrome client; it is set with SetWebChromeClient.
+    /// Set with SetWebChromeClient.
     /// </summary>
-    internal class MyWebViewClient : WebChromeClient
+    internal class MyWebChromeClient : WebChromeClient
     {
         public override bool OnCreateWindow(WebView view, bool dialog, bool userGesture, Message resultMsg)
         {
