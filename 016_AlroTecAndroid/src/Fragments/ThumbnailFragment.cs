@@ -1495,17 +1495,17 @@ namespace AlroTec.Android.Fragments
                     sendIntent.SetType("image/jpeg"); // currently All Support Images only
                     sendIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
 
-                    // Despite the name, bHasTenzing becomes true when any destination is not
-                    // IsTenzing, and only then are the dispatched file paths attached.
-                    bool bHasTenzing = false;
+                    // The dispatched file paths are attached only when some destination is not
+                    // IsTenzing.
+                    bool bHasNonTenzing = false;
                     foreach (var destination in _vmMaster.JobVM.CurrentJob.Shortcut.DestinationList)
                     {
                         if (!destination.IsTenzing)
                         {
-                            bHasTenzing = true;
+                            bHasNonTenzing = true;
                         }
                     }
-                    if (bHasTenzing)
+                    if (bHasNonTenzing)
                     {
                         List<global::Android.Net.Uri> fileUris = new List<global::Android.Net.Uri>();
                         foreach (String file in _vmMaster.DispatchVM.GetDispatchedFilePaths)
