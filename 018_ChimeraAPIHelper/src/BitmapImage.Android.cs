@@ -289,24 +289,24 @@ namespace Chimera.APIHelper
         private int GetResolution(byte[] data)
         {
             const byte FF = 255;
-            const byte appHeadSegmentMaker2 = 224;
+            const byte app0Marker = 224;
 
-            byte[] appMakerSegment = new byte[] { FF, appHeadSegmentMaker2 };
+            byte[] app0MarkerBytes = new byte[] { FF, app0Marker };
             int resolution = 0;
             // Looks for the first FF E0 marker. An index of zero is treated as not found, and so
             // is -1.
-            int index = FindFirstOccurrence(data, appMakerSegment);
+            int index = FindFirstOccurrence(data, app0MarkerBytes);
 
             if (index > 0)
             {
                 // Points to the density field that sits 12 bytes past the start of the marker.
-                int tiffIndex = index + appMakerSegment.Length + 10;
+                int densityIndex = index + app0MarkerBytes.Length + 10;
 
-                byte low = data[tiffIndex ];
-                byte high = data[tiffIndex+1];
+                byte high = data[densityIndex ];
+                byte low = data[densityIndex+1];
 
                 // The value is big-endian, high byte first. A file with no marker gives zero.
-                resolution = low * 256 + high;
+                resolution = high * 256 + low;
             }
             return resolution;
         }
@@ -314,24 +314,24 @@ namespace Chimera.APIHelper
         private static byte[] SetResolution(byte[] data, int resolution)
         {
             const byte FF = 255;
-            const byte appHeadSegmentMaker2 = 224;
+            const byte app0Marker = 224;
 
-            byte[] appMakerSegment = new byte[] { FF, appHeadSegmentMaker2 };
+            byte[] app0MarkerBytes = new byte[] { FF, app0Marker };
         
-            int index = FindFirstOccurrence(data, appMakerSegment);
+            int index = FindFirstOccurrence(data, app0MarkerBytes);
 
             if (index > 0)
             {
-                int tiffIndex = index + appMakerSegment.Length + 10;
+                int densityIndex = index + app0MarkerBytes.Length + 10;
 
                 // Sets the byte just before the density, the units byte, to 1.
-                data[tiffIndex-1] = 1;
+                data[densityIndex-1] = 1;
            
-                data[tiffIndex] =  (byte)(resolution >> 8);
-                data[index + tiffIndex -1] = (byte)(resolution & 0xff);
+                data[densityIndex] =  (byte)(resolution >> 8);
+                data[index + densityIndex -1] = (byte)(resolution & 0xff);
 
-                data[index + tiffIndex ] =(byte)(resolution >> 8);
-                data[index + tiffIndex + 1]  =(byte)(resolution & 0xff);
+                data[index + densityIndex ] =(byte)(resolution >> 8);
+                data[index + densityIndex + 1]  =(byte)(resolution & 0xff);
             }
             return data;
         }
