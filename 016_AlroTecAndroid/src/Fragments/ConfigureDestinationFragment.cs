@@ -204,8 +204,8 @@ namespace AlroTec.Android.Fragments
 
             CustomEditText emailTo = (CustomEditText)_emailInputLayoutToET.EditText;
             //remove handler to avoid another event being registered on back press
-            emailTo.TextChanged -= _emailTo_ET_TextChanged1;
-            emailTo.TextChanged += _emailTo_ET_TextChanged1;
+            emailTo.TextChanged -= _emailTo_ET_TextChanged;
+            emailTo.TextChanged += _emailTo_ET_TextChanged;
             // Assigning Text after the handler is attached raises TextChanged, which runs
             // CheckValidity and sets the Save button state for the stored recipient before the
             // user types.
@@ -261,7 +261,7 @@ namespace AlroTec.Android.Fragments
             }
         }
 
-        private void _emailTo_ET_TextChanged1(object sender, global::Android.Text.TextChangedEventArgs e)
+        private void _emailTo_ET_TextChanged(object sender, global::Android.Text.TextChangedEventArgs e)
         {
             CheckValidity();
         }

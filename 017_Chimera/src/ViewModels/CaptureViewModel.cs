@@ -634,9 +634,9 @@ namespace Chimera.ViewModels
             ApiHelper.RunOnUIThread(
                 () =>
                 {
-                    var jm = _JobManager.CurrentJob;
-                    if (jm != null)
-                        jm.ImageCollection.InsertRange(items);
+                    var job = _JobManager.CurrentJob;
+                    if (job != null)
+                        job.ImageCollection.InsertRange(items);
                 _pagesAddedToCollectionThisCapture += items.Count;
         
                  
