@@ -445,9 +445,9 @@ namespace AlroTec.Android
 		}
 		public void Run()
 		{
-			View view1 = FindViewById(Resource.Id.menu_add);
-			if (view1 != null)
-				view1.LongClick += HomeAddView_LongClick;
+			View addMenuView = FindViewById(Resource.Id.menu_add);
+			if (addMenuView != null)
+				addMenuView.LongClick += HomeAddView_LongClick;
 		}
 
 		private void HomeAddView_LongClick(object sender, View.LongClickEventArgs e)

@@ -784,14 +784,14 @@ namespace AlroTec.Android
                 switch (errorCode)
                 {
                     case 5:
-                        CustomDialogFragment obj = new CustomDialogFragment();
-                        obj.Show(fragmentManager, "CameraNotAvailable");
+                        CustomDialogFragment notAvailableDialog = new CustomDialogFragment();
+                        notAvailableDialog.Show(fragmentManager, "CameraNotAvailable");
                         break;
                     case CameraSupport:
-                        CustomDialogFragment obj1 = new CustomDialogFragment();
-                        obj1.Show(fragmentManager, "CameraTwoSupportNotAvailable");
+                        CustomDialogFragment noSupportDialog = new CustomDialogFragment();
+                        noSupportDialog.Show(fragmentManager, "CameraTwoSupportNotAvailable");
                         break;                                        
-                    case 11:
+                    case Constants.PERMISSIONNOTGRANTED:
                         CustomDialogFragment dialogFragment = new CustomDialogFragment();
                         dialogFragment.Show(fragmentManager, "CameraPermissionDenied");
                         break;
@@ -1075,17 +1075,17 @@ namespace AlroTec.Android
         {
             AppCompatDialog alert = null;
             View alertCustomDialog = activity.LayoutInflater.Inflate(Resource.Layout.backdialog, null);
-            global::Android.Support.V7.App.AlertDialog.Builder alert1 = new global::Android.Support.V7.App.AlertDialog.Builder(activity);
+            global::Android.Support.V7.App.AlertDialog.Builder builder = new global::Android.Support.V7.App.AlertDialog.Builder(activity);
             // The OK handler captures alert, which is set by Create below, before any click can
             // happen.
-            alert1.SetCancelable(false).SetPositiveButton(activity.Resources.GetString(Resource.String.ja_ok), (senderAlert, args) =>
+            builder.SetCancelable(false).SetPositiveButton(activity.Resources.GetString(Resource.String.ja_ok), (senderAlert, args) =>
             {
                 alert.Dismiss();
             });
-            alert1.SetView(alertCustomDialog);
+            builder.SetView(alertCustomDialog);
 
             alertCustomDialog.FindViewById<AlroTec.Android.CustomViews.CustomTextView>(Resource.Id.square_dialog_title).Text = dialogTitle;
-            alert = alert1.Create();
+            alert = builder.Create();
             if (!activity.IsFinishing)
             {
                 alert.Show();

@@ -156,7 +156,7 @@ namespace AlroTec.Android.Activities
             {
                 Logging.WriteException(e);
                 CloseCamera();
-                Utilities.Instance.CameraErrorHandler(11, this, FragmentManager);
+                Utilities.Instance.CameraErrorHandler(Constants.PERMISSIONNOTGRANTED, this, FragmentManager);
             }
         }
 

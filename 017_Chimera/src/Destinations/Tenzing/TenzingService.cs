@@ -654,14 +654,14 @@ namespace Chimera.Destinations.Tenzing {
             return "error";
         }
 
-        public static SmartTask ConstructSmartTaskForSelectedShortcut(Shortcut stvm) {
+        public static SmartTask ConstructSmartTaskForSelectedShortcut(Shortcut shortcut) {
             SmartTask smartTask = new SmartTask() {
                 Version = "1.0.0",
-                JobName = stvm.Name,
-                FileName = (!string.IsNullOrEmpty(stvm.BaseFileName) ? stvm.BaseFileName : null),
+                JobName = shortcut.Name,
+                FileName = (!string.IsNullOrEmpty(shortcut.BaseFileName) ? shortcut.BaseFileName : null),
                 ClientFolderName = "HPCapture",
 
-                RelativeFolderName = stvm.BaseFolderName,
+                RelativeFolderName = shortcut.BaseFolderName,
                 SmartTaskConfig = new SmartTaskConfig()
             };
 
