@@ -496,7 +496,7 @@ namespace AlroTec.Android
 			promptView = LayoutInflater.Inflate(Resource.Layout.ScanStatus, null);
 
 			global::Android.Support.V7.App.AlertDialog.Builder alert = new global::Android.Support.V7.App.AlertDialog.Builder(this);
-			CustomTextView Customtext = (CustomTextView)promptView.FindViewById<CustomTextView>(Resource.Id.message);
+			CustomTextView Customtext = promptView.FindViewById<CustomTextView>(Resource.Id.message);
 			Customtext.Text = "";
 
 			alert.SetCancelable(false)

@@ -294,7 +294,7 @@ namespace AlroTec.Android.Activities
                 bool connectSucceeded = false;
                 bool connectFailed = false;
                 int retryCount = 0;
-                DeviceListFragment fragment = ((Activity)this).FragmentManager.FindFragmentById<DeviceListFragment>(Resource.Id.frag_list);
+                DeviceListFragment fragment = FragmentManager.FindFragmentById<DeviceListFragment>(Resource.Id.frag_list);
 		try
                 {
 

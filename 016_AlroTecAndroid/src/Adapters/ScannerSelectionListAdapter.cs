@@ -171,7 +171,7 @@ namespace AlroTec.Android.Adapters
             // cancel button sets it back.
             if (processClick)
             {
-                int index = (int)((ImageButton)current).GetTag(Resource.String.index);
+                int index = (int)current.GetTag(Resource.String.index);
                 ShowInputDialog(index);
             }
             processClick = false;
@@ -413,7 +413,7 @@ namespace AlroTec.Android.Adapters
             using (new Logging(this))
             {
                 view = (View)sender;
-                int index = (int)((View)view).GetTag(Resource.String.index);
+                int index = (int)view.GetTag(Resource.String.index);
                 vmMaster.DiscoveryVM.SelectedDeviceIndex = index;
                 Logging.Write("SelectedDevice {0}", vmMaster.DiscoveryVM.SelectedDevice.Name);
                 Logging.Write("SelectedDeviceIndex {0}", index);

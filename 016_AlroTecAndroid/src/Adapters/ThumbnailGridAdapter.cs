@@ -226,7 +226,6 @@ namespace AlroTec.Android.Adapters
             if (processClick)
             {
                 processClick = false;
-                var temp = (CheckBox)sender;
                 View view = (View)((View)sender).Parent;
                 // The position is read from the RecyclerView rather than the tag, so it reflects
                 // moves done by dragging.
