@@ -138,7 +138,7 @@ namespace AlroTec.Android
                     this.vmMaster.DiscoveryVM.ClearAndRestartDiscovery().Forget();
                     return true;
 
-                case 16908332:
+                case global::Android.Resource.Id.Home:
                     this.vmMaster.ShortcutVM.ValidateDevices(this.vmMaster.DiscoveryVM.AvailableDevicesCollection);
                     this.vmMaster.DiscoveryVM.StopDiscovery();
 

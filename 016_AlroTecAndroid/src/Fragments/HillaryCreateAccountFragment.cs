@@ -103,7 +103,7 @@ namespace AlroTec.Android.Fragments
         {
             base.OnStart();
             _utility.SetToolbar(Resources.GetString(Resource.String.WELVAVEL_CreateAccount), Resources.GetInteger(Resource.Integer.toolbar_elevation), 
-                                2131493256, -1, -1, false);
+                                Resource.Id.appbar_hillary_login, -1, -1, false);
             WELVAVELAuthenticationActivity.mCallbacks = this;
         }
 

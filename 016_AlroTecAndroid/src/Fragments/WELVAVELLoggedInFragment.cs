@@ -80,7 +80,7 @@ namespace AlroTec.Android.Fragments
         public override void OnStart()
         {
             base.OnStart();
-            _utility.SetToolbar(Resources.GetString(Resource.String.Hillary_LoggedIn), Resources.GetInteger(Resource.Integer.toolbar_elevation), 2131493256, -1, -1, false);
+            _utility.SetToolbar(Resources.GetString(Resource.String.Hillary_LoggedIn), Resources.GetInteger(Resource.Integer.toolbar_elevation), Resource.Id.appbar_hillary_login, -1, -1, false);
             WELVAVELAuthenticationActivity.mCallbacks = this;
         }
 

@@ -917,7 +917,7 @@ namespace Chimera.Scan
                         {
                             case "ScannerAdfJam":
                                 return ScanStatus.AdfJammed;
-                            case "ScannerAdfMispick"://This needs clarification CR0048380289 / 4008606343
+                            case "ScannerAdfMispick"://This needs clarification
                                 return ScanStatus.AdfPickFailure;
                             case "ScannerAdfHatchOpen":
                                 return ScanStatus.AdfCoverOpen;
