@@ -804,8 +804,7 @@ namespace AlroTec.Android
         public int adjustAlpha(int color, Activity _activity)
         {
             // The alpha is set to 128 here and the color is returned with that alpha kept.
-            int _color = ColorUtils.SetAlphaComponent(color, 128);
-          return _color;
+            return ColorUtils.SetAlphaComponent(color, 128);
         }
 
         public string ConvertToDeviceTimeFormat(DateTime inputDateTime)
@@ -1146,8 +1145,7 @@ namespace AlroTec.Android
         /// <returns></returns>
         public bool IsLocationRequiredForWiFi()
         {
-            bool ret = (int)Build.VERSION.SdkInt >= 26;
-            return ret;
+            return (int)Build.VERSION.SdkInt >= 26;
         }
 
 

@@ -329,8 +329,7 @@ namespace Chimera.ImageProcessing
         {
             get
             {
-                bool CanDo = (ThumbnailSize.Width < DisplaySize.Width && ThumbnailSize.Height < DisplaySize.Height);
-                return CanDo;
+                return ThumbnailSize.Width < DisplaySize.Width && ThumbnailSize.Height < DisplaySize.Height;
             }
         }
 
