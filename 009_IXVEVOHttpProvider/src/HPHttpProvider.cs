@@ -217,7 +217,7 @@ namespace IXVEVO.HttpProvider
         }
 
         private async Task<IHttpResponseMessage> InvokeResponseHandlers(IHttpResponseMessage resp, Func<IHttpContent, Task<IHttpResponseMessage>> op,
-            int retriesLeft = 3, string strContent = null, string contentTypeHeader = null)
+            int retriesLeft = 3, byte[] bodyContent = null, string contentTypeHeader = null)
         {
             if (resp != null && ResponseHandlers.Count > 0 && ResponseHandlers.ContainsKey(resp.StatusCode) &&
                 ResponseHandlers[resp.StatusCode] != null && retriesLeft > 0)
@@ -229,7 +229,8 @@ namespace IXVEVO.HttpProvider
                     resp.Dispose();
                     if (await handler(headers) && op != null)
                     {
-                        using (var content = String.IsNullOrEmpty(strContent) ? null : CreateContent(strContent))
+                        // The body is resent as the bytes first sent, so binary content survives.
+                        using (var content = (bodyContent == null || bodyContent.Length == 0) ? null : CreateContent(bodyContent))
                         {
                             if (content != null)
                             {
@@ -240,7 +241,7 @@ namespace IXVEVO.HttpProvider
                             await LogResponse(resp);
 
                             retriesLeft--;
-                            resp = await InvokeResponseHandlers(resp, op, retriesLeft, strContent, contentTypeHeader);
+                            resp = await InvokeResponseHandlers(resp, op, retriesLeft, bodyContent, contentTypeHeader);
                         }
                     }
                     else
@@ -551,9 +552,11 @@ namespace IXVEVO.HttpProvider
                 }
 
                 string strContent = String.Empty;
+                byte[] bodyContent = null;
                 if (content != null)
                 {
                     strContent = await content.ReadAsStringAsync();
+                    bodyContent = await content.ReadAsByteArrayAsync();
                 }
 
                 IHttpResponseMessage resp = await _client.PostAsync(requestUri, content, cancellationToken, timeoutOverride);
@@ -561,7 +564,7 @@ namespace IXVEVO.HttpProvider
                 await LogResponse(resp, strContent);
 
                 resp = await InvokeResponseHandlers(resp, c => _client.PostAsync(requestUri, c, cancellationToken, timeoutOverride), 
-                    3, strContent, content?.ContentTypeHeader);
+                    3, bodyContent, content?.ContentTypeHeader);
 
                 return resp;
             }
@@ -579,16 +582,18 @@ namespace IXVEVO.HttpProvider
                 }
 
                 string strContent = null;
+                byte[] bodyContent = null;
                 if (content != null)
                 {
                     strContent = await content.ReadAsStringAsync();
+                    bodyContent = await content.ReadAsByteArrayAsync();
                 }
                 IHttpResponseMessage resp = await _client.PostAsync(requestUri, content, cancellationToken, timeoutOverride);
 
                 await LogResponse(resp, strContent);
 
                 resp = await InvokeResponseHandlers(resp, c => _client.PostAsync(requestUri, c, cancellationToken, timeoutOverride),
-                    3, strContent, content?.ContentTypeHeader);
+                    3, bodyContent, content?.ContentTypeHeader);
 
                 return resp;
             }
@@ -605,13 +610,14 @@ namespace IXVEVO.HttpProvider
                 }
 
                 string strContent = await content.ReadAsStringAsync();
+                byte[] bodyContent = await content.ReadAsByteArrayAsync();
 
                 IHttpResponseMessage resp = await _client.PutAsync(requestUri, content, cancellationToken, timeoutOverride);
 
                 await LogResponse(resp, strContent);
 
                 resp = await InvokeResponseHandlers(resp, c => _client.PutAsync(requestUri, c, cancellationToken, timeoutOverride),
-                    3, strContent, content.ContentTypeHeader);
+                    3, bodyContent, content.ContentTypeHeader);
 
                 return resp;
             }
@@ -628,13 +634,14 @@ namespace IXVEVO.HttpProvider
                 }
 
                 string strContent = await content.ReadAsStringAsync();
+                byte[] bodyContent = await content.ReadAsByteArrayAsync();
 
                 IHttpResponseMessage resp = await _client.PutAsync(requestUri, content, cancellationToken, timeoutOverride);
 
                 await LogResponse(resp, strContent);
 
                 resp = await InvokeResponseHandlers(resp, c => _client.PutAsync(requestUri, c, cancellationToken, timeoutOverride),
-                    3, strContent, content.ContentTypeHeader);
+                    3, bodyContent, content.ContentTypeHeader);
 
                 return resp;
             }

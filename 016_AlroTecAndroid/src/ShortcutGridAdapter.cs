@@ -95,8 +95,8 @@ namespace AlroTec.Android
         }
 
         /// <summary>
-        /// The adapter subscribes to the shortcut collection it shows (UpdateList moves it to a new one) and
-        /// never unsubscribes from it, so every instance stays reachable from that collection.
+        /// The adapter subscribes to the shortcut collection it shows (UpdateList moves it to a new one) until
+        /// its fragment is destroyed and calls DetachList.
         /// </summary>
         public ShortcutGridAdapter(Activity activity, ObservableCollection<Shortcut> shortcutList1, OnStartDragListener dragStartListener, Activity _activity) : base()
         {
@@ -123,6 +123,11 @@ namespace AlroTec.Android
             {
                 this.NotifyItemRemoved(indexOfChild);
             }
+        }
+
+        public void DetachList()
+        {
+            shortcutList.CollectionChanged -= ShortcutCollection_CollectionChanged;
         }
 
         public void UpdateList(ObservableCollection<Shortcut> list)
@@ -166,9 +171,14 @@ namespace AlroTec.Android
                 // library that renames that field or method makes this throw.
                 Java.Lang.Reflect.Field mPopup = popup.Class.GetDeclaredField("mPopup");
 
-                // Returns NO_POSITION (-1) while a layout is pending, and indexing shortcutList
-                // with -1 would then throw.
+                // Returns NO_POSITION (-1) while a layout is pending; the tap is then dropped and
+                // the next one is taken.
                 indexOfChild = recyclerView.GetChildAdapterPosition(linearLayout);
+                if (indexOfChild == RecyclerView.NoPosition)
+                {
+                    processClick = true;
+                    return;
+                }
 
                 mPopup.Accessible = true;
                 Java.Lang.Object menuPopupHelper = mPopup.Get(popup);

@@ -142,6 +142,12 @@ namespace AlroTec.Tests.CloudStandIn
             Assert.False(TenzingModel.Instance.LoggedIn);
             Assert.Equal("", master.AppSettingsVM.TenzingEmail);
             Assert.Contains("name=\"password\"", await Browse(WELVAVELConstants.WELVAVELFullAuthorizeUrl));
+
+            // A redirect that brings back another state, or the sign-in's error, signs no one in.
+            string back = await Browse(WELVAVELConstants.WELVAVELFullAuthorizeUrl, "email", Email, "password", Password);
+            Assert.Equal(TenzingResult.Unauthorized, await WELVAVELAuthUtility.HandleRedirectUri(back.Replace("state=", "state=x")));
+            Assert.Equal(TenzingResult.Unauthorized, await WELVAVELAuthUtility.HandleRedirectUri(WELVAVELConstants.RedirectUrl + "?error=access_denied"));
+            Assert.False(TenzingModel.Instance.LoggedIn);
         }
 
         [Fact]

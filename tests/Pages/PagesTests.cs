@@ -206,6 +206,16 @@ namespace AlroTec.Tests.Pages
             viewer.EndImageEdit();
             Assert.True(await Chimera.ImageProcessing.ImageProcessingModel.Instance.RenderOutputImage(viewer.ImageCollection[1], output));
             Assert.InRange(Grey(Decode(output), 100, 150), 95, 105);
+
+            // A third page turned right shows at its full turned size in the exposure screen.
+            await AddCameraPages(vm, await Photo(vm, 400, 300, 100, 140));
+            viewer.SelectThumbnailImage(viewer.ImageCollection[2], SelectOp.Toggle);
+            viewer.Rotate(RDirection.Clockwise);
+            viewer.SelectedIndex = 2;
+            await viewer.BeginImageEdit(2);
+            viewer.BeginExposureMode();
+            await Until(() => viewer.IsExposureMode);
+            Assert.Equal((300, 400), (viewer.DisplayFile.Width, viewer.DisplayFile.Height));
         }
 
         [Fact]

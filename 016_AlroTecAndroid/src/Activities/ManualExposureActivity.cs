@@ -87,14 +87,14 @@ namespace AlroTec.Android.Activities
             brightnessSeekBar = FindViewById<SeekBar>(Resource.Id.brightnessSeekBar);
             brightnessSeekBar.Max = viewerVM.MaxBrightness * 2;
             // Setting Progress before the listener is attached keeps this from writing back to the
-            // view model.
-            brightnessSeekBar.Progress = initialBrightness + seekBarCorrection;
+            // view model. The sliders show the current values, which after a rotation are the edited ones.
+            brightnessSeekBar.Progress = viewerVM.Brightness + seekBarCorrection;
             brightnessSeekBar.SetOnSeekBarChangeListener(this);
 
 
             contrastSeekBar = FindViewById<SeekBar>(Resource.Id.contrastSeekBar);
             contrastSeekBar.Max = viewerVM.MaxContrast * 2;
-            contrastSeekBar.Progress = initialContrast + seekBarCorrection;
+            contrastSeekBar.Progress = viewerVM.Contrast + seekBarCorrection;
             contrastSeekBar.SetOnSeekBarChangeListener(this);
 
             meDoneButton = FindViewById<ImageButton>(Resource.Id.eedone);

@@ -86,35 +86,34 @@ namespace AlroTec.Android.Adapters
         /// <param name="parent">Parent.</param>
         public override global::Android.Views.View GetView(int position, global::Android.Views.View convertView, ViewGroup parent)
         {
-            // Rows are bound only when a new view is inflated. A recycled convertView comes back
-            // unchanged, keeping the name, tick and position tag from its first binding.
+            // A new view is inflated only when there is none to reuse; every row, recycled or not,
+            // is then bound to its camera.
             if (convertView == null) // no view to re-use, create new
             {
                 convertView = _activity.LayoutInflater.Inflate(Resource.Layout.listview_camera_selection, null);
-                _cameraName = convertView.FindViewById<CustomTextView>(Resource.Id.camera_select_name);
-                cameraSelectTick = convertView.FindViewById<ImageButton>(Resource.Id.camera_select_tick);
-                ScanLayout = convertView.FindViewById<LinearLayout>(Resource.Id.scanLayout);
-
-                var dev = cameraList[position];
-                _cameraName.Text = dev.Name;
-
-                // The tick marks the row whose name equals the current shortcut camera's name.
-                // Matching is by name, so two devices with the same name would both show a tick.
-                if (_vmMaster.ShortcutVM.CameraDevice != null && _vmMaster.ShortcutVM.CameraDevice.Name == dev.Name)
-                {
-                    cameraSelectTick.Visibility = ViewStates.Visible;
-                }
-                else
-                {
-                    cameraSelectTick.Visibility = ViewStates.Invisible;
-                }
-                // This position is read back in listItemClick to pick the device. It is set only
-                // at inflation time.
-                ScanLayout.SetTag(Resource.Id.itemposition, position);
                 // The handler is attached only when a view is inflated, so a recycled view never
                 // gets a second handler.
                 convertView.Click += listItemClick;
             }
+            _cameraName = convertView.FindViewById<CustomTextView>(Resource.Id.camera_select_name);
+            cameraSelectTick = convertView.FindViewById<ImageButton>(Resource.Id.camera_select_tick);
+            ScanLayout = convertView.FindViewById<LinearLayout>(Resource.Id.scanLayout);
+
+            var dev = cameraList[position];
+            _cameraName.Text = dev.Name;
+
+            // The tick marks the row whose name equals the current shortcut camera's name.
+            // Matching is by name, so two devices with the same name would both show a tick.
+            if (_vmMaster.ShortcutVM.CameraDevice != null && _vmMaster.ShortcutVM.CameraDevice.Name == dev.Name)
+            {
+                cameraSelectTick.Visibility = ViewStates.Visible;
+            }
+            else
+            {
+                cameraSelectTick.Visibility = ViewStates.Invisible;
+            }
+            // This position is read back in listItemClick to pick the device.
+            ScanLayout.SetTag(Resource.Id.itemposition, position);
             view = convertView;
             return view;
         }

@@ -75,6 +75,12 @@ namespace AlroTec.Android.Fragments
             }
         }
 
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            adapter?.DetachList();
+        }
+
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var view = inflater.Inflate(Resource.Layout.grid_shortcuts, container, false);

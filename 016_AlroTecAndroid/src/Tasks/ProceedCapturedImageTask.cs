@@ -38,8 +38,8 @@ namespace AlroTec.Android.Tasks
         /// </summary>
         protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] @params)
         {
-            // Cancel(true) does not stop this method, so later steps still run. The callback's
-            // cancel state is checked again before the page is saved; a cancelled task returns without saving it.
+            // Cancel(true) does not stop this method, so each step checks the cancel state itself
+            // and a cancelled task returns without processing or saving the page.
             CheckAndCancelTask();
             if (@params == null || @params.Length < 1)
             {
@@ -68,6 +68,8 @@ namespace AlroTec.Android.Tasks
                     if (enhanceImage)
                     { 
                         CheckAndCancelTask();
+                        if (IsCancelled)
+                        { return null; }
                         callback.OnStatusUpdate(Resource.String.ProceedStatus_Rectifying);
                         //If Quad is not found, fall back to original image.
                         rectifiedImage = sceneInfo.Quad != null ? GetRectifiedImage(sceneInfo) : sceneInfo.Image;
@@ -78,6 +80,8 @@ namespace AlroTec.Android.Tasks
                         }
 
                         CheckAndCancelTask();
+                        if (IsCancelled)
+                        { return null; }
                         callback.OnStatusUpdate(Resource.String.ProceedStatus_Enhancing);
                         enhancedImage = GetEnhancedImage(rectifiedImage);
                         if (enhancedImage == null)
@@ -267,11 +271,11 @@ namespace AlroTec.Android.Tasks
             }
         }
         /// <summary>
-        /// Reports the cancel to the callback, then marks the AsyncTask cancelled.
+        /// Reports the cancel to the callback once, then marks the AsyncTask cancelled.
         /// </summary>
         private void CheckAndCancelTask()
         {
-            if (callback.IsCancelled())
+            if (!IsCancelled && callback.IsCancelled())
             {
                 callback.OnCancel(imagePath);
                 this.Cancel(true);

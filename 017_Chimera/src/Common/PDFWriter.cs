@@ -132,7 +132,8 @@ namespace Common
 
         /// <summary>
         /// Finishes any file already open, then opens the new one and writes the header. Call
-        /// InsertImage for each page, then EndFile.
+        /// InsertImage for each page, then EndFile. Objects, pages and images are numbered anew
+        /// for each file.
         /// </summary>
         public async Task StartFile(IFile file)
         {
@@ -140,6 +141,11 @@ namespace Common
             {
                 await Save();
             }
+            m_ObjList = null;
+            m_obj = 0;
+            m_pageList = null;
+            m_pages_obj = 0;
+            m_imageNumber = 0;
 
             _doc = file;
             m_fp = await file.OpenAsync(PCLStorage.FileAccess.ReadAndWrite);

@@ -341,7 +341,7 @@ namespace Chimera.Destinations
             {
                 JObject json = (JObject)JsonConvert.DeserializeObject(await response.Content.ReadAsStringAsync());
                 var emailString = json.GetValue("emails")?.ToString();
-                var parsed = JArray.Parse(emailString);
+                var parsed = JArray.Parse(emailString ?? "[]");
 
                 for (int i = 0; i < parsed.Count; i++)
                 {
@@ -446,7 +446,7 @@ namespace Chimera.Destinations
             {
                 return;
             }
-            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, new Uri(DataModel.WELVAVELConstants.WELVAVELSendServiceRefreshTokenUrl + "?refreshToken=" + _welvavelRefreshToken));
+            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, new Uri(DataModel.WELVAVELConstants.WELVAVELSendServiceRefreshTokenUrl + "?refreshToken=" + _sdmRefreshToken));
 
             HttpResponseMessage response = await client.SendAsync(request);
             
@@ -481,17 +481,21 @@ namespace Chimera.Destinations
                     {
                         idToken = uri.ParseIdToken();
                         String tokenState;
-                        if (uri.ParseQueryString().TryGetValue(DataModel.WELVAVELConstants.WELVAVELState, out tokenState))
+                        if (uri.ParseQueryString().TryGetValue("state", out tokenState))
                         {
                             String modState = DataModel.WELVAVELConstants.WELVAVELState.Replace("%3D", "=");
                             if (tokenState.Equals(DataModel.WELVAVELConstants.WELVAVELState) || tokenState.Equals(modState))
                             {
                                 welvavelResult = await GetAndStoreWELVAVELAndSDMTokens(idToken);
                             }
+                            else
+                            {
+                                welvavelResult = TenzingResult.Unauthorized;
+                            }
                         }
                         else
                         {
-                            welvavelResult = await GetAndStoreWELVAVELAndSDMTokens(idToken);
+                            welvavelResult = TenzingResult.Unauthorized;
                         }
                     }
                     else if (uri.ParseQueryString().TryGetValue("code", out authCode))
@@ -502,6 +506,11 @@ namespace Chimera.Destinations
                             welvavelResult = await GetAndStoreSDMTokens(authCode);
                         else
                             GetSDMTokens();
+                    }
+                    else
+                    {
+                        // An error, or a redirect with neither token nor code, is no sign-in.
+                        welvavelResult = TenzingResult.Unauthorized;
                     }
                 }
             }

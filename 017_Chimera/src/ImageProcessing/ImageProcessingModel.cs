@@ -715,14 +715,12 @@ namespace Chimera.ImageProcessing
                         int imgWidth = image.Width;
                         int imgHeight = image.Height;
 
-                        // Both the target box and the image size are swapped for 90 and 270,
-                        // because rotation is applied last to the result.
+                        // The target box is swapped for 90 and 270, because rotation is applied
+                        // last to the result; the image is still upright here.
                         if (image.Rotation == 90 || image.Rotation == 270)
                         {
                             desiredHeight = desiredWidth;
                             desiredWidth = DisplaySize.Height * 2;
-                            imgHeight = imgWidth;
-                            imgWidth = image.Height;
                         }
 
                         Rect cr = new Rect(image.CropRectUpright);
@@ -1209,10 +1207,9 @@ namespace Chimera.ImageProcessing
                                 DstBaseLen = 30;
                             }
 
-                            // If maxBaseLen is below 30, this goes negative and String.Remove
-                            // below throws ArgumentOutOfRangeException. The outer catch then fails
-                            // the whole job.
-                            int newWorkFilenameLen = maxBaseLen - DstBaseLen;
+                            // If maxBaseLen is below 30 there is no room left for it, and the file
+                            // name keeps its first character.
+                            int newWorkFilenameLen = Math.Max(1, maxBaseLen - DstBaseLen);
 
                             // We truncate the shortname if it needs it.
                             if (DstBaseLen < baseLen)
@@ -1320,7 +1317,7 @@ namespace Chimera.ImageProcessing
                                         ip.height = (UInt32)jpegDims.Height;
                                     }
                                     ip.dpi = image.Resolution;
-                                    await pdf.InsertImage(imageFile, ip);
+                                    ok = await pdf.InsertImage(imageFile, ip);
 
                                     if (cpyToInput)
                                     {
@@ -1344,8 +1341,8 @@ namespace Chimera.ImageProcessing
                                 ex = capture;
                             }
 
-                            // EndFile always runs, even after a failed page. Errors from it, or
-                            // from reading the file length, are swallowed.
+                            // EndFile always runs, even after a failed page. An error from it, or
+                            // from reading the file length, fails the job.
                             try
                             {
                                 // Exception we throw in finalizer will get caught by caller.  If thrown normally, the finalizer will throw a new exception
@@ -1358,7 +1355,11 @@ namespace Chimera.ImageProcessing
                                     Logging.Write("Created file {0}, size is {1}", workerFile.Path, resultFileSize);
                                 }
                             }
-                            catch { }
+                            catch (Exception ex1)
+                            {
+                                Logging.WriteException(ex1);
+                                ok = false;
+                            }
 
                             if (ex != null)
                             {

@@ -13,7 +13,8 @@ namespace Chimera.Destinations.DataModel
         // Webauth Authroization SCOPE constants
         public static string RedirectUrl = "hpjetadvantagecapture://auth/welvavel";
         public static string WELVAVELScope = "user.profile.read+openid";
-        public static string WELVAVELState = "RGV1cyBlc3Qgc3BoYWVyYSBpbmZpbml0YSBjdWl1cyBjZW50cnVtIGVzdCB1YmlxdWUsIGNpcmN1bWZlcmVudGlhIG51c3F1YW0=";
+        // A random state for each start of the app; the redirect must bring it back.
+        public static string WELVAVELState = WELVAVELAuthUtility.RandomString(32);
 
         // Webauth Constants set with TenzingService
         public static string SDMScope = "https://sdm.api.example/documents.write";
@@ -73,7 +74,7 @@ namespace Chimera.Destinations.DataModel
                     WELVAVELUserInfoUrl = string.Format("{0}/directory/v1/scim/v2/Me", WELVAVELDirectoryURL);
                     WELVAVELLogoutUrl = string.Format("{0}/directory/v1/oauth/logout?post_logout_redirect_uri=", WELVAVELDirectoryURL) + RedirectUrl;
 
-                    WELVAVELFullAuthorizeUrl = WELVAVELAuthorizeUrl + "?response_type=id_token&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&scope=" + WELVAVELScope + "&state=" + WELVAVELState + "&nonce=SSBzcGVhayBKaXZlCg&max_age=28800";
+                    WELVAVELFullAuthorizeUrl = WELVAVELAuthorizeUrl + "?response_type=id_token&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&scope=" + WELVAVELScope + "&state=" + WELVAVELState + "&nonce=" + WELVAVELAuthUtility.RandomString(32) + "&max_age=28800";
                     WELVAVELFullCreateAccount = WELVAVELAuthorizeUrl + "?response_type=code&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&allow_return=true&target=create";
                     WELVAVELFullForgotPassword = WELVAVELAuthorizeUrl + "?response_type=code&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&allow_return=true&target=forgot-password";
                     WELVAVELFullChangePassword = WELVAVELManageAccountURL + "/change-password";
@@ -103,7 +104,7 @@ namespace Chimera.Destinations.DataModel
                     WELVAVELUserInfoUrl = string.Format("{0}/directory/v1/scim/v2/Me", WELVAVELDirectoryURL);
                     WELVAVELLogoutUrl = string.Format("{0}/directory/v1/oauth/logout?post_logout_redirect_uri=", WELVAVELDirectoryURL) + RedirectUrl;
 
-                    WELVAVELFullAuthorizeUrl = WELVAVELAuthorizeUrl + "?response_type=id_token&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&scope=" + WELVAVELScope + "&state=" + WELVAVELState + "&nonce=SSBzcGVhayBKaXZlCg";
+                    WELVAVELFullAuthorizeUrl = WELVAVELAuthorizeUrl + "?response_type=id_token&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&scope=" + WELVAVELScope + "&state=" + WELVAVELState + "&nonce=" + WELVAVELAuthUtility.RandomString(32);
                     WELVAVELFullCreateAccount = WELVAVELAuthorizeUrl + "?response_type=code&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&allow_return=true&target=create";
                     WELVAVELFullForgotPassword = WELVAVELAuthorizeUrl + "?response_type=code&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&allow_return=true&target=forgot-password";
                     WELVAVELFullChangePassword = WELVAVELManageAccountURL + "/change-password";
@@ -134,7 +135,7 @@ namespace Chimera.Destinations.DataModel
                     WELVAVELUserInfoUrl = string.Format("{0}/directory/v1/scim/v2/Me", WELVAVELDirectoryURL);
                     WELVAVELLogoutUrl = string.Format("{0}/directory/v1/oauth/logout?post_logout_redirect_uri=", WELVAVELDirectoryURL) + RedirectUrl;
 
-                    WELVAVELFullAuthorizeUrl = WELVAVELAuthorizeUrl + "?response_type=id_token&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&scope=" + WELVAVELScope + "&state=" + WELVAVELState + "&nonce=SSBzcGVhayBKaXZlCg";
+                    WELVAVELFullAuthorizeUrl = WELVAVELAuthorizeUrl + "?response_type=id_token&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&scope=" + WELVAVELScope + "&state=" + WELVAVELState + "&nonce=" + WELVAVELAuthUtility.RandomString(32);
                     WELVAVELFullCreateAccount = WELVAVELAuthorizeUrl + "?response_type=code&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&allow_return=true&target=create";
                     WELVAVELFullForgotPassword = WELVAVELAuthorizeUrl + "?response_type=code&client_id=" + WELVAVELClientId + "&redirect_uri=" + RedirectUrl + "&allow_return=true&target=forgot-password";
                     WELVAVELFullChangePassword = WELVAVELManageAccountURL + "/change-password";

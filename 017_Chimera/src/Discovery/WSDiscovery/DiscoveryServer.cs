@@ -564,14 +564,15 @@ namespace Chimera.Discovery.WSDiscovery
 
         /// <summary>
         /// Sends a Resolve on each interface in turn, waiting out each receive window before the
-        /// next, and only then polls deviceList_ for the requested ID. _discoveryTime is not set
-        /// here, so each window uses the value from the last Start(TimeSpan) call.
+        /// next, and only then polls deviceList_ for the requested ID. Each window lasts the
+        /// timeout.
         /// </summary>
         public async Task<DiscoveredDevice> SearchByID(string struuid, int timeout=10000)
         {
             DiscoveredDevice dev = null;
             using (new Logging(this))
             {
+                _discoveryTime = TimeSpan.FromMilliseconds(timeout);
                 // Clear the list of found devices.
                 deviceList_.ItemList.Clear();
 

@@ -87,6 +87,9 @@ namespace Android.OS
             return true;
         }
 
+        /// <summary>True once Cancel has marked the task.</summary>
+        public bool IsCancelled => _cancelled;
+
         /// <summary>Waits for the background work; an exception it threw comes out here, as Java's ExecutionException would.</summary>
         public Java.Lang.Object Get(long timeout, TimeUnit unit)
         {

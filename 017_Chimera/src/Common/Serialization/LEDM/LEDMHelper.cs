@@ -33,9 +33,9 @@ namespace Chimera.Common.Serialization.LEDM
                 {
                     if (!_disableSSLCertErrorsDone)
                     {
-                        // Disable SSL certificate checks for the device
+                        // Disable SSL certificate checks for the device alone; other hosts are still checked
                         System.Net.ServicePointManager.ServerCertificateValidationCallback +=
-                        (s, c, ch, ssl) => { return true; };
+                        (s, c, ch, ssl) => { return ssl == System.Net.Security.SslPolicyErrors.None || (s as HttpWebRequest)?.RequestUri.Host == Server; };
                         _disableSSLCertErrorsDone = true;
                     }
                     Port = 443;
